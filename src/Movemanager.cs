@@ -1,0 +1,465 @@
+using DG.Tweening;
+using HedgehogTeam.EasyTouch;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class Movemanager : MonoBehaviour
+{
+	// Token: 0x04007459 RID: 29785
+	public UITopPanel UITopPanel;
+
+	// Token: 0x0400745A RID: 29786
+	public float test1 = 5f;
+
+	// Token: 0x0400745B RID: 29787
+	public float test = 10f;
+
+	// Token: 0x0400745C RID: 29788
+	public Text testtext;
+
+	// Token: 0x0400745E RID: 29790
+	private float zDist = 15f;
+
+	// Token: 0x0400745F RID: 29791
+	private Vector3 velocity = Vector3.zero;
+
+	// Token: 0x04007461 RID: 29793
+	public GameObject Tail;
+
+	// Token: 0x04007462 RID: 29794
+	public GuideMove guimove;
+
+	// Token: 0x04007463 RID: 29795
+	public bool moveable;
+
+	// Token: 0x04007464 RID: 29796
+	public bool StartMove;
+
+	// Token: 0x04007465 RID: 29797
+	public Transform Lastposition;
+
+	// Token: 0x04007466 RID: 29798
+	private Vector3 touch_targetPosition;
+
+	// Token: 0x04007467 RID: 29799
+	private Vector3 LastVector3;
+
+	// Token: 0x04007468 RID: 29800
+	private Vector3 currentTarget;
+
+	// Token: 0x04007469 RID: 29801
+	private float deltaPosition_gesture;
+
+	// Token: 0x0400746A RID: 29802
+	private float time;
+
+	// Token: 0x0400746B RID: 29803
+	private Vector2 startPosition_gesture;
+
+	// Token: 0x0400746C RID: 29804
+	public float screenWidthToWorldX;
+
+	// Token: 0x0400746D RID: 29805
+	public float ratioScreenToWorldX;
+
+	// Token: 0x0400746E RID: 29806
+	private float OffsetX;
+
+	// Token: 0x0400746F RID: 29807
+	public GameObject BallTransform;
+
+	// Token: 0x04007470 RID: 29808
+	public Camera cam;
+
+	// Token: 0x04007471 RID: 29809
+	public GameObject GameManager;
+
+	// Token: 0x04007472 RID: 29810
+	public GameManager1 gammanager1;
+
+	// Token: 0x04007473 RID: 29811
+	public Text pow;
+
+	// Token: 0x04007474 RID: 29812
+	public Text pow1;
+
+	// Token: 0x04007475 RID: 29813
+	private float width;
+
+	// Token: 0x04007476 RID: 29814
+	private float ratioWidth;
+
+	// Token: 0x04007477 RID: 29815
+	public float positionY;
+
+	// Token: 0x04007478 RID: 29816
+	public GameObject Bottom;
+
+	// Token: 0x0400747B RID: 29819
+	public GameObject effect_SpeedLine;
+
+	// Token: 0x0400747C RID: 29820
+	public GameObject BackMain;
+
+	// Token: 0x0400747E RID: 29822
+	public Transform playerParent;
+
+	// Token: 0x04007482 RID: 29826
+	private Vector3 OriginalTransform = Vector3.zero;
+
+	// Token: 0x04007483 RID: 29827
+	private Vector3 OriginalbackTransform = Vector3.zero;
+
+	// Token: 0x04007484 RID: 29828
+	private int startmove_count;
+
+	// Token: 0x04007489 RID: 29833
+	private Vector3 position = Vector3.zero;
+
+	// Token: 0x0400748A RID: 29834
+	private Vector3 position2 = Vector3.zero;
+
+	// Token: 0x0400748B RID: 29835
+	private float num;
+
+	// Token: 0x0400748C RID: 29836
+	private float x2;
+
+	// Token: 0x0400748D RID: 29837
+	private float y;
+
+	// Token: 0x0400748F RID: 29839
+	private Vector3 b = Vector3.zero;
+
+	// Token: 0x04007490 RID: 29840
+	private Vector3 a = Vector3.zero;
+
+	// Token: 0x04007491 RID: 29841
+	private float smoothnum;
+
+	// Token: 0x04007498 RID: 29848
+	public UILevelPanel UILevelPanel;
+
+	// Token: 0x0600B52A RID: 46378 RVA: 0x0036FA74 File Offset: 0x0036DE74
+	private void Awake()
+	{
+		// Saved before any tween moves the panels, so that ReSatrt can slide the bottom panel back
+		// to this exact spot.
+		this.OriginalTransform = this.Bottom.GetComponent<Image>().rectTransform.position;
+		this.OriginalbackTransform = this.BackMain.GetComponent<Image>().rectTransform.position;
+		// The player root starts at the world origin; ReSatrt resets it here too, so every run
+		// begins from the same x.
+		this.playerParent.transform.position = Vector3.zero;
+		EasyTouch.On_Swipe += this.EasyTouch_On_Swipe;
+		EasyTouch.On_SwipeStart += this.EasyTouch_On_SwipeStart;
+		EasyTouch.On_TouchStart += this.EasyTouch_On_Touch_Start;
+		this.effect_SpeedLine.SetActive(false);
+	}
+
+	// Token: 0x0600B52B RID: 46379 RVA: 0x0036FB0C File Offset: 0x0036DF0C
+	public void ReSatrt()
+	{
+		// The canvas may have been turned off by the tween that hides the bottom panel on the
+		// first touch, so it is turned back on before its badges are touched.
+		Singleton<UICanvas>.Instance.gameObject.SetActive(true);
+		this.guimove.Display();
+		this.playerParent.transform.position = Vector3.zero;
+		if (this.gammanager1.GamePlayMode == GameManager1.GameMode.muti)
+		{
+			// Badges are cleared and shrunk to zero at once (zero duration) so the old counts
+			// don't flash while the bottom panel slides back in.
+			Singleton<UICanvas>.Instance.NewBallsText_Android.text = string.Empty;
+			Singleton<UICanvas>.Instance.NewBalls_Android.transform.DOScale(0f, 0f);
+			Singleton<UICanvas>.Instance.NewSongsText_Android.text = string.Empty;
+			Singleton<UICanvas>.Instance.NewSongs_Android.transform.DOScale(0f, 0f);
+			Singleton<UICanvas>.Instance.NewBallsText_IOS.text = string.Empty;
+			Singleton<UICanvas>.Instance.NewBalls_IOS.transform.DOScale(0f, 0f);
+			Singleton<UICanvas>.Instance.NewSongsText_IOS.text = string.Empty;
+			Singleton<UICanvas>.Instance.NewSongs_IOS.transform.DOScale(0f, 0f);
+			this.Bottom.SetActive(true);
+			// The badges are recounted only after the panel is back in place, so they grow in at
+			// their final position.
+			this.Bottom.GetComponent<Image>().rectTransform.DOMove(this.OriginalTransform, 0.5f, false).OnComplete(delegate
+			{
+				this.DisplayNewCount();
+			});
+		}
+		else if (this.gammanager1.GamePlayMode == GameManager1.GameMode.single)
+		{
+			this.BackMain.transform.DOLocalMoveY(0f, 0.5f, false);
+		}
+	}
+
+	// Token: 0x0600B52C RID: 46380 RVA: 0x0036FC70 File Offset: 0x0036E070
+	public void DisplayNewCount()
+	{
+		// Counts balls of type 2 or 4 that are owned (pref value 1) and whose "_isNew" flag is 0
+		// or was never set.
+		int num = 0;
+		int num2 = PlayerPrefs.GetInt("HighestScore", 0);
+		for (int i = 0; i < Singleton<DataManager>.Instance.BallAvatarSortList.Count; i++)
+		{
+			if (Singleton<DataManager>.Instance.BallAvatarSortList[i].type == 2 || Singleton<DataManager>.Instance.BallAvatarSortList[i].type == 4)
+			{
+				if (PlayerPrefs.GetInt(Singleton<DataManager>.Instance.BallAvatarSortList[i].prefabsBallName + "_isNew") == 0 && PlayerPrefs.GetInt(Singleton<DataManager>.Instance.BallAvatarSortList[i].prefabsBallName) == 1)
+				{
+					num++;
+				}
+			}
+		}
+		// The count is stored before the badges read it back, so each badge callback sees this
+		// pass's value.
+		PlayerPrefs.SetInt("NewBallsCount", num);
+		if (Application.platform == RuntimePlatform.Android)
+		{
+			if (PlayerPrefs.GetInt("NewBallsCount", 0) > 0)
+			{
+				// The badge grows over 0.3 s and its number is filled in only when the growth
+				// ends; with a count of 0 the badge stays at its current scale.
+				Singleton<UICanvas>.Instance.NewBalls_Android.transform.DOScale(1f, 0.3f).OnComplete(delegate
+				{
+					Singleton<UICanvas>.Instance.NewBallsText_Android.text = PlayerPrefs.GetInt("NewBallsCount", 0).ToString();
+				});
+			}
+			if (PlayerPrefs.GetInt("NewSongsCount", 0) > 0)
+			{
+				Singleton<UICanvas>.Instance.NewSongs_Android.transform.DOScale(1f, 0.3f).OnComplete(delegate
+				{
+					Singleton<UICanvas>.Instance.NewSongsText_Android.text = PlayerPrefs.GetInt("NewSongsCount", 0).ToString();
+				});
+			}
+		}
+		else
+		{
+			if (PlayerPrefs.GetInt("NewBallsCount", 0) > 0)
+			{
+				Singleton<UICanvas>.Instance.NewBalls_IOS.transform.DOScale(1f, 0.3f).OnComplete(delegate
+				{
+					Singleton<UICanvas>.Instance.NewBallsText_IOS.text = PlayerPrefs.GetInt("NewBallsCount").ToString();
+				});
+			}
+			if (PlayerPrefs.GetInt("NewSongsCount", 0) > 0)
+			{
+				Singleton<UICanvas>.Instance.NewSongs_IOS.transform.DOScale(1f, 0.3f).OnComplete(delegate
+				{
+					Singleton<UICanvas>.Instance.NewSongsText_IOS.text = PlayerPrefs.GetInt("NewSongsCount").ToString();
+				});
+			}
+		}
+	}
+
+	// Token: 0x0600B52D RID: 46381 RVA: 0x0036FE8C File Offset: 0x0036E28C
+	public void RestartMove()
+	{
+		// Removing each handler before adding it keeps a single subscription even if this runs
+		// twice, since removing a handler that isn't there does nothing.
+		EasyTouch.On_Swipe -= this.EasyTouch_On_Swipe;
+		EasyTouch.On_SwipeStart -= this.EasyTouch_On_SwipeStart;
+		EasyTouch.On_TouchStart -= this.EasyTouch_On_Touch_Start;
+		EasyTouch.On_Swipe += this.EasyTouch_On_Swipe;
+		EasyTouch.On_SwipeStart += this.EasyTouch_On_SwipeStart;
+		EasyTouch.On_TouchStart += this.EasyTouch_On_Touch_Start;
+	}
+
+	// Token: 0x0600B52E RID: 46382 RVA: 0x0036FF07 File Offset: 0x0036E307
+	private void OnDestroy()
+	{
+	}
+
+	// Token: 0x0600B52F RID: 46383 RVA: 0x0036FF24 File Offset: 0x0036E324
+	public void Fail()
+	{
+		// Unsubscribing all three handlers means no touch or swipe moves the ball until
+		// RestartMove subscribes them again.
+		Singleton<UICanvas>.Instance.gameObject.SetActive(true);
+		this.effect_SpeedLine.SetActive(false);
+		this.Tail.SetActive(false);
+		this.StartMove = false;
+		EasyTouch.On_TouchStart -= this.EasyTouch_On_Touch_Start;
+		EasyTouch.On_Swipe -= this.EasyTouch_On_Swipe;
+		EasyTouch.On_SwipeStart -= this.EasyTouch_On_SwipeStart;
+	}
+
+	// Token: 0x0600B530 RID: 46384 RVA: 0x0037003C File Offset: 0x0036E43C
+	private void UpdateUpgradeManagerPosition()
+	{
+		this.position = this.LastVector3;
+		// Once the game has not started, the huge factor makes Lerp clamp to 1, so the value snaps
+		// straight to the player's x.
+		float num = 0.05f;
+		if (!this.gammanager1.IsStart)
+		{
+			num = 1000000f;
+			this.positionY = 0f;
+		}
+		float x = this.position.x;
+		Vector3 position = this.playerParent.position;
+		float x2 = Mathf.Lerp(x, position.x, Time.deltaTime * num);
+		this.position.x = x2;
+		this.LastVector3 = this.position;
+	}
+
+	// Token: 0x0600B531 RID: 46385 RVA: 0x003700D0 File Offset: 0x0036E4D0
+	public void EasyTouch_On_Touch_Start(Gesture gesture)
+	{
+		if (this.moveable)
+		{
+			this.startmove_count++;
+			// The analytics events for the first and second starts are sent only while
+			// "GameStartTime" is 1.
+			if (PlayerPrefs.GetInt("GameStartTime") == 1)
+			{
+				if (this.startmove_count == 2)
+				{
+					AnalyticsWrapper.Instance.LogEventOnce("_towStartJump");
+				}
+				if (this.startmove_count == 1)
+				{
+					AnalyticsWrapper.Instance.LogEventOnce("_firstStartJump");
+				}
+			}
+			this.Tail.SetActive(true);
+			// Measures the world width seen across the screen at the configured depth, giving
+			// world units per pixel; for example, 10 units over 1000 px gives 0.01.
+			Vector3 vector = this.cam.ScreenToWorldPoint(new Vector3((float)this.cam.pixelWidth, (float)this.cam.pixelHeight / 2f, Singleton<Preboot>.Instance.GlobalConfigDict["handle_damp_var"].floatValue));
+			float x = vector.x;
+			Vector3 vector2 = this.cam.ScreenToWorldPoint(new Vector3(0f, (float)this.cam.pixelHeight / 2f, Singleton<Preboot>.Instance.GlobalConfigDict["handle_damp_var"].floatValue));
+			this.screenWidthToWorldX = x - vector2.x;
+			this.ratioScreenToWorldX = this.screenWidthToWorldX / (float)this.cam.pixelWidth;
+			// The handler removes itself, so only the first touch starts the run; RestartMove puts
+			// it back.
+			EasyTouch.On_TouchStart -= this.EasyTouch_On_Touch_Start;
+			this.guimove.DispareSelf();
+			this.UITopPanel.DisAppareMain();
+			this.PlayerMove();
+			this.StartMove = true;
+			this.UILevelPanel.DisapparedButton();
+			Singleton<UICanvas>.Instance.DisappareShards();
+			// The canvas is switched off only when the slide-down ends, so the tween can be seen.
+			this.Bottom.GetComponent<Image>().transform.DOMoveY(-500f, 0.5f, false).OnComplete(delegate
+			{
+				Singleton<UICanvas>.Instance.gameObject.SetActive(false);
+			});
+			this.BackMain.transform.DOLocalMoveY(500f, 0.5f, false);
+		}
+	}
+
+	// Token: 0x0600B532 RID: 46386 RVA: 0x003702E4 File Offset: 0x0036E6E4
+	public void PlayerMove()
+	{
+		// The guard makes this run once per run: tweens resume and the score is set up only on the
+		// first call.
+		if (!this.gammanager1.IsStart && this.moveable)
+		{
+			DOTween.PlayAll();
+			this.gammanager1.IsStart = true;
+			if (this.gammanager1.FirstStart)
+			{
+				AnalyticsWrapper.Instance.LogEvent("_enterGame", false);
+				this.gammanager1.FirstStart = false;
+			}
+			this.gammanager1.SetScore();
+		}
+	}
+
+	// Token: 0x0600B533 RID: 46387 RVA: 0x00370378 File Offset: 0x0036E778
+	public void EasyTouch_On_Swipe(Gesture gesture)
+	{
+		// A zero deltaTime is skipped because SmoothApproach divides by deltaTime times speed.
+		if (this.StartMove && gesture.fingerIndex == 0 && Time.deltaTime != 0f)
+		{
+			// The pixel movement since the last swipe event is turned into world units, then
+			// boosted by 1.5 and by the screen-size factor.
+			this.deltaPosition_gesture = (gesture.position - this.startPosition_gesture).x * this.ratioScreenToWorldX * 1.5f;
+			this.currentTarget = this.playerParent.position + Vector3.right * this.deltaPosition_gesture * this.ratioWidth;
+			// The speed grows as the time since the last swipe event shrinks. Only x comes from
+			// the smoothing, so y and z stay put.
+			this.playerParent.transform.position = new Vector3(this.SmoothApproach(this.playerParent.position, this.touch_targetPosition, this.currentTarget, 5f / (Time.realtimeSinceStartup - this.time)).x, this.playerParent.position.y, this.playerParent.position.z);
+			// The target and the start point move forward each event, so each step uses only the
+			// latest movement.
+			this.touch_targetPosition = this.currentTarget;
+			this.startPosition_gesture = gesture.position;
+			this.time = Time.realtimeSinceStartup;
+		}
+	}
+
+	// Token: 0x0600B534 RID: 46388 RVA: 0x003704B8 File Offset: 0x0036E8B8
+	private Vector3 SmoothApproach(Vector3 pastPosition, Vector3 pastTargetPosition, Vector3 targetPosition, float speed)
+	{
+		// This is an exponential approach to a target that moves in a straight line. The larger
+		// smoothnum gets, the less the exp term adds, and the result tends to targetPosition minus
+		// b.
+		this.smoothnum = Time.deltaTime * speed;
+		this.b = (targetPosition - pastTargetPosition) / this.smoothnum;
+		this.a = pastPosition - pastTargetPosition + this.b;
+		return targetPosition - this.b + this.a * Mathf.Exp(-this.smoothnum);
+	}
+
+	// Token: 0x0600B535 RID: 46389 RVA: 0x00370518 File Offset: 0x0036E918
+	private void EasyTouch_On_SwipeStart(Gesture gesture)
+	{
+		if (this.StartMove && gesture.fingerIndex == 0)
+		{
+			// Resetting the start point and time here keeps a new swipe from inheriting movement
+			// from the last one.
+			this.startPosition_gesture = gesture.position;
+			this.time = Time.realtimeSinceStartup;
+		}
+	}
+
+	// Token: 0x0600B536 RID: 46390 RVA: 0x00370550 File Offset: 0x0036E950
+	private void ScreenInch()
+	{
+		if (Application.platform == RuntimePlatform.Android)
+		{
+			this.width = (float)Screen.width / Screen.dpi;
+		}
+		else
+		{
+			this.width = (float)Screen.width / Screen.dpi;
+		}
+		// The screen width in inches divided by 2.3, clamped to the range 2 to 4. A 2.76 in screen
+		// gives 1.2, so it is raised to 2. A dpi of 0 gives infinity, which is clamped to 4.
+		this.ratioWidth = this.width / 2.3f;
+		if (this.ratioWidth < 2f)
+		{
+			this.ratioWidth = 2f;
+		}
+		if (this.ratioWidth > 4f)
+		{
+			this.ratioWidth = 4f;
+		}
+	}
+
+	// Token: 0x0600B537 RID: 46391 RVA: 0x003705E4 File Offset: 0x0036E9E4
+	private void Start()
+	{
+		this.ScreenInch();
+		this.positionY = 0f;
+		this.DisplayNewCount();
+	}
+
+	// Token: 0x0600B538 RID: 46392 RVA: 0x003705F8 File Offset: 0x0036E9F8
+	private void Update()
+	{
+		this.position = this.Lastposition.position;
+		// The factor of the follow speed comes from the game's movespeed times test1. When
+		// movement is off, the huge value makes Lerp clamp to 1, so the follower snaps to the
+		// player.
+		this.num = this.gammanager1.movespeed * this.test1;
+		if (!this.moveable)
+		{
+			this.num = 1000000f;
+			this.positionY = 0f;
+		}
+		this.position2 = this.playerParent.position;
+		this.x2 = Mathf.Lerp(this.position.x, this.position2.x, Time.deltaTime * this.num);
+		// y follows test times faster than x. z is copied as it is, with no smoothing.
+		this.y = Mathf.Lerp(this.position.y, this.position2.y, Time.deltaTime * this.test * this.num);
+		this.position.x = this.x2;
+		this.position.y = this.y;
+		this.position.z = this.playerParent.position.z;
+		this.Lastposition.position = this.position;
+	}
+}
