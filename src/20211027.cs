@@ -12,6 +12,8 @@ public delegate void CellButtonIntegerClickedDelegate(int value);
 
 public enum SkyAwardType { SkyDiamond, SkyBouns }
 
+public enum death_Type { Obstacle }
+
 public enum SuccessType
 {
     SUCCESS,

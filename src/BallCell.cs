@@ -4,7 +4,6 @@
  * avatar is refreshed.
  */
 using DG.Tweening;
-using frame8.ScrollRectItemsAdapter.Util.EnhancedUI.EnhancedScroller;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -148,7 +148,7 @@ public class GameFail : Singleton<GameFail> {
 	/// </summary>
 	public void GameRestart(){
 
-		if (gamemanager1.GamePlayMode == GameManager1.GameMode.normal) {
+		if (gamemanager1.GamePlayMode == GameManager1.GameMode.Endless) {
 			
 				DOTween.KillAll ();
 				disparedUI ();
@@ -157,7 +157,7 @@ public class GameFail : Singleton<GameFail> {
 			
 		}
 
-		else if (gamemanager1.GamePlayMode == GameManager1.GameMode.single) {
+		else if (gamemanager1.GamePlayMode == GameManager1.GameMode.Single) {
 			DOTween.KillAll ();
 			StagePanel.SetActive(true);
 			string levelname = gamemanager1.SingleSongName.ToUpper ().Replace (" ", "_");
@@ -293,7 +293,7 @@ public class GameFail : Singleton<GameFail> {
 
 	public void GameContinue(){
 		if (gamemanager1.continueType == GameManager1.ContinueType.AD) {
-			if (gamemanager1.GamePlayMode == GameManager1.GameMode.normal) {
+			if (gamemanager1.GamePlayMode == GameManager1.GameMode.Endless) {
 				MopubADManager.Instance.showADGametype = MopubADManager.ShowADGameType.endless;
 				MopubADManager.Instance.showADtype = MopubADManager.ShowADType.GameContinue;
 				showRewardedVideoNums ++;
@@ -309,7 +309,7 @@ public class GameFail : Singleton<GameFail> {
 				}
 			}
 
-			else if (gamemanager1.GamePlayMode == GameManager1.GameMode.single) {
+			else if (gamemanager1.GamePlayMode == GameManager1.GameMode.Single) {
 				MopubADManager.Instance.showADGametype = MopubADManager.ShowADGameType.single;
 				MopubADManager.Instance.showADtype = MopubADManager.ShowADType.GameContinue;
 			}
@@ -358,7 +358,7 @@ public class GameFail : Singleton<GameFail> {
 		TempNumbertext.text = TempNumber.ToString ();
 		noDiamondtext.SetActive (false);
 
-		if (gamemanager1.GamePlayMode == GameManager1.GameMode.normal) {
+		if (gamemanager1.GamePlayMode == GameManager1.GameMode.Endless) {
 			if (hasAD) {
 				gamemanager1.continueType = GameManager1.ContinueType.AD;
 					ADimage.SetActive (true);
@@ -399,7 +399,7 @@ public class GameFail : Singleton<GameFail> {
 
 		}
 
-		else if (gamemanager1.GamePlayMode == GameManager1.GameMode.single) {
+		else if (gamemanager1.GamePlayMode == GameManager1.GameMode.Single) {
 			if (hasAD) {
 				gamemanager1.continueType = GameManager1.ContinueType.AD;
 					ADimage.SetActive (true);

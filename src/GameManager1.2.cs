@@ -23,7 +23,7 @@ public partial class GameManager1 : Singleton<GameManager1>
     {
         switch (type)
         {
-            case SuccessType.NORMAL:
+            case SuccessType.SUCCESS:
                 CreatBaidianBomb(JumpID);
                 TempScore += 1;
                 // The spin only plays while currentbeat is below 2.
@@ -138,7 +138,7 @@ public partial class GameManager1 : Singleton<GameManager1>
 
     public void SetHighScore()
     {
-        if(GamePlayMode==GameMode.free)
+        if(GamePlayMode==GameMode.Endless)
         {
             HighScoreText.color = temptextcolor;
             // The shared StringBuilder is cleared before each use because other methods reuse it.
@@ -149,7 +149,7 @@ public partial class GameManager1 : Singleton<GameManager1>
             HighScoreText.text = stringbuilder.ToString();
             
         }
-        else if (GamePlayMode == GameMode.single)
+        else if (GamePlayMode == GameMode.Single)
         {
             // Builds a localization key from the song name, e.g. "my song" becomes "IDS_MY_SONG".
             string temp = SingleSongName.ToUpper().Replace(" ", "_");
@@ -166,7 +166,7 @@ public partial class GameManager1 : Singleton<GameManager1>
     {
         // Only free mode drives the progress slider, and only when HasSpawn is false. It fills
         // linearly over SongDuration, the sum computed in SetNoteTime.
-        if (GamePlayMode == GameMode.free && HasSpawn == false)
+        if (GamePlayMode == GameMode.Endless && HasSpawn == false)
         {
             var temp = SongDuration;
             SongSlider.DOValue(1, temp).SetEase(Ease.Linear);
@@ -315,7 +315,7 @@ public partial class GameManager1 : Singleton<GameManager1>
             }
         }
 
-        if(GamePlayMode==GameMode.single)
+        if(GamePlayMode==GameMode.Single)
         {
             // Stage goal panels are written after the egg layout, so they override it.
             // SetStagePanelType moves a goal one panel earlier rather than replacing an egg.
@@ -326,7 +326,7 @@ public partial class GameManager1 : Singleton<GameManager1>
             SetStagePanelType(Singleton<DataManager>.Instance.SongSingleList.SongSingleDict[SingleSongName].platformNeed5, PanelType.stage5);
             SetStagePanelType(Singleton<DataManager>.Instance.SongSingleList.SongSingleDict[SingleSongName].platformNeed6, PanelType.stage6);
         }
-        if (GamePlayMode == GameMode.free)
+        if (GamePlayMode == GameMode.Endless)
         {
             // In free mode the last panel is always Final. An egg that sat there moves back one
             // panel so it is not lost.
@@ -350,7 +350,7 @@ public partial class GameManager1 : Singleton<GameManager1>
     /// </summary>
     public void SetTreasureList()
     {
-        if (GamePlayMode == GameMode.single)
+        if (GamePlayMode == GameMode.Single)
         {
             stringbuilder.Remove(0, stringbuilder.Length);
             stringbuilder.Append(SingleSongName);
@@ -542,7 +542,7 @@ public partial class GameManager1 : Singleton<GameManager1>
             }
         }
 
-        if (GamePlayMode == GameMode.single)
+        if (GamePlayMode == GameMode.Single)
         {
             SetStagePanelType(Singleton<DataManager>.Instance.SongSingleList.SongSingleDict[SingleSongName].platformNeed1, PanelType.stage1);
             SetStagePanelType(Singleton<DataManager>.Instance.SongSingleList.SongSingleDict[SingleSongName].platformNeed2, PanelType.stage2);
@@ -552,7 +552,7 @@ public partial class GameManager1 : Singleton<GameManager1>
             SetStagePanelType(Singleton<DataManager>.Instance.SongSingleList.SongSingleDict[SingleSongName].platformNeed6, PanelType.stage6);
         }
 
-        if (GamePlayMode == GameMode.free)
+        if (GamePlayMode == GameMode.Endless)
         {
             if (PanelTypeList[PanelTypeList.Count - 1] == PanelType.Easteregg)
             {
@@ -591,7 +591,7 @@ public partial class GameManager1 : Singleton<GameManager1>
     {
         // The free-mode clock only advances while the run is active and has not failed. It uses
         // the fixed step so it stays in line with physics.
-        if (IsStart && GamePlayMode == GameMode.free && IsFail == false)
+        if (IsStart && GamePlayMode == GameMode.Endless && IsFail == false)
         {
             startTime += Time.fixedDeltaTime;
         }
@@ -690,7 +690,7 @@ public partial class GameManager1 : Singleton<GameManager1>
     /// </summary>
     private void SetSpeedList()
     {
-        if(GamePlayMode==GameMode.free)
+        if(GamePlayMode==GameMode.Endless)
         {
                 SpeedDic.Add(0, Singleton<DataManager>.Instance.PlatformspeedList.PlatformspeedDict[0].speed);
                 speedindex = 0;
@@ -719,7 +719,7 @@ public partial class GameManager1 : Singleton<GameManager1>
                 }
             }
         }
-        else if (GamePlayMode==GameMode.single)
+        else if (GamePlayMode==GameMode.Single)
         {
             SpeedDic.Add(0, Singleton<DataManager>.Instance.SongSingleList.SongSingleDict[SingleSongName].speed[0].Speed);
             float tempspeed = 0;
@@ -750,7 +750,7 @@ public partial class GameManager1 : Singleton<GameManager1>
 
     private void ReSetSpeedList()
     {
-        if(GamePlayMode==GameMode.free)
+        if(GamePlayMode==GameMode.Endless)
         {
             for (int i = LastMaxID; i < MaxID; i++)
             {
@@ -774,7 +774,7 @@ public partial class GameManager1 : Singleton<GameManager1>
                 }
             }
         }
-        else if(GamePlayMode==GameMode.single)
+        else if(GamePlayMode==GameMode.Single)
         {
             float tempspeed = 0;
             for (int i = LastMaxID; i < MaxID; i++)
@@ -834,7 +834,7 @@ public partial class GameManager1 : Singleton<GameManager1>
     /// </summary>
     public void SetNoteTime(int MaxID)
     {
-        if(GamePlayMode==GameMode.free)
+        if(GamePlayMode==GameMode.Endless)
         {
             NotesTimeDictionary.Add(0, Singleton<DataManager>.Instance.PlatformspeedList.PlatformspeedDict[0].distance / Singleton<DataManager>.Instance.PlatformspeedList.PlatformspeedDict[0].speed * Singleton<AudioManager>.Instance.MusicBeatList[0]);
             BeatDictionary.Add(0, Singleton<AudioManager>.Instance.MusicBeatList[0]);
@@ -856,7 +856,7 @@ public partial class GameManager1 : Singleton<GameManager1>
             }
             LastSongDuration = SongDuration;
         }
-        else if(GamePlayMode==GameMode.single)
+        else if(GamePlayMode==GameMode.Single)
         {
             NotesTimeDictionary.Add(0, Singleton<DataManager>.Instance.SongSingleList.SongSingleDict[SingleSongName].speed[0].Distance/Singleton<DataManager>.Instance.SongSingleList.SongSingleDict[SingleSongName].speed[0].Speed * Singleton<AudioManager>.Instance.MusicBeatList[0]);
             BeatDictionary.Add(0, Singleton<AudioManager>.Instance.MusicBeatList[0]);

@@ -5,8 +5,6 @@ using UnityEngine.SceneManagement;
 using DG.Tweening;
 using System.Collections;
 using System.Collections.Generic;
-using YFRandom = MyRandom.YFRandom;
-using MyRandom;
 using TMPro;
 
 public partial class GameManager1 : Singleton<GameManager1>
@@ -20,7 +18,7 @@ public partial class GameManager1 : Singleton<GameManager1>
         // Beat j (zero-based across all songs so far) reads MusicBeatList[j - LastMaxID], so
         // MusicBeatList must hold only the beats of the chart just loaded, and MaxID - LastMaxID
         // must not exceed its count.
-        if (GamePlayMode == GameMode.music)
+        if (GamePlayMode == GameMode.Endless)
         {
             
             
@@ -64,7 +62,7 @@ public partial class GameManager1 : Singleton<GameManager1>
                 BeatDictionary.Add(j + 1, AudioManager.Instance.MusicBeatList[j - LastMaxID]);
             }
         }
-        else if (GamePlayMode == GameMode.single)
+        else if (GamePlayMode == GameMode.Single)
         {
             
             // Declared outside the loop, so a beat that falls in no speed segment reuses the
@@ -125,7 +123,7 @@ public partial class GameManager1 : Singleton<GameManager1>
         TempSongName = AudioManager.Instance.MusicList[AudioManager.Instance.MusicList.Count - 1];
         TempBpm = DataManager.Instance.SongStoreList.SongStoreDict[TempSongName].bpmVar;
 
-        if (GamePlayMode == GameMode.music)
+        if (GamePlayMode == GameMode.Endless)
         {
             // Stop any running slider tween before resetting it, so an old tween cannot overwrite
             // the zero value.
@@ -273,7 +271,7 @@ public partial class GameManager1 : Singleton<GameManager1>
             // platforms one to one.
             positionY += GetPositionYMove(SpawnID,positionY);
             listPlatformY.Enqueue(positionY);
-            if (GamePlayMode == GameMode.single)
+            if (GamePlayMode == GameMode.Single)
             {
                 // Only single mode places treasure. TreasureIndex walks TreasureList in order.
                 if (TreasureList.Count > TreasureIndex)
@@ -282,7 +280,7 @@ public partial class GameManager1 : Singleton<GameManager1>
                     {
                         // Treasure replaces only a Normal platform. Otherwise the target moves one
                         // platform later and is checked again on the next platform.
-                        if (PanelTypeList[i] == PanelType.Normal)
+                        if (PanelTypeList[i] == PanelType.normal)
                         {
                             PanelTypeList[i] = PanelType.Treasure;
                             TreasureIndex = TreasureIndex + 1;
@@ -367,7 +365,7 @@ public partial class GameManager1 : Singleton<GameManager1>
             bool RandomIsMove = false;
             // Only one-beat Normal platforms after ID 20, or one-beat diamond platforms after ID
             // 100, may move sideways.
-            if (PanelTypeList[i] == PanelType.Normal && i > 20 && BeatDictionary[i] == 1 ||
+            if (PanelTypeList[i] == PanelType.normal && i > 20 && BeatDictionary[i] == 1 ||
                 PanelTypeList[i] == PanelType.diamond && i > 100 && BeatDictionary[i] == 1)
             {
                 // Range(int, int) excludes the upper bound, so the roll is 1 to 99. Each miss
@@ -671,7 +669,7 @@ public partial class GameManager1 : Singleton<GameManager1>
                     LastBaseBeat = AudioManager.Instance.GetBaseBeats();
               
                 }
-                if (GamePlayMode == GameMode.music)
+                if (GamePlayMode == GameMode.Endless)
                 {
                     ListenerManager.onChangeMusic.Invoke();
                 }
@@ -861,13 +859,13 @@ public partial class GameManager1 : Singleton<GameManager1>
                     
                     positionY += GetPositionYMove(SpawnID, positionY);
                     listPlatformY.Enqueue(positionY);
-                    if (GamePlayMode == GameMode.single)
+                    if (GamePlayMode == GameMode.Single)
                     {
                         if (TreasureList.Count > TreasureIndex)
                         {
                             if (TreasureList[TreasureIndex] == SpawnID)
                             {
-                                if (PanelTypeList[SpawnID] == PanelType.Normal)
+                                if (PanelTypeList[SpawnID] == PanelType.normal)
                                 {
                                     PanelTypeList[SpawnID] = PanelType.Treasure;
                                     TreasureIndex = TreasureIndex + 1;
@@ -951,7 +949,7 @@ public partial class GameManager1 : Singleton<GameManager1>
 
 
                     bool RandomIsMove = false;
-                    if (PanelTypeList[SpawnID] == PanelType.Normal && SpawnID > 20 && BeatDictionary[SpawnID] == 1 ||
+                    if (PanelTypeList[SpawnID] == PanelType.normal && SpawnID > 20 && BeatDictionary[SpawnID] == 1 ||
                         PanelTypeList[SpawnID] == PanelType.diamond && SpawnID > 100 && BeatDictionary[SpawnID] == 1)
                     {
                         int RandomValue = UnityEngine.Random.Range(1, 100);

@@ -3,7 +3,7 @@ using System.Collections;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;
-using PT_AudioFoundation;
+using PTAudioFoundation;
 public partial class GameManager1 : Singleton<GameManager1> {
 
 	//-----------------------复用背景数据(BG)

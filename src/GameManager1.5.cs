@@ -2,11 +2,9 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using PathologicalGames;
 using System;
 using TMPro;
 using DG.Tweening;
-using EvroLio.UnityWebView;
 
 public partial class GameManager1 : Singleton<GameManager1>
 {
@@ -14,7 +12,7 @@ public partial class GameManager1 : Singleton<GameManager1>
 	{
 		Singleton<UICanvas>.Instance.DisplayShards();
 		_currSceneColor = gradientBackground.StartChangeColor(false);
-		if (GamePlayMode == GameMode.endless)
+		if (GamePlayMode == GameMode.Endless)
 		{
 			Singleton<UITopPanel>.Instance.LevelButton.interactable = true;
 			Singleton<UITopPanel>.Instance.DisPlayMain();
@@ -80,7 +78,7 @@ public partial class GameManager1 : Singleton<GameManager1>
 			};
 			AnalyticsWrapper.Instance.LogEvent("_gameDiamond", diamondParameters);
 		}
-		else if (GamePlayMode == GameMode.single)
+		else if (GamePlayMode == GameMode.Single)
 		{
 			stringbuilder.Remove(0, stringbuilder.Length);
 			stringbuilder.Append(SingleSongName);
@@ -249,7 +247,7 @@ public partial class GameManager1 : Singleton<GameManager1>
 		Time.timeScale = 1f;
 		BG.GetComponent<Image>().DOFade(0, 0.6f).SetDelay(0.2f).OnComplete(delegate
 		{
-			if (GamePlayMode == GameMode.endless)
+			if (GamePlayMode == GameMode.Endless)
 			{
 				// The second-entry event is only considered on the first endless return after
 				// loading, and is logged only when GameStartTime is 1.
@@ -282,11 +280,11 @@ public partial class GameManager1 : Singleton<GameManager1>
 		Singleton<AudioManager>.Instance.InitData();
 		// Endless mode, or single mode with no song name, uses the default note data; a named
 		// single song loads its own.
-		if (GamePlayMode == GameMode.endless || (SingleSongName == string.Empty))
+		if (GamePlayMode == GameMode.Endless || (SingleSongName == string.Empty))
 		{
 			Singleton<AudioManager>.Instance.InitData();
 		}
-		else if (GamePlayMode == GameMode.single)
+		else if (GamePlayMode == GameMode.Single)
 		{
 			Singleton<AudioManager>.Instance.InitSingleData(SingleSongName);
 		}
@@ -317,7 +315,7 @@ public partial class GameManager1 : Singleton<GameManager1>
 		DOTween.KillAll();
 		ContiuneText.text = EvroLio.Localization.Get("IDS_MESSAGE_GAMEOVER_GIVEUP");
 		movement.GetComponent<Movemanager>().Fail();
-		GamePlayMode = GameMode.single;
+		GamePlayMode = GameMode.Single;
 		SingleSongName = songname;
 		// The fade overlay blocks input until it is fully opaque and the reset has started.
 		BG.GetComponent<Image>().raycastTarget = true;
@@ -340,7 +338,7 @@ public partial class GameManager1 : Singleton<GameManager1>
 		DOTween.KillAll();
 		ContiuneText.text = EvroLio.Localization.Get("IDS_MESSAGE_GAMEOVER_CONTINUE");
 		movement.GetComponent<Movemanager>().Fail();
-		GamePlayMode = GameMode.endless;
+		GamePlayMode = GameMode.Endless;
 		SingleSongName = string.Empty;
 		uiCanvas.BackMainPanel.transform.GetChild(0).GetChild(0).GetComponent<Button>().interactable = false;
 		BG.GetComponent<Image>().DOFade(1, 0.3f).OnComplete(delegate
@@ -359,7 +357,7 @@ public partial class GameManager1 : Singleton<GameManager1>
 		DOTween.KillAll();
 		ContiuneText.text = EvroLio.Localization.Get("IDS_MESSAGE_GAMEOVER_CONTINUE");
 		movement.GetComponent<Movemanager>().Fail();
-		GamePlayMode = GameMode.endless;
+		GamePlayMode = GameMode.Endless;
 		BG.GetComponent<Image>().DOFade(1, 0.3f).OnComplete(delegate
 		{
 			FailPanel.GetComponent<GameFail>().DisapparedAllUI();
@@ -646,11 +644,11 @@ public partial class GameManager1 : Singleton<GameManager1>
     }   
     public void UIReStart()
     {
-        if (GamePlayMode == GameMode.endless)
+        if (GamePlayMode == GameMode.Endless)
         {
             Singleton<PlayerManager>.Instance.AddExp();
         }
-        else if (GamePlayMode == GameMode.single)
+        else if (GamePlayMode == GameMode.Single)
         {
             HasnotSpawnReStart();
         }

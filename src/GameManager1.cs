@@ -486,7 +486,7 @@ public partial class GameManager1 : Singleton<GameManager1>
         {
             // The hit collider must sit under a parent that has a SkyAwardContrl.
             SkyAwardType AwardType = overlapSkyResults[0].transform.parent.GetComponent<SkyAwardContrl>().AwardType;
-            if (AwardType == SkyAwardType.SkyDiamon)
+            if (AwardType == SkyAwardType.SkyDiamond)
             {
                 CreatDiamondBomb(overlapSkyResults[0].transform);
                 Add1Diamond();
@@ -657,6 +657,34 @@ public partial class GameManager1 : Singleton<GameManager1>
     {
         Endless,
         Single
+    }
+
+    public enum PanelType
+    {
+        normal,
+        bonus,
+        diamond,
+        obstacle,
+        Easteregg,
+        Final,
+        Treasure,
+        stage1,
+        stage2,
+        stage3,
+        stage4,
+        stage5,
+        stage6
+    }
+
+    public enum LevelType
+    {
+        levalOcean2
+    }
+
+    public enum ContinueType
+    {
+        AD,
+        Diamond
     }
 
     public GameMode GamePlayMode = GameMode.Endless;

@@ -165,7 +165,7 @@ public class Movemanager : MonoBehaviour
 		Singleton<UICanvas>.Instance.gameObject.SetActive(true);
 		this.guimove.Display();
 		this.playerParent.transform.position = Vector3.zero;
-		if (this.gammanager1.GamePlayMode == GameManager1.GameMode.muti)
+		if (this.gammanager1.GamePlayMode == GameManager1.GameMode.Endless)
 		{
 			// Badges are cleared and shrunk to zero at once (zero duration) so the old counts
 			// don't flash while the bottom panel slides back in.
@@ -185,7 +185,7 @@ public class Movemanager : MonoBehaviour
 				this.DisplayNewCount();
 			});
 		}
-		else if (this.gammanager1.GamePlayMode == GameManager1.GameMode.single)
+		else if (this.gammanager1.GamePlayMode == GameManager1.GameMode.Single)
 		{
 			this.BackMain.transform.DOLocalMoveY(0f, 0.5f, false);
 		}

@@ -68,7 +68,7 @@ public class PlayerManager: Singleton<PlayerManager>
         // Base gain is the Preboot cheat amount plus cheat_exp_number from the config plus the
         // table value for this run's JumpID, all three added on every run.
         PlayerExp += (Singleton<Preboot>.Instance.cheatEXPnumber + Singleton<Preboot>.Instance.GlobalConfigDict["cheat_exp_number"].intValue + Singleton<DataManager>.Instance.PlayerGetList.GetExpFromJumpNumber(Singleton<GameManager1>.Instance.JumpID));  //添加经验
-        if (Singleton<GameManager1>.Instance.GamePlayMode == GameManager1.GameMode.endless)
+        if (Singleton<GameManager1>.Instance.GamePlayMode == GameManager1.GameMode.Endless)
         {
             // The bonus needs both the config minimum and at least the stored best score (default
             // 0), so tying the best still earns it.
@@ -78,7 +78,7 @@ public class PlayerManager: Singleton<PlayerManager>
                 PlayerExp += Singleton<Preboot>.Instance.GlobalConfigDict["endless_high_score_addexp"].intValue;
             }
         }
-        else if(Singleton<GameManager1>.Instance.GamePlayMode == GameManager1.GameMode.single)
+        else if(Singleton<GameManager1>.Instance.GamePlayMode == GameManager1.GameMode.Single)
         {
             // Builds the per-song best-score key, e.g. a song named "Alpha" gives "Alpha_Score".
             stringbuilder.Remove(0, stringbuilder.Length);

@@ -54,7 +54,7 @@ public class ScrollerController : MonoBehaviour, IEnhancedScrollerDelegate
 
     public int GetNumberOfCells(EnhancedScroller scroller)
     {
-        return Singleton<DataManager>.Instance.MySortsongDic.Count;
+        return Singleton<DataManager>.Instance.SongsDic.Count;
     }
 
     public float GetCellViewSize(EnhancedScroller scroller, int dataIndex)
@@ -64,9 +64,9 @@ public class ScrollerController : MonoBehaviour, IEnhancedScrollerDelegate
 
     public EnhancedScrollerCellView GetCellView(EnhancedScroller scroller, int dataIndex, int cellIndex)
     {
-        // The cell prefab must carry a CellView component. Otherwise the as-cast yields null and
+        // The cell prefab must carry a MysongCellView component. Otherwise the as-cast yields null and
         // the next line throws NullReferenceException.
-        CellView cellView = scroller.GetCellView(cellViewPrefab) as CellView;
+        MysongCellView cellView = scroller.GetCellView(cellViewPrefab) as MysongCellView;
         cellView.cellButtonClicked = CellButtonDataIntegerClicked;
         return cellView;
     }
@@ -85,7 +85,7 @@ public class ScrollerController : MonoBehaviour, IEnhancedScrollerDelegate
 
             // The offset is a third of one cell's share of the normalized range. With 20 songs it
             // is 1/(20 × 3) = 1/60, about 0.0167.
-            originalcell = 1f / (Singleton<DataManager>.Instance.MySortsongDic.Count * 3f);
+            originalcell = 1f / (Singleton<DataManager>.Instance.SongsDic.Count * 3f);
 
             SortSong();
 
@@ -108,7 +108,7 @@ public class ScrollerController : MonoBehaviour, IEnhancedScrollerDelegate
     private void SortSong()
     {
         MysongList.Clear();
-        foreach (var item in Singleton<DataManager>.Instance.MySortsongDic)
+        foreach (var item in Singleton<DataManager>.Instance.SongsDic)
         {
             MysongList.Add(item.Value);
         }

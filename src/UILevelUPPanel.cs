@@ -120,7 +120,7 @@ public class UILevelUpPanel : Singleton<UILevelUpPanel> {
                 }
             });
         }
-        else if(Singleton<GameManager1>.Instance.GamePlayMode == GameManager1.GameMode.single)
+        else if(Singleton<GameManager1>.Instance.GamePlayMode == GameManager1.GameMode.Single)
         {
             LevelUPStartpanel.transform.DOScale(Vector3.zero, 0.3f).SetEase(Ease.InBack).OnComplete(delegate
             {

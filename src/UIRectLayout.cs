@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleAndroidNotifications;
 using DG.Tweening;
 
 /// <summary>

@@ -87,7 +87,7 @@ public class UIUnlockMusicPanel : Singleton<UIUnlockMusicPanel>
         {
             // Treasure boxes open only when no new balls are queued, the mode is single, and the
             // treasure count is not zero; this runs after the panel has slid away.
-            if(Singleton<PlayerManager>.Instance.NewBallDic.Count==0&&Singleton<GameManager1>.Instance.GamePlayMode==GameManager1.GameMode.single&& Singleton<GameManager1>.Instance.TreasureCount!=0)
+            if(Singleton<PlayerManager>.Instance.NewBallDic.Count==0&&Singleton<GameManager1>.Instance.GamePlayMode==GameManager1.GameMode.Single&& Singleton<GameManager1>.Instance.TreasureCount!=0)
             {
                 Singleton<DataManager>.Instance.RandomBox(Singleton<GameManager1>.Instance.TreasureCount);
                 Singleton<UIBoxManager>.Instance.DisplayBOX(Singleton<GameManager1>.Instance.TreasureCount);

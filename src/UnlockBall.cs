@@ -131,7 +131,7 @@ public class UnlockBall : Singleton<UnlockBall>
 		OnBackButtonClick ();
 	}
 	public void closeThisBall(){
-		if (Singleton<GameManager1>.Instance.GamePlayMode == GameManager1.GameMode.marathon) {
+		if (Singleton<GameManager1>.Instance.GamePlayMode == GameManager1.GameMode.Endless) {
 			if (Singleton<PlayerManager>.Instance.NewBallDic.Count > 0) {
 				// Shows only the first waiting ball and breaks at once, since removing an entry
 				// while iterating further would break the enumeration; the next one comes when
@@ -144,7 +144,7 @@ public class UnlockBall : Singleton<UnlockBall>
 			} else {
 				Singleton<UIUnlockMusicPanel>.Instance.BtnClick ();
 			}
-		} else if(Singleton<GameManager1>.Instance.GamePlayMode == GameManager1.GameMode.single) {
+		} else if(Singleton<GameManager1>.Instance.GamePlayMode == GameManager1.GameMode.Single) {
 			if (Singleton<PlayerManager>.Instance.NewBallDic.Count > 0) {
 				foreach (KeyValuePair<int, BallAvatarData> dic in Singleton<PlayerManager>.Instance.NewBallDic) {
 					Singleton<UnlockBall>.Instance.DisplayNewBall (dic.Value.ballID, dic.Value.prefabsBallName, dic.Value.iconBallName);

@@ -61,7 +61,6 @@ namespace EnhancedUI.EnhancedScroller {
     }
 }
 namespace frame8.ScrollRectItemsAdapter.Util {
-    using frame8.ScrollRectItemsAdapter.Util.Internal;
     using System;
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;

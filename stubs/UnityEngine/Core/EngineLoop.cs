@@ -33,6 +33,12 @@ namespace UnityEngine
 		/// <summary>Forgets every object and timer, as a fresh start of the player does.</summary>
 		public static void Reset()
 		{
+			foreach (GameObject go in s_objects)
+			{
+				go.m_destroyed = true;
+				foreach (Component c in go.m_components)
+					c.m_destroyed = true;
+			}
 			s_objects.Clear();
 			s_live.Clear();
 			s_toStart.Clear();

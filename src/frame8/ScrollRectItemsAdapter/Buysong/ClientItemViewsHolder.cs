@@ -1,17 +1,15 @@
 /*
  * Views holder for one row of the buy-song list. CollectViews caches references from the
- * BuysongCellView on the row's root once, and UpdateViews runs on creation and on every recycle to
+ * SongRowCellView on the row's root once, and UpdateViews runs on creation and on every recycle to
  * fill the row from the item at ItemIndex. Song rows show the localized name, one of four marker
  * images and a price area chosen by buy type. Header and top rows only set their title. Each kind
  * also configures ExpandCollapseOnClick with an unlock type and a collapsed size of 240, 90 or
  * 400.
  */
 using System;
-using frame8.Logic.Misc.Visual.UI.ScrollRectItemsAdapter.ExampleUsage.BasicListExample;
 using frame8.ScrollRectItemsAdapter.Util;
 using UnityEngine;
 using UnityEngine.UI;
-using BMB;
 
 namespace frame8.ScrollRectItemsAdapter.Buysong
 {
@@ -32,7 +30,7 @@ namespace frame8.ScrollRectItemsAdapter.Buysong
         public GameObject BMerfab_di3;
         public GameObject BMerfab_di4;
 
-        public BuysongCellView buysongCellView;
+        public SongRowCellView buysongCellView;
         public ExpandCollapseOnClick expandCollapseComponent;
 
 
@@ -44,14 +42,14 @@ namespace frame8.ScrollRectItemsAdapter.Buysong
             
             Transform shareContainer = root.GetChild(0);
 
-            // The row root must carry a BuysongCellView; otherwise GetComponent yields null and
+            // The row root must carry a SongRowCellView; otherwise GetComponent yields null and
             // the copies below throw NullReferenceException. ExpandCollapseOnClick is optional and
             // is checked before use in UpdateViews.
-            buysongCellView = root.GetComponent<BuysongCellView>();
+            buysongCellView = root.GetComponent<SongRowCellView>();
             expandCollapseComponent = root.GetComponent<ExpandCollapseOnClick>();
 
             // Copying the references once here avoids looking them up on every recycle.
-            BuyButton = buysongCellView.BuyButton;
+            BuyButton = buysongCellView.Button;
             SongNameMiddleText = buysongCellView.SongNameMiddleText;
             SongNameText = buysongCellView.SongNameText;
             SongTypeText = buysongCellView.SongTypeText;

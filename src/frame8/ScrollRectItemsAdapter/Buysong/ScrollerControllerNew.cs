@@ -1,14 +1,12 @@
 /*
  * Drives the buy-song list through the Optimized ScrollView Adapter. Each item's model is fetched
  * by index from DataManager.SongsList, and each views holder is built from the item prefab and
- * filled by ClientItemViewsHolder.UpdateViews. The item count comes from MySortsongList in Start
- * and from MySortsongDic whenever OnItemCountChangeRequested is called. The isinit flag lets that
+ * filled by ClientItemViewsHolder.UpdateViews. The item count comes from SongsList in Start
+ * and again whenever OnItemCountChangeRequested is called. The isinit flag lets that
  * method initialise the adapter itself if it runs before Start. Expandable items send their size
  * change requests back here so the adapter can relayout them.
  */
 using System.Linq;
-using frame8.Logic.Misc.Visual.UI.MyListView;
-using frame8.Logic.Misc.Visual.UI.ScrollRectItemsAdapter.ExampleUsage.BasicListExample;
 using frame8.ScrollRectItemsAdapter.Util;
 using UnityEngine;
 using UnityEngine.UI;
@@ -27,7 +25,7 @@ namespace frame8.ScrollRectItemsAdapter.Buysong
             _Params.NewModelCreator = (index) => { return CreateNewModel(index); };
             base.Start();
             isinit = true;
-            _Params.Data.InitWithNewCount(Singleton<DataManager>.Instance.MySortsongList.Count);
+            _Params.Data.InitWithNewCount(Singleton<DataManager>.Instance.SongsList.Count);
             ResetItems(_Params.Data.Count,false,false);
         }
 
@@ -64,7 +62,7 @@ namespace frame8.ScrollRectItemsAdapter.Buysong
                 base.Start();
                 isinit = true;
             }
-            var count = Singleton<DataManager>.Instance.MySortsongDic.Count;
+            var count = Singleton<DataManager>.Instance.SongsList.Count;
             _Params.Data.InitWithNewCount(count);
             
             ResetItems(_Params.Data.Count, false, false);
@@ -72,8 +70,8 @@ namespace frame8.ScrollRectItemsAdapter.Buysong
 
         private songbasedata CreateNewModel(int index)
         {
-            // index must be within SongsList. The count taken from MySortsongList or MySortsongDic
-            // is what bounds the indexes requested.
+            // index must be within SongsList. The count, also taken from SongsList, is what
+            // bounds the indexes requested.
             return Singleton<DataManager>.Instance.SongsList[index];
         }
 

@@ -1,0 +1,162 @@
+// The host's session: registers the scene builders, runs frames of 1/60 s and carries out the typed commands.
+// Tests drive the game through the same class.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using HedgehogTeam.EasyTouch;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public class GameSession
+	{
+		public const float FrameTime = 1f / 60f;
+		readonly TextWriter _out;
+		Dictionary<string, string> _shown = new Dictionary<string, string>();
+		int _reported;
+
+		public GameSession(TextWriter output)
+		{
+			_out = output ?? TextWriter.Null;
+		}
+
+		/// <summary>Starts the player: the scenes are registered and "Splash" loads, as the build's first scene.</summary>
+		public void Boot()
+		{
+			EngineLoop.Reset();
+			Application.quitRequested = false;
+			Scenes.Register();
+			SceneManager.LoadScene("Splash");
+			Frame();
+		}
+
+		public void Frame()
+		{
+			EngineLoop.Frame(FrameTime);
+			while (_reported < EngineLoop.Exceptions.Count)
+				Console.Error.WriteLine("script error: " + EngineLoop.Exceptions[_reported++]);
+		}
+
+		public void Wait(float seconds)
+		{
+			for (float t = 0f; t < seconds - 1e-4f && !Application.quitRequested; t += FrameTime)
+				Frame();
+		}
+
+		/// <summary>Runs frames until the condition holds, or gives up after the given seconds.</summary>
+		public bool WaitUntil(Func<bool> condition, float seconds)
+		{
+			for (float t = 0f; t < seconds; t += FrameTime)
+			{
+				if (condition())
+					return true;
+				Frame();
+			}
+			return condition();
+		}
+
+		static Vector2 ScreenCentre { get { return new Vector2(Screen.width / 2f, Screen.height / 3f); } }
+
+		public void Touch()
+		{
+			EasyTouch.RaiseTouchStart(ScreenCentre);
+			Frame();
+		}
+
+		public void Swipe(float dx)
+		{
+			EasyTouch.RaiseSwipe(ScreenCentre, dx, 6);
+			Wait(0.1f);
+		}
+
+		/// <summary>Presses the Button, or flips the Toggle, of the active GameObject at that path.</summary>
+		public bool Tap(string path)
+		{
+			GameObject go = GameObject.Find(path);
+			if (go == null)
+				return false;
+			bool pressed;
+			if (go.GetComponent<Button>() != null)
+				pressed = go.GetComponent<Button>().Press();
+			else if (go.GetComponent<Toggle>() != null)
+				pressed = go.GetComponent<Toggle>().Press();
+			else
+				return false;
+			Frame();
+			return pressed;
+		}
+
+		public static string PathOf(Transform t)
+		{
+			return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+		}
+
+		/// <summary>The texts the screen shows now: path to text, for every active Text and TextMeshPro.</summary>
+		public static Dictionary<string, string> Texts(string under = null)
+		{
+			var texts = new Dictionary<string, string>();
+			foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
+				Add(texts, t.transform, t.text, t.isActiveAndEnabled, under);
+			foreach (TMPro.TextMeshPro t in UnityEngine.Object.FindObjectsOfType<TMPro.TextMeshPro>())
+				Add(texts, t.transform, t.text, t.isActiveAndEnabled && t.alpha > 0f, under);
+			return texts;
+		}
+
+		static void Add(Dictionary<string, string> texts, Transform t, string text, bool visible, string under)
+		{
+			string path = PathOf(t);
+			if (visible && !string.IsNullOrEmpty(text) && (under == null || path.StartsWith(under, StringComparison.Ordinal)))
+				texts[path] = text.Trim();
+		}
+
+		public void Show(string under, bool onlyChanged)
+		{
+			Dictionary<string, string> now = Texts(under);
+			foreach (var pair in now)
+				if (!onlyChanged || !_shown.TryGetValue(pair.Key, out string before) || before != pair.Value)
+					_out.WriteLine("  " + pair.Key + ": " + pair.Value);
+			if (under == null)
+				_shown = now;
+		}
+
+		/// <summary>Carries out one typed command; false on quit.</summary>
+		public bool Run(string line)
+		{
+			string[] words = line.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+			string arg = words.Length > 1 ? words[1].Trim() : null;
+			switch (words[0])
+			{
+				case "wait":
+					Wait(float.Parse(arg ?? "1", CultureInfo.InvariantCulture));
+					break;
+				case "touch":
+					Touch();
+					break;
+				case "swipe":
+					Swipe(float.Parse(arg ?? "0", CultureInfo.InvariantCulture));
+					break;
+				case "tap":
+					if (!Tap(arg ?? string.Empty))
+						_out.WriteLine("  nothing to tap at " + arg);
+					break;
+				case "show":
+					Show(arg, false);
+					return true;
+				case "prefs":
+					foreach (var pair in PlayerPrefs.All)
+						_out.WriteLine("  " + pair.Key + " = " + pair.Value);
+					return true;
+				case "quit":
+					return false;
+				default:
+					_out.WriteLine("  commands: wait <seconds>, touch, swipe <dx>, tap <path>, show [path], prefs, quit");
+					return true;
+			}
+			Show(null, true);
+			return !Application.quitRequested;
+		}
+	}
+}
