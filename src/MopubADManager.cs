@@ -118,6 +118,10 @@ public class MopubADManager : Singleton<MopubADManager>
     public void AdLoaded(string adUnit)
     {
         _adUnitToLoadedMapping[adUnit] = true;
+        if (System.Array.IndexOf(_rewardedVideoAdUnits, adUnit) >= 0)
+            isShowRewardedVideo = true;
+        else
+            isShowInterstitialAd = true;
         _status = "Loaded " + adUnit;
     }
 
@@ -137,7 +141,8 @@ public class MopubADManager : Singleton<MopubADManager>
     public void InAdDismissed(string adUnit)
     {
         // The loaded flag is cleared before the new request, because RequestInterstitialAd skips
-        // units still marked as loaded.
+        // units still marked as loaded. The ad ran, so the failure fallback must not call back again.
+        CancelInvoke("AutoRestartInterstitialGame");
         AdDismissed(adUnit);
         if (_handleFinishedIn != null)
         {
@@ -278,8 +283,8 @@ public class MopubADManager : Singleton<MopubADManager>
         bool isShow = false;
         _handleFinishedIn = handleFinished;
 
-        // AutoRestartInterstitialGame runs 0.2 seconds later whether or not an ad is shown; it
-        // calls the stored callback and then clears it.
+        // AutoRestartInterstitialGame runs 0.2 seconds later unless no ad is shown or the ad is
+        // dismissed first; it calls the stored callback and then clears it.
         Invoke("AutoRestartInterstitialGame", 0.2f);
 
         foreach (var adUnit in _interstitialAdUnits)
@@ -297,10 +302,11 @@ public class MopubADManager : Singleton<MopubADManager>
                 break;
             }
         }
-        // With no loaded unit the callback is called at once and a new request is sent.
+        // With no loaded unit the callback is called at once (and only then) and a new request is sent.
         if (!isShow)
         {
             Debug.Log("[MopubADManager][ShowInterstitialAd] !isShow");
+            CancelInvoke("AutoRestartInterstitialGame");
             _handleFinishedIn();
             RequestInterstitialAd();
         }
@@ -351,7 +357,7 @@ public class MopubADManager : Singleton<MopubADManager>
         bool isShow = false;
         _handleFinished = handleFinished;
 
-        // AutoRestartRewardGame runs 0.5 seconds later whether or not a video is shown.
+        // AutoRestartRewardGame runs 0.5 seconds later unless no video is shown.
         Invoke("AutoRestartRewardGame", 0.5f);
         foreach (var adUnit in _rewardedVideoAdUnits)
         {
@@ -368,10 +374,11 @@ public class MopubADManager : Singleton<MopubADManager>
                 isShowRewardedVideo = false;
             }
         }
-        // With no loaded unit the caller gets false at once and a new request is sent.
+        // With no loaded unit the caller gets false at once (and only then) and a new request is sent.
         if (!isShow)
         {
             Debug.Log("!isShow");
+            CancelInvoke("AutoRestartRewardGame");
 
             if(!ReferenceEquals(_handleFinished, null))
             {
@@ -430,6 +437,26 @@ public class MopubADManager : Singleton<MopubADManager>
 
     void Awake()
     {
+        MoPubManager.OnSdkInitializedEvent += SdkInitialized;
+        MoPubManager.OnInterstitialLoadedEvent += AdLoaded;
+        MoPubManager.OnRewardedVideoLoadedEvent += AdLoaded;
+        MoPubManager.OnInterstitialFailedEvent += AdFailed;
+        MoPubManager.OnRewardedVideoFailedEvent += AdFailed;
+        MoPubManager.OnInterstitialDismissedEvent += InAdDismissed;
+        MoPubManager.OnRewardedVideoReceivedRewardEvent += ShowRewardedVideoFinish;
+        MoPubManager.OnRewardedVideoClosedEvent += VidioAdDismissed;
+    }
+
+    void OnDestroy()
+    {
+        MoPubManager.OnSdkInitializedEvent -= SdkInitialized;
+        MoPubManager.OnInterstitialLoadedEvent -= AdLoaded;
+        MoPubManager.OnRewardedVideoLoadedEvent -= AdLoaded;
+        MoPubManager.OnInterstitialFailedEvent -= AdFailed;
+        MoPubManager.OnRewardedVideoFailedEvent -= AdFailed;
+        MoPubManager.OnInterstitialDismissedEvent -= InAdDismissed;
+        MoPubManager.OnRewardedVideoReceivedRewardEvent -= ShowRewardedVideoFinish;
+        MoPubManager.OnRewardedVideoClosedEvent -= VidioAdDismissed;
     }
 
     // Use this for initialization

@@ -150,13 +150,13 @@ public class PlayerManager: Singleton<PlayerManager>
                         songcount++;
                     }
 
-                    // Ball ID 0 means no ball award. Setting the _IsNew flag before the Add makes
+                    // Ball ID 0 means no ball award. Setting the _isNew flag before the Add makes
                     // this test fail for a repeated ID, so NewBallDic.Add never gets the same key
                     // twice in one pass.
                     int ballID = Singleton<DataManager>.Instance.PlayerInfoList.PlayerInfoDict[i].currentAwardBallI;  //球奖励ID
-                    if (ballID != 0 && PlayerPrefs.GetInt(Singleton<DataManager>.Instance.BallAvatarList.BallAvatarIDDict[ballID].prefabsBallName) == 0 && PlayerPrefs.GetInt(Singleton<DataManager>.Instance.BallAvatarList.BallAvatarIDDict[ballID].prefabsBallName + "_IsNew") == 0)  //如果ID不为0，球未解锁，球IsNew标签为0
+                    if (ballID != 0 && PlayerPrefs.GetInt(Singleton<DataManager>.Instance.BallAvatarList.BallAvatarIDDict[ballID].prefabsBallName) == 0 && PlayerPrefs.GetInt(Singleton<DataManager>.Instance.BallAvatarList.BallAvatarIDDict[ballID].prefabsBallName + "_isNew") == 0)  //如果ID不为0，球未解锁，球IsNew标签为0
                     {
-                        PlayerPrefs.SetInt(Singleton<DataManager>.Instance.BallAvatarList.BallAvatarIDDict[ballID].prefabsBallName + "_IsNew", 1);  //将球的IsNew标签修改为1
+                        PlayerPrefs.SetInt(Singleton<DataManager>.Instance.BallAvatarList.BallAvatarIDDict[ballID].prefabsBallName + "_isNew", 1);  //将球的IsNew标签修改为1
                         NewBallDic.Add(ballID, Singleton<DataManager>.Instance.BallAvatarList.BallAvatarIDDict[ballID]);  //添加新球列表
                         // Only the first new ball found is shown on the panel.
                         if (ShowBallID == 0)
