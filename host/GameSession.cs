@@ -117,7 +117,7 @@ namespace Host
 			Dictionary<string, string> now = Texts(under);
 			foreach (var pair in now)
 				if (!onlyChanged || !_shown.TryGetValue(pair.Key, out string before) || before != pair.Value)
-					_out.WriteLine("  " + pair.Key + ": " + pair.Value);
+					_out.WriteLine("  " + pair.Key + ": " + pair.Value.Replace("\n", " / "));
 			if (under == null)
 				_shown = now;
 		}

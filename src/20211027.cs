@@ -12,7 +12,7 @@ public delegate void CellButtonIntegerClickedDelegate(int value);
 
 public enum SkyAwardType { SkyDiamond, SkyBouns }
 
-public enum death_Type { Obstacle }
+public enum death_Type { Obstacle, Fall }
 
 public enum SuccessType
 {

@@ -11,7 +11,7 @@ using UnityEngine.UI;
 /// Keeps beat-time tables for owned songs, sorts them into three speed tiers, and picks songs
 /// without repeats within each tier.
 /// </summary>
-public class AudioManager : Singleton<AudioManager>
+public class AudioManager : Singleton<AudioManager>, IProgressContributor
 {
     public float summusiccount = 0;
     public float musiccount = 0;
@@ -275,9 +275,11 @@ public class AudioManager : Singleton<AudioManager>
         // Speeds above speed3 also use tier 3.
         if (speed <= speed1)
         {
+            // A tier of one song is empty once that song has played: it comes back.
+            if (Speed1ListOpen.Count == 0)
+                Speed1ListOpen.AddRange(Speed1ListClose);
             // With one song left it is played, and Close becomes the new Open. Only the song just
-            // played stays in Close, so it cannot repeat right away. An empty Open pool throws on
-            // the indexing.
+            // played stays in Close, so it cannot repeat right away.
             if (Speed1ListOpen.Count == 1)
             {
                 tempname = Speed1ListOpen[0];
@@ -322,6 +324,8 @@ public class AudioManager : Singleton<AudioManager>
         }
         else if (speed <= speed2 && speed > speed1)
         {
+            if (Speed2ListOpen.Count == 0)
+                Speed2ListOpen.AddRange(Speed2ListClose);
             if (Speed2ListOpen.Count == 1)
             {
                 tempname = Speed2ListOpen[0];
@@ -352,6 +356,8 @@ public class AudioManager : Singleton<AudioManager>
         }
         else if (speed <= speed3 && speed > speed2)
         {
+            if (Speed3ListOpen.Count == 0)
+                Speed3ListOpen.AddRange(Speed3ListClose);
 
             if (Speed3ListOpen.Count == 1)
             {
@@ -385,6 +391,8 @@ public class AudioManager : Singleton<AudioManager>
         else
         {
             
+            if (Speed3ListOpen.Count == 0)
+                Speed3ListOpen.AddRange(Speed3ListClose);
             if (Speed3ListOpen.Count == 1)
             {
                 tempname = Speed3ListOpen[0];
@@ -416,6 +424,18 @@ public class AudioManager : Singleton<AudioManager>
 
     void Awake()
     {
+        Singleton<LoadingManager>.Instance.AddContributor(this);
+        Singleton<PTAudioCenter>.Instance.OnLoadingFinish += () => StartCoroutine(LoadMusic());
+    }
+
+    public float GetWeight()
+    {
+        return 0.5f;
+    }
+
+    public float GetProgress()
+    {
+        return isPTaudioLoaded ? 1f : musiccount / (summusiccount + 1f);
     }
 
     /// <summary>

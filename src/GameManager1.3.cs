@@ -269,7 +269,7 @@ public partial class GameManager1 : Singleton<GameManager1>
 
             // The height is accumulated and queued in spawn order, so listPlatformY matches the
             // platforms one to one.
-            positionY += GetPositionYMove(SpawnID,positionY);
+            positionY += GetPositionYMove(i,positionY);
             listPlatformY.Enqueue(positionY);
             if (GamePlayMode == GameMode.Single)
             {
@@ -699,7 +699,7 @@ public partial class GameManager1 : Singleton<GameManager1>
         BallTransform.transform.position = new Vector3(EndTransformList[index - 1].transform.position.x,
             BallTransform.transform.position.y,
             BallTransform.transform.position.z);
-        StartPanel.GetComponent<PanelColor>().SetPanelScale(PanelMaxScale, LevelType.levalOcean2);
+        _startPanel.GetComponent<PanelColor>().SetPanelScale(PanelMaxScale, LevelType.levalOcean2);
     }
 
     IEnumerator StartGamePanel(float waitTime)

@@ -21,12 +21,13 @@ public partial class GameManager1 : Singleton<GameManager1> {
 			if (BGPreFabNextZ < (BallTransform.transform.position.z + StartZ))
 			{
 
-				// Tiles cycle through BGPosition by count, so the list order sets the layout
-				// order.
-				GameObject NewBG = BGPerFab[0].Spawn(BGPool, BGPosition[BGPrefabCount % BGPosition.Count]);
-				NewBG.name = SpawnID.ToString();
+				// Tiles cycle through BGPosition (x, y, length) by count, so the list order sets the
+				// layout order; each tile starts where the last one ended.
+				Vector3 BGTile = BGPosition[BGPrefabCount % BGPosition.Count];
+				GameObject NewBG = BGPerFab[0].Spawn(BGPool, new Vector3(BGTile.x, BGTile.y, BGPreFabNextZ));
+				NewBG.name = "BG" + SpawnID;
 				//下一个实例化物体位置=本次实例化物体位置+预制体长度
-				BGPreFabNextZ += BGPosition[BGPrefabCount % BGPosition.Count].z;
+				BGPreFabNextZ += BGTile.z;
 				
 				BGPrefabCount++;
 

@@ -504,7 +504,7 @@ public partial class GameManager1 : Singleton<GameManager1>
     public void RestartGame()
     {
         Time.timeScale = 1f;
-        SceneManager.LoadScene("MainGame");
+        SceneManager.LoadScene("GameLaunch");
     }
     public void DOTextMessage(string text, Vector3 hitPosition, bool isTwoLine = false)
     {

@@ -219,7 +219,7 @@ public partial class GameManager1 : Singleton<GameManager1>
     //按钮和背景圆弧的距离
     public float PanelW = 2.8f;
     public GameObject[] BGPerFab;
-    List<Vector3> BGPosition = new List<Vector3>();
+    public List<Vector3> BGPosition = new List<Vector3>();
     List<float> BGlength = new List<float>();
     //排行榜数以及换场景
     private int ShowRewardCount = 0;
@@ -245,7 +245,7 @@ public partial class GameManager1 : Singleton<GameManager1>
     public StageUI stageUI;
 
     public static int pefectcount;
-    public static List<string> perfectString;
+    public static List<string> perfectString = new List<string> { "Perfect", "Great", "Cool", "Nice", "Super", "Excellent", "Amazing", "Wonderful", "Fantastic", "Brilliant", "Unbelievable" };
 
     private static string GetPerfectMessage()
     {

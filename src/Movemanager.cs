@@ -265,6 +265,9 @@ public class Movemanager : MonoBehaviour
 	// Token: 0x0600B52E RID: 46382 RVA: 0x0036FF07 File Offset: 0x0036E307
 	private void OnDestroy()
 	{
+		EasyTouch.On_TouchStart -= this.EasyTouch_On_Touch_Start;
+		EasyTouch.On_Swipe -= this.EasyTouch_On_Swipe;
+		EasyTouch.On_SwipeStart -= this.EasyTouch_On_SwipeStart;
 	}
 
 	// Token: 0x0600B52F RID: 46383 RVA: 0x0036FF24 File Offset: 0x0036E324

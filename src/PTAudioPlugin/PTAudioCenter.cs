@@ -57,6 +57,7 @@ namespace PTAudioPlugin
 
         private void Start()
         {
+            LoadSoundData();
         }
 
         private void Update()

@@ -33,12 +33,9 @@ namespace UnityEngine
 		/// <summary>Forgets every object and timer, as a fresh start of the player does.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in s_objects)
-			{
-				go.m_destroyed = true;
-				foreach (Component c in go.m_components)
-					c.m_destroyed = true;
-			}
+			foreach (GameObject go in s_objects.ToArray())
+				if (!go.m_destroyed && go.transform.parent == null)
+					DestroyNow(go);
 			s_objects.Clear();
 			s_live.Clear();
 			s_toStart.Clear();
@@ -274,7 +271,7 @@ namespace UnityEngine
 				}
 				if (current is AsyncOperation op && op.isDone)
 					continue;
-				co.m_wait = current;
+				co.m_wait = current is YieldInstruction ? current : null;
 				co.m_yieldFrame = Time.frameCount;
 				if (current is WaitForSeconds w)
 					co.m_resumeTime = Time.time + w.m_seconds;

@@ -1,0 +1,130 @@
+using System;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The endless run in the "GameLaunch" scene, played through the host's session and frame loop.</summary>
+	public class EndlessRunTests
+	{
+		readonly GameSession session = new GameSession(null);
+		GameManager1 gm;
+
+		public EndlessRunTests()
+		{
+			TestEnv.Fresh();
+			session.Boot();
+			Assert.True(session.WaitUntil(() => (gm = GameManager1.Instance) != null && gm.PanelPool.childCount > 0
+				&& gm.movement.GetComponent<Movemanager>().moveable, 60f));
+		}
+
+		static int Shown(UnityEngine.UI.Text text)
+		{
+			return int.Parse(text.text);
+		}
+
+		/// <summary>Swipes the ball over the next platform (or its rim, beside a nail) until the ball is there.</summary>
+		void Steer()
+		{
+			Transform panel = gm.PanelPool.Find(gm.JumpID.ToString());
+			Transform parent = GameObject.Find("PlayerParent").transform;
+			bool nail = gm.PanelTypeList[gm.JumpID] == GameManager1.PanelType.obstacle;
+			float error = panel.position.x + (nail ? 1f : 0f) - parent.position.x;
+			if (Math.Abs(error) > (nail ? 0.1f : 0.25f))
+				session.Swipe(error / 0.018f);
+			else
+				session.Frame();
+		}
+
+		[Fact]
+		public void SteeringOntoEachPlatformScoresCollectsDiamondsAndChainsTheNextSong()
+		{
+			int diamonds = Shown(gm.DiamondText);
+			int firstSong = gm.PanelTypeList.Count;
+			Assert.Single(AudioManager.Instance.MusicList);
+			session.Touch();
+			Assert.True(gm.IsStart);
+			Assert.True(session.WaitUntil(() =>
+			{
+				Steer();
+				return gm.IsFail || gm.JumpID > firstSong + 1;
+			}, 150f));
+
+			Assert.False(gm.IsFail);
+			Assert.True(Shown(gm.ScoreText) >= gm.JumpID);
+			Assert.True(Shown(gm.DiamondText) > diamonds);
+			// The song change extended the tables with a second song, and the ball went on onto its platforms.
+			Assert.Equal(2, AudioManager.Instance.MusicList.Count);
+			Assert.True(gm.PanelTypeList.Count > firstSong);
+			Assert.Equal(GameManager1.PanelType.Final, gm.PanelTypeList[firstSong - 1]);
+			Assert.Contains(" 2.", gm.MusicNameText.GetComponent<UnityEngine.UI.Text>().text);
+			Assert.True(gm.SongSlider.value < 0.5f);
+			Assert.Empty(EngineLoop.Exceptions);
+		}
+
+		[Fact]
+		public void SteeringOffThePlatformFailsAndKeepsTheBestScore()
+		{
+			session.Touch();
+			session.Swipe(400f);
+			Assert.True(session.WaitUntil(() => gm.IsFail, 5f));
+			session.Wait(1f);
+
+			Assert.Equal(0, gm.JumpID);
+			Assert.True(gm.BallTransform.transform.position.y < -5f);
+			Assert.Equal(0, PlayerPrefs.GetInt("HighestScore", -1));
+			GameFail fail = gm.FailPanel.GetComponent<GameFail>();
+			Assert.True(fail.ScorePanel.activeInHierarchy);
+			Assert.Equal("0", fail.TempNumbertext.text);
+			Assert.Empty(EngineLoop.Exceptions);
+		}
+
+		[Fact]
+		public void WhitePointsAndObstaclesFollowTheComboRules()
+		{
+			ListenerManager.onWhitePoint.Invoke(SuccessType.SUCCESS);
+			ListenerManager.onWhitePoint.Invoke(SuccessType.SUCCESS);
+			Assert.Equal(3, gm.TempScore);
+			Assert.Equal(5, gm.TempHighScore);
+			ListenerManager.onWhitePoint.Invoke(SuccessType.FAIL);
+			ListenerManager.onWhitePoint.Invoke(SuccessType.IDLE);
+			Assert.Equal(1, gm.TempScore);
+			Assert.Equal(7, gm.TempHighScore);
+			ListenerManager.onObstacle.Invoke(true);
+			Assert.Equal(9, gm.TempHighScore);
+			Assert.False(gm.IsFail);
+			ListenerManager.onObstacle.Invoke(false);
+			session.Frame();
+			Assert.True(gm.IsFail);
+			Assert.Equal(9, PlayerPrefs.GetInt("HighestScore"));
+			Assert.Equal("9", gm.FailPanel.GetComponent<GameFail>().BestNumbertext.text);
+			Assert.Empty(EngineLoop.Exceptions);
+		}
+
+		[Fact]
+		public void PanelLayoutKeepsTheOpeningEasyAndEndsTheSongOnAFinalPlatform()
+		{
+			for (int run = 0; run < 20; run++)
+			{
+				gm.InitPanelTypeList(120);
+				var types = gm.PanelTypeList;
+				Assert.Equal(GameManager1.PanelType.Easteregg, types[19]);
+				Assert.Equal(GameManager1.PanelType.Final, types[119]);
+				int lastEgg = 19;
+				for (int i = 0; i < 119; i++)
+				{
+					Assert.False(i < 40 && types[i] == GameManager1.PanelType.obstacle, "nail before 40 at " + i);
+					Assert.False(i < 20 && types[i] == GameManager1.PanelType.diamond, "diamond before 20 at " + i);
+					Assert.False(i > 0 && types[i] == GameManager1.PanelType.obstacle && types[i - 1] == GameManager1.PanelType.obstacle);
+					if (types[i] == GameManager1.PanelType.Easteregg && i > 19)
+					{
+						Assert.InRange(i - lastEgg, 20, 24);
+						lastEgg = i;
+					}
+				}
+			}
+			Assert.Empty(EngineLoop.Exceptions);
+		}
+	}
+}
