@@ -157,7 +157,7 @@ public class DataManager : Singleton<DataManager>
         Load();
         m_SongsList.Clear();
         m_SortSongsDic.Clear();
-        m_SongsList.Add(new TopData());
+        m_SongsList.Add(new TopData { name = string.Empty });
         bool first = true;
         int group = 0;
         foreach (SongStoreData song in m_SongsDic.Values)

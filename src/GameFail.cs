@@ -336,7 +336,7 @@ public class GameFail : Singleton<GameFail> {
 	/// <summary>
 	/// Resets every panel to its saved start position and fills in the scores. It then picks the
 	/// continue type, an ad if one is available and diamonds otherwise, and GameContinue later acts
-	/// on that choice.
+	/// on that choice. The 5 s countdown to the restart starts.
 	/// </summary>
 	public void ShowRestartUI(int BestNumber, int TempNumber, bool hasAD,bool hasDiamond){
 
@@ -431,8 +431,7 @@ public class GameFail : Singleton<GameFail> {
 
 			}
 		}
-
-
+		StartCountDown ();
 	}
 
 	/// <summary>

@@ -226,7 +226,81 @@ public partial class GameManager1 : Singleton<GameManager1>
         DeSubscribe();
     }
 
-    public void GameContinue() { }
-    void InAdFinishCallback() { }
-    public void GetSongs() { }
+    /// <summary>
+    /// The continue of a failed run, by a rewarded video watched to its end or by revive_hc diamonds (a video not
+    /// watched gives the run up). The revive counts against revive_count; the failed platform and the
+    /// SpwanPlatformNumber after it are laid in the middle lane at its height without nails, with sky diamonds over
+    /// them (CreatRestartSkyReward), and the ball waits above the failed platform: the next touch drops it on and
+    /// the hops go on.
+    /// </summary>
+    public void GameContinue()
+    {
+        if (continueType == ContinueType.AD)
+        {
+            Singleton<MopubADManager>.Instance.ShowRewardedVideo(watched =>
+            {
+                if (watched)
+                    Revive();
+                else if (GamePlayMode == GameMode.Endless)
+                    FailPanel.GetComponent<GameFail>().GameRestart();
+                else
+                    FailPanel.GetComponent<GameFail>().SingleGameHasSpawnRestart(PlayerPrefs.GetInt(SingleSongName + "_Score"), TempHighScore);
+            });
+            return;
+        }
+        diamond = PlayerPrefs.GetInt("Diamond") - SpwanCost;
+        PlayerPrefs.SetInt("Diamond", diamond);
+        DiamondText.text = diamond.ToString();
+        Revive();
+
+        void Revive()
+        {
+            SingleSpawnCount++;
+            HasSpawn = true;
+            Transform failed = Panel(JumpID);
+            for (int id = JumpID; id <= JumpID + SpwanPlatformNumber && Panel(id) != null; id++)
+            {
+                Panel(id).DOKill();
+                Panel(id).position = new Vector3(0f, failed.position.y, Panel(id).position.z);
+                Disappear(id, PanelType.obstacle);
+                if (PanelTypeList[id] == PanelType.obstacle)
+                    PanelTypeList[id] = PanelType.normal;
+            }
+            CreatRestartSkyReward();
+            Movemanager mm = movement.GetComponent<Movemanager>();
+            mm.playerParent.position = mm.Lastposition.position = Vector3.zero;
+            mm.guimove.Display();
+            mm.RestartMove();
+            FailPanel.GetComponent<GameFail>().DisapparedAllUI();
+            IsFail = false;
+            IsStart = false;
+            Transform ball = BallTransform.transform;
+            ball.DOKill();
+            ball.position = new Vector3(ball.position.x, failed.position.y + 2.5f, failed.position.z);
+            playerShadow.position = new Vector3(0f, failed.position.y + 0.45f, failed.position.z);
+            ball.DOMoveY(failed.position.y, 0.3f).SetEase(easedown).OnComplete(CheckPanel);
+            ball.DOPause();
+        }
+    }
+    /// <summary>What follows the interstitial shown by GameRestart (or follows at once without one): the mode starts over.</summary>
+    void InAdFinishCallback()
+    {
+        if (GamePlayMode == GameMode.Endless)
+            EndlessModeFailReStart();
+        else
+            SingleModeReStart(SingleSongName);
+    }
+    /// <summary>
+    /// After the experience of a run is saved without a level-up: the endless song pools are built again from the
+    /// owned songs, and the after-run chain goes on as the level-up panel's close does with nothing pending (endless:
+    /// the restart; single: the treasure boxes).
+    /// </summary>
+    public void GetSongs()
+    {
+        Singleton<AudioManager>.Instance.InitData();
+        if (GamePlayMode == GameMode.Endless)
+            Singleton<UIUnlockMusicPanel>.Instance.BtnClick();
+        else
+            Singleton<UIUnlockMusicPanel>.Instance.JumptoNewBall();
+    }
 }

@@ -117,21 +117,21 @@ public class PlayerManager: Singleton<PlayerManager>
                 // Scans up from the current level for the first level whose cumulative total
                 // exceeds the experience, then settles one below it. Example with more than five
                 // levels: thresholds L3=300, L4=600, L5=1000 and 650 experience from level 2 stop
-                // at i=5, giving level 4, maxexp = L4's nextExp and offsetexp = 650 - 600 = 50. An
-                // index equal to the count ends the scan at the top level and leaves maxexp and
+                // at i=5, giving level 4, maxexp = L4's nextExp and offsetexp = 650 - 600 = 50.
+                // Experience past the top level's total ends the scan there and leaves maxexp and
                 // offsetexp at 0.
                 for (int i = PlayerLevel; i <= Singleton<DataManager>.Instance.PlayerInfoList.PlayerInfoDict.Count; i++)
                 {
-                    if(i== Singleton<DataManager>.Instance.PlayerInfoList.PlayerInfoDict.Count)
-                    {
-                        PlayerLevel = i;
-                        break;
-                    }
                     if (Singleton<DataManager>.Instance.PlayerInfoList.PlayerInfoDict[i].totalExp > PlayerExp)  //遍历每个玩家等级总经验，如果超过玩家当前经验
                     {
                         PlayerLevel = i-1;  //玩家等级归算
                         maxexp= Singleton<DataManager>.Instance.PlayerInfoList.PlayerInfoDict[i - 1].nextExp;
                         offsetexp= PlayerExp - Singleton<DataManager>.Instance.PlayerInfoList.PlayerInfoDict[i - 1].totalExp;
+                        break;
+                    }
+                    if(i== Singleton<DataManager>.Instance.PlayerInfoList.PlayerInfoDict.Count)
+                    {
+                        PlayerLevel = i;
                         break;
                     }
                 }

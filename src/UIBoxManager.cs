@@ -116,7 +116,7 @@ public class UIBoxManager : Singleton<UIBoxManager> {
         }
     }
     /// <summary>
-    /// Puts every reward element back into its hidden start state with zero-duration tweens. Both
+    /// Puts every reward element and the skip button back into their hidden start state. Both
     /// texts start at 1.3x scale and fully transparent, and the chest button is shrunk to zero so
     /// DisplayBOX can grow it in.
     /// </summary>
@@ -143,6 +143,7 @@ public class UIBoxManager : Singleton<UIBoxManager> {
         Button.GetComponent<UI.ThreeDimensional.UIObject3DImage>().color = new Color(1, 1,1, 1);
         Bling.DOFloat(0, "_alp", 0);
         HongdianPanel.transform.DOScale(1, 0);
+        SpeedUpButton.SetActive(false);
     }
     /// <summary>
     /// With both rewards, the texts take separate side slots; with only one, that text is centred.
@@ -207,11 +208,12 @@ public class UIBoxManager : Singleton<UIBoxManager> {
     {
         Button.GetComponent<UI.ThreeDimensional.UIObject3DImage>().DOFade(0, 0.5f).SetDelay(0.5f);
         HongdianPanel.transform.DOScale(0,0.5f).SetDelay(0.1f);
-        SpeedUpButton.SetActive(true);
         ResetNewPosition();
         // The true argument makes the delay ignore Time.timeScale, so the reveal keeps running
         // while the game is paused.
         DOVirtual.DelayedCall(0.2f, delegate () {
+            // The skip shows once this reveal has begun, so it cannot start a second one.
+            SpeedUpButton.SetActive(true);
             if (Singleton<DataManager>.Instance.SingleBoxhc > 0)
             {
                 DiamondImage.transform.DOScale(new Vector3(2.5f, 2.5f, 2.5f), 0.15f).SetEase(Ease.OutCubic);

@@ -196,10 +196,7 @@ public class UILevelUpPanel : Singleton<UILevelUpPanel> {
         LevelUPEndpanel.GetComponent<Image>().raycastTarget = true;
         LevelUPStartpanel.SetActive(true);
         LevelUPStartpanel.transform.DOScale(Vector3.one, 0.5f).SetEase(Ease.OutBack).OnComplete(delegate {
-            // The new total is the number currently shown plus Diamondcount, e.g. "120" and 30
-            // give 150. int.Parse requires the label to hold a plain integer.
-            int diamondvalue = int.Parse(Singleton<UICanvas>.Instance.DiamondText.text) + Singleton<PlayerManager>.Instance.Diamondcount;
-            Singleton<UICanvas>.Instance.OnDiamondChange(diamondvalue);
+            Singleton<UICanvas>.Instance.OnDiamondChange(Singleton<PlayerManager>.Instance.Diamondcount);
         });
     }
 

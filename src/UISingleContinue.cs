@@ -170,33 +170,33 @@ public class UISingleContinue : Singleton<UISingleContinue>
 			DiamondText.text = EvroLio.Localization.Get("IDS_MESSAGE_HC_NOT_ENOUGH");
 		}
 		NotLimitPanel.SetActive(true);
-		// Stage 0-2 shows one to three stars, 3-5 one to three crowns; any other value swaps in
-		// the limit panel instead.
-		if (Stage == 0)
+		// Stage 1-3 shows one to three stars, 4-6 one to three crowns (GameManager1.ThisStage);
+		// any other value swaps in the limit panel instead.
+		if (Stage == 1)
 		{
 			Star1.SetActive(true);
-		}
-		else if (Stage == 1)
-		{
-			Star1.SetActive(true);
-			Star2.SetActive(true);
 		}
 		else if (Stage == 2)
 		{
 			Star1.SetActive(true);
 			Star2.SetActive(true);
-			Star3.SetActive(true);
 		}
 		else if (Stage == 3)
 		{
-			Crown1.SetActive(true);
+			Star1.SetActive(true);
+			Star2.SetActive(true);
+			Star3.SetActive(true);
 		}
 		else if (Stage == 4)
 		{
 			Crown1.SetActive(true);
-			Crown2.SetActive(true);
 		}
 		else if (Stage == 5)
+		{
+			Crown1.SetActive(true);
+			Crown2.SetActive(true);
+		}
+		else if (Stage == 6)
 		{
 			Crown1.SetActive(true);
 			Crown2.SetActive(true);

@@ -73,6 +73,7 @@ namespace Host
 			Btn("Back", Node("Panel", ui.BackMainPanel.transform, 100f, 1700f).transform, gm, "EndlessModeReStart");
 
 			BuildTabPanels(ui, gm);
+			BuildSongTabs(ui);
 			BuildPopups(ui, gm, game);
 			Fill(ui, ui.IOS_Buttons.transform);
 		}
@@ -235,6 +236,8 @@ namespace Host
 			cont.DiamondButton = Btn("Diamond", bg, cont, "DiamondContinue");
 			cont.DiamondText = Label("Text", cont.DiamondButton.transform);
 			cont.DiamondCostText = Label("Cost", cont.DiamondButton.transform);
+			cont.LimitPanel = Img("LimitPanel", bg).gameObject;
+			cont.LimitText = Label("Text", cont.LimitPanel.transform);
 			Fill(cont, bg);
 
 			PromptPanel prompt = Add<PromptPanel>("Prompt", game);

@@ -114,17 +114,16 @@ namespace Game.Tests
 			probe.Start();
 			int closed = ((IPEndPoint)probe.LocalEndpoint).Port;
 			probe.Stop();
-			string op = Path.Combine(Application.dataPath, "StreamingAssets", "op.json");
-			string shipped = File.ReadAllText(op);
-			File.WriteAllText(op, "{\"Url\":\"http://127.0.0.1:" + closed + "/MusicBall\"}");
-			try
+			string copy = Path.Combine(Application.persistentDataPath, "Assets");
+			foreach (string file in Directory.GetFiles(Application.dataPath, "*", SearchOption.AllDirectories))
 			{
-				BootToGame();
+				string target = Path.Combine(copy, Path.GetRelativePath(Application.dataPath, file));
+				Directory.CreateDirectory(Path.GetDirectoryName(target));
+				File.Copy(file, target);
 			}
-			finally
-			{
-				File.WriteAllText(op, shipped);
-			}
+			File.WriteAllText(Path.Combine(copy, "StreamingAssets", "op.json"), "{\"Url\":\"http://127.0.0.1:" + closed + "/MusicBall\"}");
+			Application.dataPath = copy;
+			BootToGame();
 			Assert.Equal(20, Preboot.Instance.GlobalConfigDict["revive_hc"].intValue);
 			Assert.Equal(20, GameManager1.Instance.SpwanCost);
 			Assert.Equal(string.Empty, PlayerPrefs.GetString("NewJsonName"));

@@ -13,6 +13,7 @@ namespace Game.Tests
 			DG.Tweening.DOTween.KillAll();
 			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 			Application.quitRequested = false;
+			Application.dataPath = null;
 		}
 	}
 }

@@ -77,7 +77,14 @@ namespace UnityEngine
 			}
 		}
 
-		public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Assets"); } }
+		static string s_dataPath;
+
+		/// <summary>The build's Assets folder beside the program; a test may point it at a copy (null goes back).</summary>
+		public static string dataPath
+		{
+			get { return s_dataPath ?? Path.Combine(AppContext.BaseDirectory, "Assets"); }
+			set { s_dataPath = value; }
+		}
 
 		public static string streamingAssetsPath { get { return "jar:file://" + dataPath + "!/assets"; } }
 
