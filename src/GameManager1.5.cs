@@ -295,6 +295,10 @@ public partial class GameManager1 : Singleton<GameManager1>
 		// loaded above.
 		SetNoteTime(MaxID);
 		InitPanelTypeList(MaxID);
+		// The ball goes back to the start with the follower it rides on (ReSatrt moved only the swipe target).
+		movement.GetComponent<Movemanager>().Lastposition.position = Vector3.zero;
+		BallTransform.transform.position = Vector3.zero;
+		StartPanelInit(RandomnotePoesDic[0]);
 		PrePanelInit();
 		SoccerFirstTween();
 		SetHighScore();

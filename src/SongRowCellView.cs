@@ -291,9 +291,7 @@ public class SongRowCellView : BaseCellView
         if (IshaveSong)
         {
             int childs = BMPanel.transform.childCount;
-            // Hides every child except the last, so the last child of BMPanel is never turned off
-            // here.
-            for (int i = 0; i < childs - 1; i++)
+            for (int i = 0; i < childs; i++)
             {
                 BMPanel.transform.GetChild(i).gameObject.SetActive(false);
             }
@@ -323,7 +321,7 @@ public class SongRowCellView : BaseCellView
         else
         {
             int childs = BMPanel.transform.childCount;
-            for (int i = 0; i < childs - 1; i++)
+            for (int i = 0; i < childs; i++)
             {
                 BMPanel.transform.GetChild(i).gameObject.SetActive(false);
             }

@@ -64,7 +64,8 @@ namespace Game.Tests
 			PlayerPrefs.SetInt("Diamond", 100);
 			string row = SongRow("Ode To Joy");
 			Assert.Equal("60", Text(row + "/LockPanel/BuyText"));
-			Assert.True(GameObject.Find(row + "/LockPanel/DiamondPerfab") != null);
+			Assert.NotNull(GameObject.Find(row + "/LockPanel/DiamondPerfab"));
+			Assert.NotNull(GameObject.Find(row + "/BMPanel/BMerfab_di_Disable"));
 			TapRow("Ode To Joy");
 
 			Assert.True(Owned("Ode To Joy"));
@@ -72,6 +73,7 @@ namespace Game.Tests
 			Assert.Equal("40", UICanvas.Instance.DiamondText.text);
 			Assert.Null(GameObject.Find(row + "/LockPanel"));
 			Assert.Equal("Best 0", Text(row + "/UnLockPanel/songscore").Trim());
+			Assert.Equal(new[] { "di2" }, GameObject.Find(row + "/BMPanel").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name));
 			AssertPlays("Ode To Joy");
 		}
 
