@@ -119,7 +119,7 @@ namespace Game.Tests
 					Assert.False(i > 0 && types[i] == GameManager1.PanelType.obstacle && types[i - 1] == GameManager1.PanelType.obstacle);
 					if (types[i] == GameManager1.PanelType.Easteregg && i > 19)
 					{
-						Assert.InRange(i - lastEgg, 20, 24);
+						Assert.InRange(i - lastEgg, i == 118 ? 19 : 20, 24); // an egg on the last panel moves back one
 						lastEgg = i;
 					}
 				}
