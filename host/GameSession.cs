@@ -72,19 +72,23 @@ namespace Host
 			Wait(0.1f);
 		}
 
-		/// <summary>Presses the Button, or flips the Toggle, of the active GameObject at that path.</summary>
+		/// <summary>
+		/// Presses the Button, or flips the Toggle, of the active GameObject at that path. As on a screen, an active
+		/// raycast-target graphic drawn over its centre inside it (e.g. a lock overlay with its own button) takes the tap.
+		/// </summary>
 		public bool Tap(string path)
 		{
 			GameObject go = GameObject.Find(path);
-			if (go == null)
+			if (go == null || (go.GetComponent<Button>() == null && go.GetComponent<Toggle>() == null))
 				return false;
-			bool pressed;
-			if (go.GetComponent<Button>() != null)
-				pressed = go.GetComponent<Button>().Press();
-			else if (go.GetComponent<Toggle>() != null)
-				pressed = go.GetComponent<Toggle>().Press();
-			else
-				return false;
+			Graphic top = null;
+			foreach (Graphic g in go.GetComponentsInChildren<Graphic>())
+				if (g.isActiveAndEnabled && g.raycastTarget && g.rectTransform != null && g.rectTransform.rect.Contains(g.transform.InverseTransformPoint(go.transform.position)))
+					top = g;
+			Transform hit = top != null ? top.transform : go.transform;
+			while (hit != go.transform && hit.GetComponent<Button>() == null && hit.GetComponent<Toggle>() == null)
+				hit = hit.parent;
+			bool pressed = hit.GetComponent<Button>() != null ? hit.GetComponent<Button>().Press() : hit.GetComponent<Toggle>().Press();
 			Frame();
 			return pressed;
 		}

@@ -137,6 +137,7 @@ namespace Host
 		static EnhancedScroller List(string name, Transform parent)
 		{
 			EnhancedScroller list = Add<EnhancedScroller>(name, parent);
+			list.gameObject.AddComponent<CellNames>();
 			list.GetComponent<RectTransform>().sizeDelta = new Vector2(1080f, 1500f);
 			return list;
 		}
@@ -185,7 +186,9 @@ namespace Host
 			unlock.unlockpanel = Img("Panel", unlock.transform, 540f, -600f, false).transform;
 			unlock.unlockpanelend = Img("End", unlock.transform).gameObject;
 			unlock.PS = new[] { Node("PS", unlock.transform, 540f, 960f, false) };
-			unlock.closebutton = Btn("Close", unlock.unlockpanel, unlock, "CloseBtnClick");
+			// Bound at run time by UILevelUpPanel.ClosePlayLevelUP (a persistent binding would outlive its RemoveAllListeners).
+			unlock.closebutton = Add<Button>("Close", unlock.unlockpanel);
+			unlock.closebutton.gameObject.AddComponent<Image>();
 			EndlessScrollerController won = ui.EndlessScroller = unlock.unlockpanel.gameObject.AddComponent<EndlessScrollerController>();
 			won.gamemanager = gm;
 			won.scroller = List("Songs", unlock.unlockpanel);
@@ -193,13 +196,13 @@ namespace Host
 
 			UIBoxManager box = Add<UIBoxManager>("Box", game);
 			box.BG = Img("BG", box.transform, 540f, 960f, false).gameObject;
-			box.Button = Add<UIObject3DImage>("Chest", box.transform).gameObject;
+			box.Button = Add<UIObject3DImage>("Chest", box.BG.transform).gameObject;
 			box.ButtonReal = Btn("Open", box.Button.transform, box, "OnBoxClick");
 			box.NumberText = Label("Count", box.Button.transform);
 			box.SpeedUpButton = Btn("Skip", box.transform, box, "OnClickSpeedUp").gameObject;
 			box.SpeedUpButton.SetActive(false);
 			box.Bling = new Material((Shader)null);
-			Fill(box);
+			Fill(box, box.BG.transform);
 			new GameObject("chest_open_model").AddComponent<BoxAnimation>();
 
 			UnlockBall unlockBall = Add<UnlockBall>("UnlockBall", game);

@@ -9,7 +9,7 @@ namespace Host
 {
 	public static partial class Scenes
 	{
-		static readonly string[] s_LockParts = { "BuyText", "SongTypeText", "DiamondPerfab", "PlayPerfab", "ADPerfab", "shardsPerfab", "levelPerfab" };
+		static readonly string[] s_LockParts = { "BuyText", "SongNameMiddleText", "SongTypeText", "DiamondPerfab", "PlayPerfab", "ADPerfab", "shardsPerfab", "levelPerfab" };
 		static readonly string[] s_UnlockParts = { "songscore", "songstage", "StarGroup", "CrownGroup" };
 
 		static void BuildSongTabs(UICanvas ui)
@@ -22,8 +22,6 @@ namespace Host
 			GroupParts(ui.scroller.Parameters.itemPrefab.GetComponent<SongRowCellView>());
 			// Store items start expanded (ClientItemViewsHolder: expanded, rows 240 when collapsed, twice that open).
 			ui.scroller.Parameters.itemPrefab.sizeDelta = new Vector2(1080f, 480f);
-			ui.SongScroller.scroller.gameObject.AddComponent<CellNames>();
-			ui.MyScroller.scroller.gameObject.AddComponent<CellNames>();
 			ui.scroller.gameObject.AddComponent<CellNames>();
 		}
 

@@ -78,14 +78,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TooFewDiamondsOnlyShowThePrompt()
+		public void TooFewDiamondsShardsOrLevelsOnlyShowAPrompt()
 		{
 			PlayerPrefs.SetInt("Diamond", 59);
-			TapRow("Ode To Joy");
-
-			Assert.False(Owned("Ode To Joy"));
+			PlayerPrefs.SetInt("Shards", 9);
+			string[] refusals = { "Ode To Joy", "Not enough diamonds!", "Happy Birthday", "No Shards!", "Fur Elise", "Reach level 3 to play this song" };
+			for (int i = 0; i < refusals.Length; i += 2)
+			{
+				TapRow(refusals[i]);
+				Assert.False(Owned(refusals[i]));
+				Assert.Equal(refusals[i + 1], Text("Game/Prompt/Dim/Box/Message"));
+			}
 			Assert.Equal(59, PlayerPrefs.GetInt("Diamond"));
-			Assert.Equal("Not enough diamonds!", Text("Game/Prompt/Dim/Box/Message"));
+			Assert.Equal(9, PlayerPrefs.GetInt("Shards"));
+			Assert.Equal(GameManager1.GameMode.Endless, GameManager1.Instance.GamePlayMode);
 			Assert.Empty(EngineLoop.Exceptions);
 		}
 
@@ -93,6 +99,13 @@ namespace Game.Tests
 		public void AdsUnlockASongWhenTheirCountReachesItsTarget()
 		{
 			Assert.True(session.WaitUntil(() => MopubADManager.Instance.isShowRewardedVideo, 10f));
+			// As if no video had loaded: a prompt, and nothing counted.
+			MopubADManager.Instance.isShowRewardedVideo = false;
+			TapRow("Minuet");
+			Assert.Equal("No video available, try again later", Text("Game/Prompt/Dim/Box/Message"));
+			Assert.Equal(0, PlayerPrefs.GetInt("Minuet_ADcount"));
+			MopubADManager.Instance.isShowRewardedVideo = true;
+
 			for (int ad = 1; ad <= 2; ad++)
 			{
 				Assert.False(Owned("Minuet"));
@@ -102,13 +115,6 @@ namespace Game.Tests
 				Assert.True(session.WaitUntil(() => MopubADManager.Instance.isShowRewardedVideo, 10f));
 			}
 			Assert.True(Owned("Minuet"));
-
-			MopubADManager.Instance.isShowRewardedVideo = false;
-			PlayerPrefs.SetInt("Minuet", 0);
-			TapRow("Minuet");
-			Assert.Equal("No video available, try again later", Text("Game/Prompt/Dim/Box/Message"));
-			Assert.Equal(2, PlayerPrefs.GetInt("Minuet_ADcount"));
-			PlayerPrefs.SetInt("Minuet", 1);
 			AssertPlays("Minuet");
 		}
 
@@ -145,6 +151,9 @@ namespace Game.Tests
 			session.Frame();
 			Assert.Equal("Little Star", Text(Store + "2/SongNameText"));
 			Assert.Null(GameObject.Find(Store + "2/Button"));
+			Assert.Equal("2", Text(Store + "4/SongNameText"));
+			Assert.Equal(string.Empty, Text(Store + "4/LockPanel/BuyText"));
+			Assert.Null(GameObject.Find(Store + "4/LockPanel/SongTypeText"));
 
 			RectTransform item = (RectTransform)GameObject.Find(Store + "3").transform;
 			float expanded = item.rect.height;

@@ -71,6 +71,19 @@ namespace frame8.ScrollRectItemsAdapter.Buysong
         /// <param name="p"></param>
         public void UpdateViews(MyParams p)
         {
+            // Views are recycled across songs, headers and the top, so every marker, the buy button,
+            // the currency icons and the texts are reset first; each branch turns on what it needs.
+            var childSum = BMPanel.transform.childCount;
+            for (int i = 0; i < childSum; i++)
+            {
+                BMPanel.transform.GetChild(i).gameObject.SetActive(false);
+            }
+            BuyButton.SetActive(false);
+            DiamondPerfab.SetActive(false);
+            ADPerfab.SetActive(false);
+            shardsPerfab.SetActive(false);
+            SongTypeText.gameObject.SetActive(false);
+            BuyText.text = SongNameMiddleText.text = SongNameText.text = String.Empty;
             if (p.Data[ItemIndex] is SongRowData)
             {
                 var songRowData = p.Data[ItemIndex] as SongRowData;
@@ -78,13 +91,6 @@ namespace frame8.ScrollRectItemsAdapter.Buysong
                 // the key "IDS_RAIN_DAY".
                 var SongName = songRowData.SongName.ToUpper().Replace(" ", "_");
                 var Songname = EvroLio.Localization.Get("IDS_" + SongName);
-                var childSum = BMPanel.transform.childCount;
-                // All marker children are switched off first, so a recycled row never keeps the
-                // marker of the song it showed before.
-                for (int i = 0; i < childSum; i++)
-                {
-                    BMPanel.transform.GetChild(i).gameObject.SetActive(false);
-                }
                 if (songRowData.Bm == "di1")
                 {
                     BMerfab_di1.SetActive(true);
@@ -107,12 +113,6 @@ namespace frame8.ScrollRectItemsAdapter.Buysong
                     BMerfab_di4.SetActive(true);
                 }
 
-                // The buy button and all three currency icons are reset here, and each branch
-                // below turns on only what its buy type needs.
-                BuyButton.SetActive(false);
-                DiamondPerfab.SetActive(false);
-                ADPerfab.SetActive(false);
-                shardsPerfab.SetActive(false);
                 // Types 1, 2 and 3 are priced: they put the name in the middle text and clear the
                 // side text. Types 4 and 5 do the reverse and show a type label instead of a
                 // button.

@@ -1,0 +1,43 @@
+using System;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>Plays endless runs in the booted "GameLaunch" scene: boot, steer, fail.</summary>
+	public static class RunHelper
+	{
+		/// <summary>Boots the player and waits until the first run is laid out and takes touches.</summary>
+		public static GameManager1 Boot(GameSession session)
+		{
+			GameManager1 gm = null;
+			session.Boot();
+			Assert.True(session.WaitUntil(() => (gm = GameManager1.Instance) != null && gm.PanelPool.childCount > 0
+				&& gm.movement.GetComponent<Movemanager>().moveable, 60f));
+			return gm;
+		}
+
+		/// <summary>Swipes the ball over the next platform (or its rim, beside a nail), or runs a frame when it is there.</summary>
+		public static void Steer(GameSession session, GameManager1 gm)
+		{
+			Transform panel = gm.PanelPool.Find(gm.JumpID.ToString());
+			Transform parent = GameObject.Find("PlayerParent").transform;
+			bool nail = gm.PanelTypeList[gm.JumpID] == GameManager1.PanelType.obstacle;
+			float error = panel.position.x + (nail ? 1f : 0f) - parent.position.x;
+			if (Math.Abs(error) > (nail ? 0.1f : 0.25f))
+				session.Swipe(error / 0.018f);
+			else
+				session.Frame();
+		}
+
+		/// <summary>Starts the run and swipes the ball off the first platform: the fail panel shows.</summary>
+		public static void Fail(GameSession session, GameManager1 gm)
+		{
+			session.Touch();
+			session.Swipe(400f);
+			Assert.True(session.WaitUntil(() => gm.IsFail, 5f));
+			session.Wait(0.5f);
+		}
+	}
+}
