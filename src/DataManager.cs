@@ -262,7 +262,7 @@ public class DataManager : Singleton<DataManager>
     /// <summary>
     /// The art of a ball (its prefab or icon name from the ball table, or "3D" + icon name): a blank
     /// placeholder GameObject with a RectTransform, kept under an inactive holder so it stays out
-    /// of the scene. Unknown names give null.
+    /// of the scene; a 3D view carries its RotateUIObject3D. Unknown names give null.
     /// </summary>
     public Object LoadAsset_ballavatar(string assetName)
     {
@@ -292,6 +292,10 @@ public class DataManager : Singleton<DataManager>
         }
         art = new GameObject(assetName, typeof(RectTransform));
         art.transform.SetParent(m_BallArtHolder.transform, false);
+        if (assetName.StartsWith("3D"))
+        {
+            art.AddComponent<UI.ThreeDimensional.RotateUIObject3D>();
+        }
         m_BallArt[assetName] = art;
         return art;
     }

@@ -47,7 +47,9 @@ namespace Host
 			Label("Text", loading.progressSlider.transform);
 			Label("Text", Btn("Agree", agree.transform, agree, "AgreeBtnClick").transform, "IDS_BUTTON_AGREE");
 			Label("Text", Btn("Exit", agree.transform, agree, "ExitBtnClick").transform, "IDS_BUTTON_EXIT");
-			Fill(Add<UITips>("Tips", agree.transform, 540f, 400f));
+			UITips tips = Add<UITips>("Tips", agree.transform, 540f, 400f);
+			Fill(tips);
+			On(tips.gameObject.AddComponent<Button>(), tips, "SetTips");
 
 			// The tab bar: Play (closes the menus), Songs, My songs, Store, Balls.
 			ui.UIBottom = Img("Bottom", canvas, 540f, 100f, false).gameObject;
@@ -75,6 +77,7 @@ namespace Host
 			BuildTabPanels(ui, gm);
 			BuildSongTabs(ui);
 			BuildPopups(ui, gm, game);
+			BuildExtras(ui, gm, game);
 			Fill(ui, ui.IOS_Buttons.transform);
 		}
 
@@ -85,6 +88,7 @@ namespace Host
 			level.LevelPanelEnd.GetComponent<Image>().raycastTarget = false;
 			level.LevelPanelStart = Img("Detail", level.transform, 540f, -600f, false).gameObject;
 			Btn("Close", level.LevelPanelStart.transform, level, "CloseBtnClick");
+			LevelPanelParts(level, level.LevelPanelStart.transform);
 			Fill(level, level.LevelPanelStart.transform);
 		}
 
@@ -126,12 +130,8 @@ namespace Host
 			BallScrollView1 ballList = ui.ballScrollView1 = ui.UIBall.AddComponent<BallScrollView1>();
 			ballList.view = Node("Grid", ui.UIBall.transform).transform;
 			ballList.toggleGroup = ui.UIBall.AddComponent<ToggleGroup>();
-			BallCell ball = Node("Ball", null).AddComponent<BallCell>();
-			ball.toggle = ball.gameObject.AddComponent<Toggle>();
-			ball.toggle.onValueChanged.AddPersistentListener(ball, "OnToggle");
-			Fill(ball);
-			On(ball.button, ball, "OnLockButtonClick");
-			ballList.Ballcell = EngineLoop.MarkAsset(ball.gameObject);
+			ballList.view.gameObject.AddComponent<BallCellNames>();
+			ballList.Ballcell = BallCellPrefab();
 		}
 
 		static EnhancedScroller List(string name, Transform parent)
@@ -226,6 +226,7 @@ namespace Host
 			unlockBall.LevelunlockPanel = Img("NewBall", panel).gameObject;
 			Btn("Choose", unlockBall.LevelunlockPanel.transform, unlockBall, "chooseNewBall");
 			unlockBall.LevelLeaveButton = Btn("Leave", unlockBall.LevelunlockPanel.transform, unlockBall, "OnBackButtonClick");
+			UnlockBallParts(unlockBall, panel);
 			Fill(unlockBall, panel);
 			GameObject scenes = new GameObject("UIObject3D Scenes");
 			Node("Scene", scenes.transform, 0f, 0f, false);
