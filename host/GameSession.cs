@@ -72,6 +72,25 @@ namespace Host
 			Wait(0.1f);
 		}
 
+		/// <summary>Plays on for the given seconds as a player would: swipes put the ball over each next platform (beside a nail).</summary>
+		public void Steer(float seconds)
+		{
+			GameManager1 gm = GameManager1.Instance;
+			for (float t = 0f; t < seconds && gm != null && !gm.IsFail && !Application.quitRequested; t += FrameTime)
+			{
+				Transform panel = gm.PanelPool.Find(gm.JumpID.ToString());
+				bool nail = gm.PanelTypeList[gm.JumpID] == GameManager1.PanelType.obstacle;
+				float error = panel == null ? 0f : panel.position.x + (nail ? 1f : 0f) - GameObject.Find("PlayerParent").transform.position.x;
+				if (Math.Abs(error) > (nail ? 0.1f : 0.25f))
+				{
+					Swipe(error / 0.018f);
+					t += 0.1f - FrameTime;
+				}
+				else
+					Frame();
+			}
+		}
+
 		/// <summary>
 		/// Presses the Button, or flips the Toggle, of the active GameObject at that path. As on a screen, an active
 		/// raycast-target graphic drawn over its centre inside it (e.g. a lock overlay with its own button) takes the tap.
@@ -142,6 +161,9 @@ namespace Host
 				case "swipe":
 					Swipe(float.Parse(arg ?? "0", CultureInfo.InvariantCulture));
 					break;
+				case "steer":
+					Steer(float.Parse(arg ?? "1", CultureInfo.InvariantCulture));
+					break;
 				case "tap":
 					if (!Tap(arg ?? string.Empty))
 						_out.WriteLine("  nothing to tap at " + arg);
@@ -156,7 +178,7 @@ namespace Host
 				case "quit":
 					return false;
 				default:
-					_out.WriteLine("  commands: wait <seconds>, touch, swipe <dx>, tap <path>, show [path], prefs, quit");
+					_out.WriteLine("  commands: wait <seconds>, touch, swipe <dx>, steer <seconds>, tap <path>, show [path], prefs, quit");
 					return true;
 			}
 			Show(null, true);

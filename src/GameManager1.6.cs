@@ -101,7 +101,8 @@ public partial class GameManager1 : Singleton<GameManager1>
             .OnUpdate(() =>
             {
                 playerShadow.position = new Vector3(BallTransform.transform.position.x, NextY + 0.45f, BallTransform.transform.position.z);
-                if (SkyRewardPool.childCount > 0)
+                // Sky awards hang along the arc: they are looked for only high above both platforms and what lies on them.
+                if (SkyRewardPool.childCount > 0 && BallTransform.transform.position.y > Mathf.Max(panel.position.y, NextY) + 1f)
                 {
                     ListenerManager.onskyAward.Invoke();
                 }
