@@ -44,11 +44,12 @@ namespace Game.Tests
 			RunHelper.Fail(session, gm);
 			GameFail fail = gm.FailPanel.GetComponent<GameFail>();
 			Assert.True(fail.Diamondimage.activeSelf);
-			Assert.Equal("20", fail.Diamondtext.GetComponent<Text>().text);
+			int cost = Preboot.Instance.GlobalConfigDict["revive_hc"].intValue;
+			Assert.Equal(cost.ToString(), fail.Diamondtext.GetComponent<Text>().text);
 
 			Assert.True(session.Tap("Game/Fail/Spawn/Continue"));
-			Assert.Equal(30, PlayerPrefs.GetInt("Diamond"));
-			Assert.Equal("30", gm.DiamondText.text);
+			Assert.Equal(50 - cost, PlayerPrefs.GetInt("Diamond"));
+			Assert.Equal((50 - cost).ToString(), gm.DiamondText.text);
 			Assert.False(gm.IsFail);
 			Assert.False(fail.SpawnPanel.activeSelf);
 			GoesOn(gm);

@@ -111,7 +111,7 @@ namespace Game.Tests
 			Assert.True(PlayTo(data.boxPlatform[0].StartID - 2));
 			Fall();
 			Assert.True(session.Tap("Game/Continue/BG/Diamond"));
-			Assert.Equal(10, PlayerPrefs.GetInt("Diamond"));
+			Assert.Equal(30 - Preboot.Instance.GlobalConfigDict["revive_hc"].intValue, PlayerPrefs.GetInt("Diamond"));
 			Assert.False(gm.IsFail);
 			Assert.True(PlayTo(data.boxPlatform[0].EndID));
 			Assert.Equal(1, gm.TreasureCount);
