@@ -14,27 +14,12 @@ namespace Game.Tests
 		public EndlessRunTests()
 		{
 			TestEnv.Fresh();
-			session.Boot();
-			Assert.True(session.WaitUntil(() => (gm = GameManager1.Instance) != null && gm.PanelPool.childCount > 0
-				&& gm.movement.GetComponent<Movemanager>().moveable, 60f));
+			gm = RunHelper.Boot(session);
 		}
 
 		static int Shown(UnityEngine.UI.Text text)
 		{
 			return int.Parse(text.text);
-		}
-
-		/// <summary>Swipes the ball over the next platform (or its rim, beside a nail) until the ball is there.</summary>
-		void Steer()
-		{
-			Transform panel = gm.PanelPool.Find(gm.JumpID.ToString());
-			Transform parent = GameObject.Find("PlayerParent").transform;
-			bool nail = gm.PanelTypeList[gm.JumpID] == GameManager1.PanelType.obstacle;
-			float error = panel.position.x + (nail ? 1f : 0f) - parent.position.x;
-			if (Math.Abs(error) > (nail ? 0.1f : 0.25f))
-				session.Swipe(error / 0.018f);
-			else
-				session.Frame();
 		}
 
 		[Fact]
@@ -47,7 +32,7 @@ namespace Game.Tests
 			Assert.True(gm.IsStart);
 			Assert.True(session.WaitUntil(() =>
 			{
-				Steer();
+				session.Steer(GameSession.FrameTime);
 				return gm.IsFail || gm.JumpID > firstSong + 1;
 			}, 150f));
 

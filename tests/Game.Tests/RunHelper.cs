@@ -1,4 +1,3 @@
-using System;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -21,14 +20,7 @@ namespace Game.Tests
 		/// <summary>Swipes the ball over the next platform (or its rim, beside a nail), or runs a frame when it is there.</summary>
 		public static void Steer(GameSession session, GameManager1 gm)
 		{
-			Transform panel = gm.PanelPool.Find(gm.JumpID.ToString());
-			Transform parent = GameObject.Find("PlayerParent").transform;
-			bool nail = gm.PanelTypeList[gm.JumpID] == GameManager1.PanelType.obstacle;
-			float error = panel.position.x + (nail ? 1f : 0f) - parent.position.x;
-			if (Math.Abs(error) > (nail ? 0.1f : 0.25f))
-				session.Swipe(error / 0.018f);
-			else
-				session.Frame();
+			session.Steer(GameSession.FrameTime);
 		}
 
 		/// <summary>Starts the run and swipes the ball off the first platform: the fail panel shows.</summary>

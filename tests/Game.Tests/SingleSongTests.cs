@@ -38,13 +38,7 @@ namespace Game.Tests
 			session.Touch();
 			return session.WaitUntil(() =>
 			{
-				Transform panel = gm.PanelPool.Find(gm.JumpID.ToString());
-				bool nail = gm.PanelTypeList[gm.JumpID] == GameManager1.PanelType.obstacle;
-				float error = panel.position.x + (nail ? 1f : 0f) - GameObject.Find("PlayerParent").transform.position.x;
-				if (Math.Abs(error) > (nail ? 0.1f : 0.25f))
-					session.Swipe(error / 0.018f);
-				else
-					session.Frame();
+				session.Steer(GameSession.FrameTime);
 				return gm.IsFail || gm.JumpID > jump;
 			}, 60f) && !gm.IsFail;
 		}
