@@ -91,6 +91,18 @@ namespace Host
 			}
 		}
 
+		/// <summary>Drags the list at that path by the given pixels (down the list when positive), as a finger would.</summary>
+		public bool Scroll(string path, float pixels)
+		{
+			GameObject go = GameObject.Find(path);
+			EnhancedUI.EnhancedScroller.EnhancedScroller list = go == null ? null : go.GetComponent<EnhancedUI.EnhancedScroller.EnhancedScroller>();
+			if (list == null)
+				return false;
+			list.ScrollPosition = Mathf.Clamp(list.ScrollPosition + pixels, 0f, list.ScrollSize);
+			Frame();
+			return true;
+		}
+
 		/// <summary>
 		/// Presses the Button, or flips the Toggle, of the active GameObject at that path. As on a screen, an active
 		/// raycast-target graphic drawn over its centre inside it (e.g. a lock overlay with its own button) takes the tap.
@@ -164,6 +176,11 @@ namespace Host
 				case "steer":
 					Steer(float.Parse(arg ?? "1", CultureInfo.InvariantCulture));
 					break;
+				case "scroll":
+					int cut = (arg ?? string.Empty).LastIndexOf(' ');
+					if (!Scroll(arg.Substring(0, Math.Max(cut, 0)), float.Parse(arg.Substring(cut + 1), CultureInfo.InvariantCulture)))
+						_out.WriteLine("  nothing to scroll at " + arg);
+					break;
 				case "tap":
 					if (!Tap(arg ?? string.Empty))
 						_out.WriteLine("  nothing to tap at " + arg);
@@ -178,7 +195,7 @@ namespace Host
 				case "quit":
 					return false;
 				default:
-					_out.WriteLine("  commands: wait <seconds>, touch, swipe <dx>, steer <seconds>, tap <path>, show [path], prefs, quit");
+					_out.WriteLine("  commands: wait <seconds>, touch, swipe <dx>, steer <seconds>, scroll <path> <pixels>, tap <path>, show [path], prefs, quit");
 					return true;
 			}
 			Show(null, true);
