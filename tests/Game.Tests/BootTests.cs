@@ -11,22 +11,14 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>The boot as the scripts chain it: Splash, PreBoot (global config), the loaded GameLaunch; and the consent panel.</summary>
-	public class BootTests : IDisposable
+	public class BootTests
 	{
 		const int ServerPort = 8765;
 		readonly GameSession session = new GameSession(null);
 
 		public BootTests()
 		{
-			Dispose();
 			TestEnv.Fresh();
-		}
-
-		/// <summary>Destroys what the player holds, so no static listener (EasyTouch, ListenerManager) outlives the test.</summary>
-		public void Dispose()
-		{
-			foreach (MonoBehaviour m in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
-				UnityEngine.Object.DestroyImmediate(m.gameObject);
 		}
 
 		static bool Listening(int port)

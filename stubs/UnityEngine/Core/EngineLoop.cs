@@ -190,7 +190,7 @@ namespace UnityEngine
 				Time.EndFixed();
 			}
 			Broadcast("Update");
-			Resume(w => w == null || w is WaitForSeconds);
+			Resume(w => w == null || w is WaitForSeconds || w is AsyncOperation);
 			RunInvokes();
 			Broadcast("LateUpdate");
 			Resume(w => w is WaitForEndOfFrame);
@@ -299,17 +299,12 @@ namespace UnityEngine
 			{
 				if (co.m_done || co.m_wait is Coroutine || !phase(co.m_wait))
 					continue;
-				if (co.m_wait is WaitForSeconds && Time.time < co.m_resumeTime || co.m_wait == null && co.m_yieldFrame == Time.frameCount)
+				if (co.m_wait is WaitForSeconds && Time.time < co.m_resumeTime || co.m_wait == null && co.m_yieldFrame == Time.frameCount
+					|| co.m_wait is AsyncOperation op && !op.isDone)
 					continue;
 				co.m_wait = null;
 				Step(co);
 			}
-			foreach (Coroutine co in s_coroutines.ToArray())
-				if (!co.m_done && co.m_wait is AsyncOperation op && op.isDone && phase(null))
-				{
-					co.m_wait = null;
-					Step(co);
-				}
 		}
 
 		internal static void StopCoroutine(Coroutine co)
