@@ -15,7 +15,7 @@ namespace UnityEngine
 		static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
 		static readonly List<(Object obj, float time)> s_destroy = new List<(Object, float)>();
 		static readonly List<Invocation> s_invokes = new List<Invocation>();
-		static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> s_methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static int s_buildDepth;
 		static float s_fixedAccumulator;
 
@@ -97,18 +97,19 @@ namespace UnityEngine
 			}
 		}
 
-		internal static MethodInfo FindMethod(Type type, string name)
+		/// <summary>The instance method of that name and parameter count, public or not, looked up through the base types.</summary>
+		internal static MethodInfo FindMethod(Type type, string name, int parameters = 0)
 		{
-			if (s_methods.TryGetValue((type, name), out MethodInfo found))
+			if (s_methods.TryGetValue((type, name, parameters), out MethodInfo found))
 				return found;
 			for (Type t = type; t != null && found == null; t = t.BaseType)
 				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (m.Name == name && m.GetParameters().Length == 0)
+					if (m.Name == name && m.GetParameters().Length == parameters)
 					{
 						found = m;
 						break;
 					}
-			s_methods[(type, name)] = found;
+			s_methods[(type, name, parameters)] = found;
 			return found;
 		}
 

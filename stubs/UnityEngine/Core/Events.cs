@@ -43,8 +43,8 @@ namespace UnityEngine.Events
 				if (!call.target)
 					continue;
 				object[] values = call.arguments.Length > 0 ? call.arguments : args;
-				MethodInfo m = Find(call.target.GetType(), call.method, values.Length);
-				if (m == null && (m = Find(call.target.GetType(), call.method, 0)) != null)
+				MethodInfo m = EngineLoop.FindMethod(call.target.GetType(), call.method, values.Length);
+				if (m == null && (m = EngineLoop.FindMethod(call.target.GetType(), call.method)) != null)
 					values = new object[0];
 				if (m == null)
 					throw new MissingMethodException(call.target.GetType().Name, call.method);
@@ -68,15 +68,6 @@ namespace UnityEngine.Events
 					EngineLoop.Report(e.InnerException);
 				}
 			}
-		}
-
-		static MethodInfo Find(Type type, string name, int parameters)
-		{
-			for (Type t = type; t != null; t = t.BaseType)
-				foreach (MethodInfo candidate in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (candidate.Name == name && candidate.GetParameters().Length == parameters)
-						return candidate;
-			return null;
 		}
 
 		internal UnityEventBase CloneRemapped(Dictionary<Object, Object> map)
