@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
 /// Keeps recycled copies of prefabs, inactive under the pool's own object, and hands them out again on Spawn.
+/// A recycled object's tweens end as it goes back, so its next use starts still.
 /// Every spawn raises changeColor with the spawned object.
 /// </summary>
 public class ObjectPool : MonoBehaviour
@@ -70,6 +72,7 @@ public class ObjectPool : MonoBehaviour
             pool._pooled[prefab] = new Stack<GameObject>();
         }
         pool._pooled[prefab].Push(obj);
+        obj.transform.DOKill();
         obj.SetActive(false);
         obj.transform.SetParent(pool.transform, false);
     }

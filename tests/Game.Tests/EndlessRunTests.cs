@@ -49,6 +49,36 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void PlatformsTakenAgainFromThePoolSlideOnlyWhenTheRuleMovesThem()
+		{
+			// Whether the rule moves a platform is read as it is laid out (a song change may rewrite the old song's tail types).
+			var moves = new System.Collections.Generic.Dictionary<int, bool>();
+			int sliding = 0;
+			session.Touch();
+			Assert.True(session.WaitUntil(() =>
+			{
+				session.Steer(GameSession.FrameTime);
+				foreach (Transform panel in gm.PanelPool)
+				{
+					int id = int.Parse(panel.name);
+					GameManager1.PanelType type = gm.PanelTypeList[id];
+					if (!moves.ContainsKey(id))
+						moves[id] = (type == GameManager1.PanelType.normal && id > 20 || type == GameManager1.PanelType.diamond && id > 100)
+							&& gm.BeatDictionary[id] == 1;
+					if (DG.Tweening.DOTween.IsTweening(panel))
+					{
+						sliding++;
+						Assert.True(moves[id], "platform " + id + " of type " + type + " slides");
+					}
+				}
+				return gm.IsFail || gm.JumpID > 160;
+			}, 300f));
+			Assert.False(gm.IsFail);
+			Assert.True(sliding > 0);
+			Assert.Empty(EngineLoop.Exceptions);
+		}
+
+		[Fact]
 		public void SteeringOffThePlatformFailsAndKeepsTheBestScore()
 		{
 			session.Touch();
