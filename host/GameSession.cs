@@ -96,6 +96,14 @@ namespace Host
 		{
 			GameObject go = GameObject.Find(path);
 			EnhancedUI.EnhancedScroller.EnhancedScroller list = go == null ? null : go.GetComponent<EnhancedUI.EnhancedScroller.EnhancedScroller>();
+			var store = go == null ? null : go.GetComponent<frame8.ScrollRectItemsAdapter.Buysong.ScrollerControllerNew>();
+			if (store != null)
+			{
+				// The adapter follows its content when a drag moves it, within the list's bounds.
+				store.Parameters.content.anchoredPosition += new Vector2(0f, pixels);
+				Frame();
+				return true;
+			}
 			if (list == null)
 				return false;
 			list.ScrollPosition = Mathf.Clamp(list.ScrollPosition + pixels, 0f, list.ScrollSize);
@@ -104,8 +112,9 @@ namespace Host
 		}
 
 		/// <summary>
-		/// Presses the Button, or flips the Toggle, of the active GameObject at that path. As on a screen, an active
-		/// raycast-target graphic drawn over its centre inside it (e.g. a lock overlay with its own button) takes the tap.
+		/// Presses the Button, or flips the Toggle, of the active GameObject at that path. As on a screen, the active
+		/// raycast-target graphic drawn last over its centre takes the tap: one inside it (e.g. a lock overlay with its own
+		/// button) passes it to its own button; one elsewhere (a panel drawn over it) takes it from the button.
 		/// </summary>
 		public bool Tap(string path)
 		{
@@ -113,10 +122,15 @@ namespace Host
 			if (go == null || (go.GetComponent<Button>() == null && go.GetComponent<Toggle>() == null))
 				return false;
 			Graphic top = null;
-			foreach (Graphic g in go.GetComponentsInChildren<Graphic>())
-				if (g.isActiveAndEnabled && g.raycastTarget && g.rectTransform != null && g.rectTransform.rect.Contains(g.transform.InverseTransformPoint(go.transform.position)))
-					top = g;
+			foreach (Transform root in UnityEngine.Object.FindObjectsOfType<Transform>())
+				if (root.parent == null)
+					foreach (Graphic g in root.GetComponentsInChildren<Graphic>())
+						if (g.isActiveAndEnabled && g.raycastTarget && g.rectTransform != null && g.rectTransform.rect.Contains(g.transform.InverseTransformPoint(go.transform.position)))
+							top = g;
 			Transform hit = top != null ? top.transform : go.transform;
+			for (Transform t = hit; t != go.transform; t = t.parent)
+				if (t == null)
+					return false;
 			while (hit != go.transform && hit.GetComponent<Button>() == null && hit.GetComponent<Toggle>() == null)
 				hit = hit.parent;
 			bool pressed = hit.GetComponent<Button>() != null ? hit.GetComponent<Button>().Press() : hit.GetComponent<Toggle>().Press();
@@ -129,12 +143,12 @@ namespace Host
 			return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 		}
 
-		/// <summary>The texts the screen shows now: path to text, for every active Text and TextMeshPro.</summary>
+		/// <summary>The texts the screen shows now: path to text, for every active Text and TextMeshPro that is not faded out.</summary>
 		public static Dictionary<string, string> Texts(string under = null)
 		{
 			var texts = new Dictionary<string, string>();
 			foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
-				Add(texts, t.transform, t.text, t.isActiveAndEnabled, under);
+				Add(texts, t.transform, t.text, t.isActiveAndEnabled && t.color.a > 0f, under);
 			foreach (TMPro.TextMeshPro t in UnityEngine.Object.FindObjectsOfType<TMPro.TextMeshPro>())
 				Add(texts, t.transform, t.text, t.isActiveAndEnabled && t.alpha > 0f, under);
 			return texts;
@@ -143,6 +157,8 @@ namespace Host
 		static void Add(Dictionary<string, string> texts, Transform t, string text, bool visible, string under)
 		{
 			string path = PathOf(t);
+			for (Transform p = t; p != null && visible; p = p.parent)
+				visible = p.GetComponent<CanvasGroup>() == null || p.GetComponent<CanvasGroup>().alpha > 0f;
 			if (visible && !string.IsNullOrEmpty(text) && (under == null || path.StartsWith(under, StringComparison.Ordinal)))
 				texts[path] = text.Trim();
 		}

@@ -40,10 +40,12 @@ namespace Host
 			return Add<Image>(name, parent, x, y, active);
 		}
 
-		/// <summary>A text; with a key, UILocalize (its serialized key set as the inspector sets it) fills it in Start.</summary>
+		/// <summary>A text (no raycast target: a label lets taps through to what it lies on); with a key, UILocalize (its
+		/// serialized key set as the inspector sets it) fills it in Start.</summary>
 		static Text Label(string name, Transform parent, string key = null)
 		{
 			Text t = Add<Text>(name, parent, parent.position.x, parent.position.y);
+			t.raycastTarget = false;
 			if (key != null)
 			{
 				UILocalize loc = t.gameObject.AddComponent<UILocalize>();
@@ -96,6 +98,8 @@ namespace Host
 					if (type == typeof(GameObject) || type == typeof(Button) || type == typeof(Toggle))
 						go.AddComponent<Image>();
 					f.SetValue(c, type == typeof(GameObject) ? go : typeof(Transform).IsAssignableFrom(type) ? (object)go.transform : go.AddComponent(type));
+					if (type != typeof(Button) && type != typeof(Toggle) && go.GetComponent<Graphic>() != null)
+						go.GetComponent<Graphic>().raycastTarget = false; // a plain part is drawn, not tapped
 				}
 		}
 	}

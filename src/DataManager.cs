@@ -12,8 +12,8 @@ using Util;
 
 public class DataManager : Singleton<DataManager>
 {
-    /// <summary>Store buy type of the songs every player owns from the start.</summary>
-    private const int DefaultSongBuyType = 4;
+    /// <summary>Store varString of the songs every player owns from the start.</summary>
+    private const string DefaultSongVarString = "default";
     private const int BoxHcMin = 5;
     private const int BoxHcMax = 10;
     private const int BoxPiecesMin = 1;
@@ -136,7 +136,7 @@ public class DataManager : Singleton<DataManager>
         {
             m_SongsDic.Add(song.songName, song);
             // The default songs are owned from the first launch on.
-            if (song.buyType == DefaultSongBuyType && PlayerPrefs.GetInt(song.songName) == 0)
+            if (song.varString == DefaultSongVarString && PlayerPrefs.GetInt(song.songName) == 0)
             {
                 PlayerPrefs.SetInt(song.songName, 1);
             }

@@ -3,13 +3,12 @@ using EnhancedUI.EnhancedScroller;
 using UnityEngine;
 
 /// <summary>
-/// Lists, in the unlock panel, the songs just won in endless mode (DataManager.EndlessGetList); tapping one plays it.
+/// Lists, in the unlock panel, the songs just won in endless mode (DataManager.EndlessGetList).
 /// </summary>
 public class EndlessScrollerController : MonoBehaviour, IEnhancedScrollerDelegate
 {
     public EnhancedScroller scroller;
     public EnhancedScrollerCellView cellViewPrefab;
-    public GameManager1 gamemanager;
     public float cellSize = 240f;
 
     private List<SongStoreData> _songs = new List<SongStoreData>();
@@ -35,12 +34,6 @@ public class EndlessScrollerController : MonoBehaviour, IEnhancedScrollerDelegat
     {
         MysongCellView cellView = scroller.GetCellView(cellViewPrefab) as MysongCellView;
         cellView.SetData(_songs[dataIndex], cellSize);
-        cellView.cellButtonClicked = CellButtonClicked;
         return cellView;
-    }
-
-    private void CellButtonClicked(string songname)
-    {
-        gamemanager.SingleModeReStart(songname);
     }
 }

@@ -291,7 +291,9 @@ public class SongRowCellView : BaseCellView
         if (IshaveSong)
         {
             int childs = BMPanel.transform.childCount;
-            for (int i = 0; i < childs; i++)
+            // Hides every child except the last, so the last child of BMPanel is never turned off
+            // here.
+            for (int i = 0; i < childs - 1; i++)
             {
                 BMPanel.transform.GetChild(i).gameObject.SetActive(false);
             }
@@ -321,7 +323,7 @@ public class SongRowCellView : BaseCellView
         else
         {
             int childs = BMPanel.transform.childCount;
-            for (int i = 0; i < childs; i++)
+            for (int i = 0; i < childs - 1; i++)
             {
                 BMPanel.transform.GetChild(i).gameObject.SetActive(false);
             }

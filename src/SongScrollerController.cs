@@ -152,19 +152,8 @@ public class SongScrollerController : MonoBehaviour, IEnhancedScrollerDelegate
 
             if (songdate.BuyType == 1)
             {
-                int mydiamond = PlayerPrefs.GetInt("Diamond");
-                if (songdate.VarInt <= mydiamond)
+                if (BuyWithDiamonds(songdate.SongName, songdate.VarInt))
                 {
-                    // The affordability check uses songdate.VarInt, but the amount deducted is
-                    // read from SongStoreDict by song name.
-                    mydiamond -= DataManager.Instance.SongStoreList.SongStoreDict[songdate.SongName].varInt;
-                    PlayerPrefs.SetInt("Diamond", mydiamond);
-                    UICanvas.Instance.DiamondText.text = mydiamond.ToString();
-
-                    Dictionary<string, object> value = new Dictionary<string, object>();
-                    value.Add("SongName", songdate.SongName + "_" + Umeng.Analytics.GetDeviceInfo());
-                    AnalyticsWrapper.Instance.LogEvent("_songBuy", value);
-                    AudioManager.Instance.BuyMusic(songdate.SongName);
                     // The button and the canvas raycasts stay disabled until the last bounce
                     // finishes, which blocks repeat purchases mid-animation.
                     cellobj.GetComponent<SongRowCellView>().Button.GetComponent<Button>().interactable = false;
@@ -190,36 +179,15 @@ public class SongScrollerController : MonoBehaviour, IEnhancedScrollerDelegate
                        });
 
                 }
-                else
-                {
-                    PromptPanel.Instance.ShowPromptingframe(Localization.Get("IDS_MESSAGE_BUG_HC_NOT_ENOUGH"));
-                }
             }
             else if (songdate.BuyType == 2)
             {
-                if (MopubADManager.Instance.isShowRewardedVideo)
-                {
-                    MopubADManager.Instance.showADtype = MopubADManager.ShowADType.BuySong;
-                    MopubADManager.Instance.ShowRewardedVideo(AdFinishCallback);
-                }
-                else
-                {
-                    // No rewarded video is ready, so it requests one for a later tap and tells the
-                    // player that none could be shown.
-                    MopubADManager.Instance.ReqeustRewardedVideo();
-                    PromptPanel.Instance.ShowPromptingframe(Localization.Get("IDS_MESSAGE_REWARDED_VIDEO_FAIL"));
-                }
+                ShowBuyVideo(AdFinishCallback);
             }
             else if (songdate.BuyType == 3)
             {
-                int myshards = PlayerPrefs.GetInt("Shards");
-                if (songdate.VarInt <= myshards)
+                if (BuyWithShards(songdate.SongName, songdate.VarInt))
                 {
-                    UICanvas.Instance.OnShardsChange(-songdate.VarInt);
-                    Dictionary<string, object> value = new Dictionary<string, object>();
-                    value.Add("SongName", songdate.SongName + "_" + Umeng.Analytics.GetDeviceInfo());
-                    AnalyticsWrapper.Instance.LogEvent("_songBuy", value);
-                    AudioManager.Instance.BuyMusic(songdate.SongName);
                     cellobj.GetComponent<SongRowCellView>().Button.GetComponent<Button>().interactable = false;
                     UICanvas.Instance.UICanvasGroup.blocksRaycasts = false;
 
@@ -238,10 +206,6 @@ public class SongScrollerController : MonoBehaviour, IEnhancedScrollerDelegate
                                         });
                                 });
                         });
-                }
-                else
-                {
-                    PromptPanel.Instance.ShowPromptingframe("No Shards!");
                 }
             }
             else if (songdate.BuyType == 4)
@@ -300,17 +264,8 @@ public class SongScrollerController : MonoBehaviour, IEnhancedScrollerDelegate
         if (isfinish)
         {
             Debug.Log("[ExpandCollapseOnClick]ADCallBack is Finish!");            
-            int index = PlayerPrefs.GetInt(_songdate.SongName + "_ADcount",0);
-            index += 1;
-            PlayerPrefs.SetInt(_songdate.SongName + "_ADcount", index);
-            // Uses == rather than >=, so the unlock fires only on the ad that brings the count to
-            // exactly VarInt.
-            if (index == _songdate.VarInt)
+            if (CountBuyVideo(_songdate.SongName, _songdate.VarInt))
             {
-                Dictionary<string, object> value = new Dictionary<string, object>();
-                value.Add("SongName", _songdate.SongName + "_" + Umeng.Analytics.GetDeviceInfo());
-                AnalyticsWrapper.Instance.LogEvent("_songBuy", value);
-                AudioManager.Instance.BuyMusic(_songdate.SongName);
                 ClickObj.GetComponent<SongRowCellView>().Button.GetComponent<Button>().interactable = false;
                 UICanvas.Instance.UICanvasGroup.blocksRaycasts = false;
 
@@ -332,10 +287,84 @@ public class SongScrollerController : MonoBehaviour, IEnhancedScrollerDelegate
             }
             else
             {
-                PlayerPrefs.SetInt(_songdate.SongName + "_ADcount", index);
                 // Below the target, the list reloads so the row can show the new ad count.
                 scroller.ReloadData(scroller.NormalizedScrollPosition);
             }
         }
+    }
+
+    // The purchase steps the song list and the store's rows share.
+
+    /// <summary>Buys the song for price diamonds when the player has them (true), else shows the not-enough prompt.</summary>
+    public static bool BuyWithDiamonds(string songName, int price)
+    {
+        int mydiamond = PlayerPrefs.GetInt("Diamond");
+        if (price <= mydiamond)
+        {
+            // The affordability check uses the row's price, but the amount deducted is
+            // read from SongStoreDict by song name.
+            mydiamond -= DataManager.Instance.SongStoreList.SongStoreDict[songName].varInt;
+            PlayerPrefs.SetInt("Diamond", mydiamond);
+            UICanvas.Instance.DiamondText.text = mydiamond.ToString();
+            Bought(songName);
+            return true;
+        }
+        PromptPanel.Instance.ShowPromptingframe(Localization.Get("IDS_MESSAGE_BUG_HC_NOT_ENOUGH"));
+        return false;
+    }
+
+    /// <summary>Buys the song for price shards when the player has them (true), else shows "No Shards!".</summary>
+    public static bool BuyWithShards(string songName, int price)
+    {
+        int myshards = PlayerPrefs.GetInt("Shards");
+        if (price <= myshards)
+        {
+            UICanvas.Instance.OnShardsChange(-price);
+            Bought(songName);
+            return true;
+        }
+        PromptPanel.Instance.ShowPromptingframe("No Shards!");
+        return false;
+    }
+
+    /// <summary>Shows a rewarded video towards a song, calling back when it ends.</summary>
+    public static void ShowBuyVideo(CommonDelegate.DelegateVoid_Bool callback)
+    {
+        if (MopubADManager.Instance.isShowRewardedVideo)
+        {
+            MopubADManager.Instance.showADtype = MopubADManager.ShowADType.BuySong;
+            MopubADManager.Instance.ShowRewardedVideo(callback);
+        }
+        else
+        {
+            // No rewarded video is ready, so it requests one for a later tap and tells the
+            // player that none could be shown.
+            MopubADManager.Instance.ReqeustRewardedVideo();
+            PromptPanel.Instance.ShowPromptingframe(Localization.Get("IDS_MESSAGE_REWARDED_VIDEO_FAIL"));
+        }
+    }
+
+    /// <summary>Adds a watched video to "&lt;songName&gt;_ADcount"; the song is bought (true) on the video that makes count.</summary>
+    public static bool CountBuyVideo(string songName, int count)
+    {
+        int index = PlayerPrefs.GetInt(songName + "_ADcount",0);
+        index += 1;
+        PlayerPrefs.SetInt(songName + "_ADcount", index);
+        // Uses == rather than >=, so the unlock fires only on the ad that brings the count to
+        // exactly VarInt.
+        if (index == count)
+        {
+            Bought(songName);
+            return true;
+        }
+        return false;
+    }
+
+    static void Bought(string songName)
+    {
+        Dictionary<string, object> value = new Dictionary<string, object>();
+        value.Add("SongName", songName + "_" + Umeng.Analytics.GetDeviceInfo());
+        AnalyticsWrapper.Instance.LogEvent("_songBuy", value);
+        AudioManager.Instance.BuyMusic(songName);
     }
 }

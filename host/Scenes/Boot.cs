@@ -1,5 +1,6 @@
-// The first two scenes: "Splash" (the logo, then PreBoot) and "PreBoot" (Preboot reads the config, bundled or
-// from the config server, behind its cover BG, then loads "GameLaunch" beside it and hides BG).
+// The first two scenes: "Splash" (the logo and the analytics SDK's starter, then PreBoot) and "PreBoot" (Preboot
+// reads the config, bundled or from the config server, behind its cover BG, then loads "GameLaunch" beside it and
+// hides BG).
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,6 +12,7 @@ namespace Host
 		static void BuildSplash()
 		{
 			new GameObject("Splash").AddComponent<UISplash>();
+			new GameObject("AppFlyerManager").AddComponent<AppFlyerManager>();
 			Img("Logo", Node("SplashCanvas", null).transform);
 		}
 

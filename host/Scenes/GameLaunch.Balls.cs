@@ -37,6 +37,7 @@ namespace Host
 		static GameObject Tag(string name, Transform parent, string text)
 		{
 			GameObject go = Img(name, parent).gameObject;
+			go.GetComponent<Image>().raycastTarget = false;
 			Label("Text", go.transform).text = text;
 			return go;
 		}
@@ -106,6 +107,7 @@ namespace Host
 			restart.Ps = new[] { burst.GetComponent<ParticleSystem>() };
 			On(ui.UILevelUpPanel.LevelUPStartpanel.transform.Find("Close").GetComponent<Button>(), restart, "PsRestart");
 			GameObject glow = Img("Glow", unlock, 540f, 960f).gameObject;
+			glow.GetComponent<Image>().raycastTarget = false;
 			glow.AddComponent<Animator>();
 			glow.AddComponent<Newable>();
 			unlock.gameObject.AddComponent<Oldable>().old = new[] { Img("Still", unlock, 540f, 960f, false).gameObject };
@@ -124,6 +126,7 @@ namespace Host
 			// The loading bar's bouncing dot, and the umbrellas along the sea that spin as the ball nears them.
 			Transform loading = ui.transform.Find("Agree/Loading");
 			loading.gameObject.AddComponent<PreLoader>().g2 = Img("Dot", loading).gameObject;
+			loading.Find("Dot").GetComponent<Image>().raycastTarget = false;
 			UmbreallaAnimContrl umbrellas = new GameObject("Umbrellas").AddComponent<UmbreallaAnimContrl>();
 			umbrellas.BallTransform = gm.BallTransform.transform;
 			for (int i = 1; i <= 3; i++)
@@ -142,8 +145,12 @@ namespace Host
 	{
 		void Start()
 		{
+			int i = 0;
 			foreach (BallCell cell in GetComponentsInChildren<BallCell>(true))
+			{
 				cell.name = cell.BallName;
+				cell.transform.position = new Vector3(240f + 200f * (i % 4), 1500f - 200f * (i++ / 4), 0f);
+			}
 		}
 	}
 }

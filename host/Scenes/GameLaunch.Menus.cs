@@ -15,7 +15,7 @@ namespace Host
 		static void BuildMenus(GameManager1 gm, Movemanager mm, LoadingManager loading)
 		{
 			Transform game = GameObject.Find("Game").transform;
-			UICanvas ui = Add<UICanvas>("Canvas", null);
+			UICanvas ui = GameObject.Find("Canvas").AddComponent<UICanvas>();
 			Transform canvas = ui.transform;
 			gm.uiCanvas = ui;
 			ui.UICanvasGroup = ui.gameObject.AddComponent<CanvasGroup>();
@@ -46,7 +46,9 @@ namespace Host
 			loading.progressSlider = Add<Slider>("Loading", agree.transform, 540f, 600f);
 			Label("Text", loading.progressSlider.transform);
 			Label("Text", Btn("Agree", agree.transform, agree, "AgreeBtnClick").transform, "IDS_BUTTON_AGREE");
-			Label("Text", Btn("Exit", agree.transform, agree, "ExitBtnClick").transform, "IDS_BUTTON_EXIT");
+			Button exit = Btn("Exit", agree.transform, agree, "ExitBtnClick");
+			exit.transform.position = new Vector3(540f, 800f, 0f);
+			Label("Text", exit.transform, "IDS_BUTTON_EXIT");
 			UITips tips = Add<UITips>("Tips", agree.transform, 540f, 400f);
 			Fill(tips);
 			On(tips.gameObject.AddComponent<Button>(), tips, "SetTips");
@@ -63,9 +65,9 @@ namespace Host
 			Toggle balls = Tab("Balls", tabs, ui, "OpenBallBuy", 4);
 			foreach (Toggle tab in new[] { ui.Close_Android, ui.Song_Android, ui.MySong, ui.BuySong, balls })
 				Label("Text", tab.transform, "IDS_TAB_" + tab.name.ToUpperInvariant());
-			ui.NewSongs_Android = Img("New", ui.Song_Android.transform).gameObject;
+			ui.NewSongs_Android = Img("New", ui.Song_Android.transform, 340f, 140f).gameObject;
 			ui.NewSongsText_Android = Label("Text", ui.NewSongs_Android.transform);
-			ui.NewBalls_Android = Img("New", balls.transform).gameObject;
+			ui.NewBalls_Android = Img("New", balls.transform, 940f, 140f).gameObject;
 			ui.NewBallsText_Android = Label("Text", ui.NewBalls_Android.transform);
 			ui.IOS_Buttons = Node("IOS_Buttons", ui.UIBottom.transform, 540f, 100f, false);
 
@@ -79,6 +81,7 @@ namespace Host
 			BuildPopups(ui, gm, game);
 			BuildExtras(ui, gm, game);
 			Fill(ui, ui.IOS_Buttons.transform);
+			ui.UIBottom.transform.SetAsLastSibling(); // the tab bar is drawn over the tab panels
 		}
 
 		static void BuildLevelPanel(UILevelPanel level)
@@ -116,13 +119,16 @@ namespace Host
 			ui.MyScroller.scroller = List("List", ui.UIMySong.transform);
 			ui.MyScroller.cellViewPrefab = Cell<MysongCellView>("MySong");
 
-			ui.UIBuySong = Node("Store", main, 540f, 960f, false);
+			ui.UIBuySong = Node("Store", main, 540f, 1710f, false); // its rows hang down from the top of the screen
 			ui.UIBuySong.GetComponent<RectTransform>().sizeDelta = new Vector2(1080f, 1500f);
 			ui.scroller = ui.UIBuySong.AddComponent<ScrollerControllerNew>();
 			GameObject item = Node("Item", ui.UIBuySong.transform);
 			item.AddComponent<Button>();
-			Fill(CellParts(item.AddComponent<SongRowCellView>()));
-			item.AddComponent<ExpandCollapseOnClick>();
+			SongRowCellView row = CellParts(item.AddComponent<SongRowCellView>());
+			Fill(row);
+			On(row.Button.AddComponent<Button>(), item.AddComponent<ExpandCollapseOnClick>(), "BuyButton_OnClick");
+			row.Button.GetComponent<Image>().raycastTarget = true;
+			row.Button.transform.localPosition = new Vector3(400f, 0f, 0f); // at the row's right, clear of the row's own tap
 			ui.scroller.Parameters.itemPrefab = (RectTransform)item.transform;
 			ui.scroller.Parameters.itemsAreExpandable = true;
 
@@ -136,7 +142,7 @@ namespace Host
 
 		static EnhancedScroller List(string name, Transform parent)
 		{
-			EnhancedScroller list = Add<EnhancedScroller>(name, parent);
+			EnhancedScroller list = Add<EnhancedScroller>(name, parent, 540f, parent.position.y + 750f); // rows hang down from the top
 			list.gameObject.AddComponent<CellNames>();
 			list.GetComponent<RectTransform>().sizeDelta = new Vector2(1080f, 1500f);
 			return list;
@@ -149,7 +155,7 @@ namespace Host
 			Fill(CellParts(cell));
 			Button button = (cell.transform.Find("Button") ?? cell.transform.Find("BuyButton"))?.gameObject.AddComponent<Button>();
 			if (button != null)
-				On(button, cell, "CellButton_OnClick");
+				On(button, cell, "CellButton_OnClick").GetComponent<Image>().raycastTarget = true;
 			EngineLoop.MarkAsset(cell.gameObject);
 			return cell;
 		}
@@ -184,18 +190,18 @@ namespace Host
 			unlock.FailBG = gm.FailBG.GetComponent<Image>();
 			unlock.BG = Img("BG", unlock.transform, 540f, 960f, false);
 			unlock.unlockpanel = Img("Panel", unlock.transform, 540f, -600f, false).transform;
-			unlock.unlockpanelend = Img("End", unlock.transform).gameObject;
+			unlock.unlockpanelend = Img("End", unlock.transform, 540f, 960f, false).gameObject;
 			unlock.PS = new[] { Node("PS", unlock.transform, 540f, 960f, false) };
 			// Bound at run time by UILevelUpPanel.ClosePlayLevelUP (a persistent binding would outlive its RemoveAllListeners).
 			unlock.closebutton = Add<Button>("Close", unlock.unlockpanel);
 			unlock.closebutton.gameObject.AddComponent<Image>();
 			EndlessScrollerController won = ui.EndlessScroller = unlock.unlockpanel.gameObject.AddComponent<EndlessScrollerController>();
-			won.gamemanager = gm;
 			won.scroller = List("Songs", unlock.unlockpanel);
 			won.cellViewPrefab = ui.MyScroller.cellViewPrefab;
 
 			UIBoxManager box = Add<UIBoxManager>("Box", game);
 			box.BG = Img("BG", box.transform, 540f, 960f, false).gameObject;
+			box.BG.GetComponent<RectTransform>().sizeDelta = new Vector2(1080f, 1920f); // full screen: it takes the taps on the screen
 			box.Button = Add<UIObject3DImage>("Chest", box.BG.transform).gameObject;
 			box.ButtonReal = Btn("Open", box.Button.transform, box, "OnBoxClick");
 			box.NumberText = Label("Count", box.Button.transform);
@@ -212,7 +218,7 @@ namespace Host
 			unlockBall.BGCanvasGroup = unlockBall.bg.gameObject.AddComponent<CanvasGroup>();
 			unlockBall.UnlockPanel = Img("Panel", unlockBall.transform, 540f, -600f, false).transform;
 			Transform panel = unlockBall.UnlockPanel;
-			unlockBall.UnlockPanelEnd = Img("End", unlockBall.transform).transform;
+			unlockBall.UnlockPanelEnd = Img("End", unlockBall.transform, 540f, 960f, false).transform;
 			unlockBall.BackButton = Btn("Back", panel, unlockBall, "OnBackButtonClick");
 			unlockBall.ADPanel = Img("Video", panel).gameObject;
 			unlockBall.ADButton = Btn("Watch", unlockBall.ADPanel.transform, unlockBall, "OnADButtionClick");
@@ -236,22 +242,26 @@ namespace Host
 			cont.BG = Img("BG", cont.transform, 540f, 960f, false);
 			Transform bg = cont.BG.transform;
 			cont.CloseButton = Btn("Close", bg, cont, "DidnotContinue", false);
+			cont.CloseButton.transform.localPosition = new Vector3(0f, 400f, 0f);
 			cont.ADButton = Btn("Video", bg, cont, "ADContinue").gameObject;
+			cont.ADButton.transform.localPosition = new Vector3(-200f, 0f, 0f);
 			cont.DiamondButton = Btn("Diamond", bg, cont, "DiamondContinue");
+			cont.DiamondButton.transform.localPosition = new Vector3(200f, 0f, 0f);
 			cont.DiamondText = Label("Text", cont.DiamondButton.transform);
 			cont.DiamondCostText = Label("Cost", cont.DiamondButton.transform);
-			cont.LimitPanel = Img("LimitPanel", bg).gameObject;
+			cont.LimitPanel = Img("LimitPanel", bg, 540f, 600f).gameObject;
 			cont.LimitText = Label("Text", cont.LimitPanel.transform);
 			Fill(cont, bg);
 
 			PromptPanel prompt = Add<PromptPanel>("Prompt", game);
 			prompt.diamondText = s_diamonds;
 			prompt.image = Img("Dim", prompt.transform, 540f, 960f, false);
+			prompt.image.rectTransform.sizeDelta = new Vector2(1080f, 1920f); // full screen, as the box panel's
 			prompt.item = Img("Box", prompt.image.transform, 540f, -600f).transform;
-			prompt.Endimage = Img("End", prompt.image.transform).gameObject;
+			prompt.Endimage = Img("End", prompt.image.transform, 540f, 960f, false).gameObject;
 			prompt.messageText = Label("Message", prompt.item);
 			Btn("Close", prompt.item, prompt, "CloseBtnClick");
-			Btn("Video", prompt.item, prompt, "SeeAdGetDiamond");
+			Btn("Video", prompt.item, prompt, "SeeAdGetDiamond").transform.localPosition = new Vector3(0f, -150f, 0f);
 		}
 	}
 }

@@ -26,7 +26,7 @@ namespace Host
 		}
 
 		/// <summary>Moves a song cell's parts under the panel that shows them: price parts under LockPanel, best score and
-		/// stars under UnLockPanel, stars and crowns under their groups, the disabled badge last in the badge panel.</summary>
+		/// stars under UnLockPanel, stars and crowns under their groups, the disabled badge then the frame last in the badge panel.</summary>
 		static void GroupParts(Component cell)
 		{
 			Under(cell, "LockPanel", s_LockParts);
@@ -34,6 +34,8 @@ namespace Host
 			Under(cell, "StarGroup", "Star1", "Star2", "Star3", "StarGray1", "StarGray2", "StarGray3");
 			Under(cell, "CrownGroup", "Crown1", "Crown2", "Crown3", "CrownGray1", "CrownGray2", "CrownGray3");
 			Under(cell, "BMPanel", "BMerfab_di_Disable");
+			if (Part(cell, "BMPanel") != null)
+				Img("Frame", Part(cell, "BMPanel").transform); // the badge frame, last: the song rows never hide it
 		}
 
 		static void Under(Component cell, string panel, params string[] parts)

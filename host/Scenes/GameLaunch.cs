@@ -39,6 +39,7 @@ namespace Host
 			mm.effect_SpeedLine = gm.GameCamera.transform.Find("SpeedLine").gameObject;
 			gm.GameCamera.GetComponent<SmoothCamera2D>().movemanager = mm;
 
+			Node("Canvas", null); // the menus, drawn under "Game" (its HUD and popups)
 			BuildHud(gm);
 			BuildMenus(gm, mm, loading);
 		}
@@ -72,8 +73,10 @@ namespace Host
 
 			gm.FailBG = Img("FailBG", game).gameObject;
 			gm.FailBG.GetComponent<Image>().color = new Color(0f, 0f, 0f, 0f);
+			gm.FailBG.GetComponent<Image>().raycastTarget = false;
 			BuildFail(gm, game);
 			gm.BG = Img("Cover", game).gameObject;
+			gm.BG.GetComponent<Image>().raycastTarget = false; // the fade covers only darken the screen
 		}
 
 		/// <summary>The fail panel (GameFail): its parts start hidden; ShowRestartUI and the single-mode restart show them.</summary>
@@ -96,6 +99,7 @@ namespace Host
 			Transform spawn = fail.SpawnPanel.transform;
 			gm.ContiuneText = Label("Text", Btn("Continue", spawn, fail, "GameContinue").transform);
 			fail.CountDownImage = Img("CountDown", spawn, 540f, 700f);
+			fail.CountDownImage.raycastTarget = false; // the ring around Continue
 			fail.ADimage = Img("Video", spawn, 440f, 700f).gameObject;
 			fail.Diamondimage = Img("Diamond", spawn, 440f, 700f).gameObject;
 			fail.Diamondtext = Label("Cost", spawn).gameObject;

@@ -19,7 +19,9 @@ namespace Game.Tests
 		{
 			PlayerPrefs.SetInt("Diamond", diamonds);
 			PlayerPrefs.SetInt("PlayerExp", exp);
-			return RunHelper.Boot(session);
+			GameManager1 gm = RunHelper.Boot(session);
+			Assert.True(session.Tap("Canvas/Agree/Agree"));
+			return gm;
 		}
 
 		/// <summary>After a continue: the next touch drops the ball back on and it hops on over the next platforms.</summary>
@@ -125,6 +127,34 @@ namespace Game.Tests
 			Assert.True(session.WaitUntil(() => !gm.IsFail, 4f));
 			Assert.Equal(1, PlayerPrefs.GetInt("Ball_Fire"));
 			Assert.Equal("80", gm.DiamondText.text);
+			Assert.Empty(EngineLoop.Exceptions);
+		}
+
+		[Fact]
+		public void ASongWonInEndlessPlayIsLockedUntilTheLevelUpThatAwardsIt()
+		{
+			const string Song = "Greensleeves";
+			GameManager1 gm = Boot(0, 95);
+			Assert.True(session.Tap("Canvas/Bottom/Tabs/Songs"));
+			int index = DataManager.Instance.SongsList.FindIndex(d => d is SongRowData && ((SongRowData)d).SongName == Song);
+			UICanvas.Instance.SongScroller.scroller.JumpToDataIndex(index);
+			session.Wait(0.1f);
+			string row = "Canvas/Main/Songs/List/Container/Row " + index;
+			Assert.Equal("Play in endless mode", GameObject.Find(row + "/LockPanel/SongTypeText").GetComponent<Text>().text);
+			Assert.True(session.Tap(row + "/Button"));
+			session.Wait(1f);
+			Assert.True(UICanvas.Instance.Close_Android.isOn);
+			Assert.False(DataManager.Instance.MysongDic.ContainsKey(Song));
+
+			RunHelper.Fail(session, gm);
+			Assert.True(session.Tap("Game/Fail/Restart"));
+			session.Wait(1f);
+			Assert.Equal("2", UILevelUpPanel.Instance.Leveltext.text);
+			Assert.True(session.Tap("Game/LevelUp/Panel/Close"));
+			session.Wait(1f);
+			Assert.Contains(Song, GameSession.Texts("Game/UnlockMusic").Values);
+			Assert.True(DataManager.Instance.MysongDic.ContainsKey(Song));
+			Assert.Equal(1, PlayerPrefs.GetInt(Song));
 			Assert.Empty(EngineLoop.Exceptions);
 		}
 

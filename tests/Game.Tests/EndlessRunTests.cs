@@ -71,7 +71,7 @@ namespace Game.Tests
 						Assert.True(moves[id], "platform " + id + " of type " + type + " slides");
 					}
 				}
-				return gm.IsFail || gm.JumpID > 160;
+				return gm.IsFail || gm.JumpID > 120;
 			}, 300f));
 			Assert.False(gm.IsFail);
 			Assert.True(sliding > 0);

@@ -39,6 +39,13 @@ namespace Game.Tests
 			session.Wait(0.5f);
 		}
 
+		/// <summary>Closes the prompt, which covers the screen while it shows.</summary>
+		void ClosePrompt()
+		{
+			Assert.True(session.Tap("Game/Prompt/Dim/Box/Close"));
+			session.Wait(0.6f);
+		}
+
 		static string Text(string path)
 		{
 			GameObject go = GameObject.Find(path);
@@ -73,7 +80,7 @@ namespace Game.Tests
 			Assert.Equal("40", UICanvas.Instance.DiamondText.text);
 			Assert.Null(GameObject.Find(row + "/LockPanel"));
 			Assert.Equal("Best 0", Text(row + "/UnLockPanel/songscore").Trim());
-			Assert.Equal(new[] { "di2" }, GameObject.Find(row + "/BMPanel").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name));
+			Assert.Equal(new[] { "di2", "Frame" }, GameObject.Find(row + "/BMPanel").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name));
 			AssertPlays("Ode To Joy");
 		}
 
@@ -88,6 +95,7 @@ namespace Game.Tests
 				TapRow(refusals[i]);
 				Assert.False(Owned(refusals[i]));
 				Assert.Equal(refusals[i + 1], Text("Game/Prompt/Dim/Box/Message"));
+				ClosePrompt();
 			}
 			Assert.Equal(59, PlayerPrefs.GetInt("Diamond"));
 			Assert.Equal(9, PlayerPrefs.GetInt("Shards"));
@@ -104,6 +112,7 @@ namespace Game.Tests
 			TapRow("Minuet");
 			Assert.Equal("No video available, try again later", Text("Game/Prompt/Dim/Box/Message"));
 			Assert.Equal(0, PlayerPrefs.GetInt("Minuet_ADcount"));
+			ClosePrompt();
 			MopubADManager.Instance.isShowRewardedVideo = true;
 
 			for (int ad = 1; ad <= 2; ad++)
@@ -131,6 +140,28 @@ namespace Game.Tests
 			Assert.True(session.Tap("Canvas/Main/MySongs/List/Container/MySong 1/BuyButton"));
 			session.Wait(0.5f);
 			Assert.Equal("Ode To Joy", GameManager1.Instance.SingleSongName);
+			Assert.Empty(EngineLoop.Exceptions);
+		}
+
+		[Fact]
+		public void TheStoresBuyButtonBuysWithDiamondsOnceOrOnlyPrompts()
+		{
+			PlayerPrefs.SetInt("Diamond", 59);
+			Assert.True(session.Tap("Canvas/Bottom/Tabs/Store"));
+			Assert.True(session.Tap(Store + "3/Button"));
+			Assert.False(Owned("Ode To Joy"));
+			Assert.Equal("Not enough diamonds!", Text("Game/Prompt/Dim/Box/Message"));
+			Assert.Equal(59, PlayerPrefs.GetInt("Diamond"));
+			ClosePrompt();
+
+			PlayerPrefs.SetInt("Diamond", 100);
+			Assert.True(session.Tap(Store + "3/Button"));
+			Assert.True(session.Tap(Store + "3/Button"));
+			Assert.True(Owned("Ode To Joy"));
+			Assert.Equal(40, PlayerPrefs.GetInt("Diamond"));
+			Assert.Equal("40", UICanvas.Instance.DiamondText.text);
+			Assert.True(session.Tap("Canvas/Bottom/Tabs/MySongs"));
+			Assert.Equal("Ode To Joy", Text("Canvas/Main/MySongs/List/Container/MySong 1/SongNameText"));
 			Assert.Empty(EngineLoop.Exceptions);
 		}
 

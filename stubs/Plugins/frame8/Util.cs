@@ -89,9 +89,9 @@ namespace frame8.ScrollRectItemsAdapter.Util
 	/// <summary>
 	/// A click (the Button on the same GameObject, wired in Start) animates the item between nonExpandedSize and
 	/// nonExpandedSize * expandFactor over animDuration; each step's size goes to sizeChangesHandler, or to the
-	/// RectTransform when no handler takes it.
+	/// RectTransform when no handler takes it. The game's own part (a song row's buy) is in src.
 	/// </summary>
-	public class ExpandCollapseOnClick : MonoBehaviour
+	public partial class ExpandCollapseOnClick : MonoBehaviour
 	{
 		public interface ISizeChangesHandler
 		{
@@ -105,11 +105,6 @@ namespace frame8.ScrollRectItemsAdapter.Util
 		public float nonExpandedSize = -1f;
 		public bool expanded;
 		public ISizeChangesHandler sizeChangesHandler;
-
-		// Added by the project: the song row's unlock data.
-		public string songname;
-		public int UnlockInt;
-		public UnlockType unlockType;
 
 		bool _Animating;
 		float _Elapsed, _From, _To;
