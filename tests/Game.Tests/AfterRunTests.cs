@@ -135,11 +135,7 @@ namespace Game.Tests
 		{
 			const string Song = "Greensleeves";
 			GameManager1 gm = Boot(0, 95);
-			Assert.True(session.Tap("Canvas/Bottom/Tabs/Songs"));
-			int index = DataManager.Instance.SongsList.FindIndex(d => d is SongRowData && ((SongRowData)d).SongName == Song);
-			UICanvas.Instance.SongScroller.scroller.JumpToDataIndex(index);
-			session.Wait(0.1f);
-			string row = "Canvas/Main/Songs/List/Container/Row " + index;
+			string row = RunHelper.SongRow(session, Song);
 			Assert.Equal("Play in endless mode", GameObject.Find(row + "/LockPanel/SongTypeText").GetComponent<Text>().text);
 			Assert.True(session.Tap(row + "/Button"));
 			session.Wait(1f);

@@ -9,7 +9,6 @@ namespace Game.Tests
 	/// <summary>The menu's song tabs: the song list (buying and playing), my songs and the song store.</summary>
 	public class SongMenuTests
 	{
-		const string Songs = "Canvas/Main/Songs/List/Container/";
 		const string Store = "Canvas/Main/Store/Content/Item ";
 		readonly GameSession session = new GameSession(null);
 
@@ -23,14 +22,9 @@ namespace Game.Tests
 			Assert.True(session.Tap("Canvas/Agree/Agree"));
 		}
 
-		/// <summary>Opens the song list scrolled to the song's row, as a player scrolls there; the row's path.</summary>
 		string SongRow(string song)
 		{
-			session.Tap("Canvas/Bottom/Tabs/Songs");
-			int index = DataManager.Instance.SongsList.FindIndex(d => d is SongRowData && ((SongRowData)d).SongName == song);
-			UICanvas.Instance.SongScroller.scroller.JumpToDataIndex(index);
-			session.Wait(0.1f);
-			return Songs + "Row " + index;
+			return RunHelper.SongRow(session, song);
 		}
 
 		void TapRow(string song)
