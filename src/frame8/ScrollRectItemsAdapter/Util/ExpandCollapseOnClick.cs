@@ -19,7 +19,7 @@ namespace frame8.ScrollRectItemsAdapter.Util
         /// </summary>
         public void BuyButton_OnClick()
         {
-            if (string.IsNullOrEmpty(songname) || PlayerPrefs.GetInt(songname) != 0)
+            if (PlayerPrefs.GetInt(songname) != 0)
             {
                 return;
             }
