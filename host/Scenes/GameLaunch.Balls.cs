@@ -91,6 +91,7 @@ namespace Host
 			Button close = Btn("Close", popup.transform, options, "StoreSlider");
 			On(close, popup, "SetActive", false);
 			Button open = Btn("Options", top, popup, "SetActive", true);
+			open.transform.position = new Vector3(930f, 1800f, 0f); // at the bar's right, clear of the level button
 			On(open, options, "SetSlider");
 
 			// The prompt's message fits the screen height.

@@ -215,6 +215,7 @@ namespace Host
 			unlockBall.ballScrollView = ui.ballScrollView1;
 			unlockBall.DimondMainText = s_diamonds;
 			unlockBall.bg = Img("BG", unlockBall.transform);
+			unlockBall.bg.rectTransform.sizeDelta = new Vector2(1080f, 1920f); // full screen: while a ball panel shows, it takes the taps beside it
 			unlockBall.BGCanvasGroup = unlockBall.bg.gameObject.AddComponent<CanvasGroup>();
 			unlockBall.UnlockPanel = Img("Panel", unlockBall.transform, 540f, -600f, false).transform;
 			Transform panel = unlockBall.UnlockPanel;
@@ -230,7 +231,7 @@ namespace Host
 			unlockBall.NoDiamondText = Label("NotEnough", unlockBall.DiamondPanel.transform, "IDS_MESSAGE_BUG_HC_NOT_ENOUGH").gameObject;
 			unlockBall.NoDiamondText.SetActive(false);
 			unlockBall.LevelunlockPanel = Img("NewBall", panel).gameObject;
-			Btn("Choose", unlockBall.LevelunlockPanel.transform, unlockBall, "chooseNewBall");
+			Btn("Choose", unlockBall.LevelunlockPanel.transform, unlockBall, "chooseNewBall").transform.localPosition = new Vector3(-200f, 0f, 0f);
 			unlockBall.LevelLeaveButton = Btn("Leave", unlockBall.LevelunlockPanel.transform, unlockBall, "OnBackButtonClick");
 			UnlockBallParts(unlockBall, panel);
 			Fill(unlockBall, panel);
