@@ -612,7 +612,7 @@ public partial class GameManager1 : Singleton<GameManager1>
     {
         if (SkyRewardPool.childCount >= 5)
         {
-            while (SkyRewardPool.GetChild(0).transform.position.z < BallTransform.transform.position.z + DisappearZ)
+            while (SkyRewardPool.childCount > 0 && SkyRewardPool.GetChild(0).transform.position.z < BallTransform.transform.position.z + DisappearZ)
             {
                 SkyRewardPool.GetChild(0).Recycle();
             }

@@ -321,7 +321,7 @@ public partial class GameManager1 : Singleton<GameManager1> {
 
 	}
 	/// <summary>
-	/// Launches the box for the current ID and advances ID; lane values outside 1..4 fall back to
+	/// Launches the box for the current ID and advances ID; lane values outside 1..5 fall back to
 	/// lane 1.
 	/// </summary>
 	public void CreatBox()
@@ -339,6 +339,9 @@ public partial class GameManager1 : Singleton<GameManager1> {
 				break;
 			case 4:
 				CreatBoxTween(4);
+				break;
+			case 5:
+				CreatBoxTween(5);
 				break;
 			default:
 				CreatBoxTween(1);

@@ -479,8 +479,8 @@ public partial class GameManager1 : Singleton<GameManager1>
         {
 			initZ = ClickBoxz;
         }
-        // Any lane number outside 1 to 4 spawns in lane 1, so BoxSpwan is only ever given an index
-        // from 1 to 4.
+        // Any lane number outside 1 to 5 spawns in lane 1, so BoxSpwan is only ever given an index
+        // from 1 to 5.
         switch (ClickList[ClickList.Count - 1])
         {
             case 1:
@@ -494,6 +494,9 @@ public partial class GameManager1 : Singleton<GameManager1>
                 break;
             case 4:
                 BoxSpwan(4, initZ);
+                break;
+            case 5:
+                BoxSpwan(5, initZ);
                 break;
             default:
                 BoxSpwan(1, initZ);
@@ -517,7 +520,7 @@ public partial class GameManager1 : Singleton<GameManager1>
     public void Checkcollider()
     {
         Vector3 item;
-        if (ThisJumpObj.transform.GetChild(2).GetChild(0))
+        if (ThisJumpObj.transform.GetChild(2).childCount > 0)
         {
             item = new Vector3(BallTransform.transform.position.x, ThisJumpObj.transform.GetChild(2).GetChild(0).position.y,
             ThisJumpObj.transform.GetChild(2).GetChild(0).position.z);
@@ -552,12 +555,13 @@ public partial class GameManager1 : Singleton<GameManager1>
         int count = Physics.OverlapSphereNonAlloc(pos, 0.7f, overlapResults);
         if (count == 1)
         {
+            Transform treasure = overlapResults[0].transform;
             overlapResults[0].transform.SetParent(TreasurePool, true);
-            // The delegate reads overlapResults[0] when the tween ends, not when it starts, so
-            // another overlap query in the meantime changes which object is recycled.
+            // The box is kept before the tween starts, as the shared buffer may hold another
+            // overlap query's result by the time the tween ends.
             overlapResults[0].transform.DOMoveY(overlapResults[0].transform.position.y + 10f, 0.2f).OnComplete(() =>
             {
-                overlapResults[0].transform.Recycle();
+                treasure.Recycle();
             });
         }
     }
