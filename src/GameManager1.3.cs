@@ -608,7 +608,7 @@ public partial class GameManager1 : Singleton<GameManager1>
     {
         // This continues from the first gap of the new song. The gap at LastMaxID spans both songs
         // and is built here too.
-        for (int i = LastMaxID + 1; i < MaxID - 1; i++)
+        for (int i = LastMaxID; i < MaxID - 1; i++)
         {
             if (BeatDictionary[i] >= 2)
             {
@@ -805,7 +805,7 @@ public partial class GameManager1 : Singleton<GameManager1>
                                 float aY = PanelPool.GetChild(j).position.y;
 
                                 float middle = 2.5f + pY;
-                                if (2.5f + pY < aY)
+                                if (pY < aY)
                                 {
                                     middle = aY + 2.5f;
                                 }
