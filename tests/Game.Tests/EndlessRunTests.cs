@@ -141,5 +141,13 @@ namespace Game.Tests
 			}
 			Assert.Empty(EngineLoop.Exceptions);
 		}
+
+		[Fact]
+		public void TheStartPlatformUnderTheBallIsLaidAtItsFullWidth()
+		{
+			PanelColor start = GameObject.Find("StartPanel").GetComponent<PanelColor>();
+			Assert.Equal(2.4f, start.PanelScale);
+			Assert.Equal(new Vector3(2.4f, 22f, 2.4f), start.Up.transform.localScale);
+		}
 	}
 }
