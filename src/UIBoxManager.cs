@@ -259,7 +259,10 @@ public class UIBoxManager : Singleton<UIBoxManager> {
                 DiamondImage.transform.DOMove(EndDiamondTransform.position, 0.5f, false).SetDelay(2.1f).SetEase(Ease.InSine).OnComplete(delegate () {
                     // ResetPosition runs here before the total changes, which also zeroes the
                     // other reward mid-flight if it has not yet arrived. This is left alone
-                    // because both fly at 2.3 s and finish together.
+                    // because both fly at 2.3 s and finish together. The flight's own fade and
+                    // scale outlast it, so they are ended first or they would undo the reset.
+                    DiamondImage.DOKill();
+                    DiamondImage.transform.DOKill();
                     ResetPosition();
                     BG.SetActive(false);
                     UICanvas.Instance.OnDiamondChange(Singleton<DataManager>.Instance.SingleBoxhc);
@@ -312,6 +315,8 @@ public class UIBoxManager : Singleton<UIBoxManager> {
             SPText.DOFade(1, 0.25f).SetDelay(0.2f).SetEase(Ease.OutSine);
             SPText.DOFade(0, 0.25f).SetDelay(2.1f);
             SPImage.transform.DOMove(EndDSPTransform.position, 0.5f, false).SetDelay(2.3f).SetEase(Ease.InSine).OnComplete(delegate () {
+                SPImage.DOKill();
+                SPImage.transform.DOKill();
                 ResetPosition();
                 BG.SetActive(false);
                 UICanvas.Instance.OnShardsChange(Singleton<DataManager>.Instance.SingleBoxpieces);

@@ -44,6 +44,7 @@ public class UISingleContinue : Singleton<UISingleContinue>
 	//点击使用廣告複活按鈕
 	public void ADContinue()
 	{
+		CloseButton.interactable = false;
 		ADButton.GetComponent<Button>().interactable = false;
 		DiamondButton.interactable = false;
 		Singleton<GameManager1>.Instance.continueType = GameManager1.ContinueType.AD;
@@ -64,6 +65,7 @@ public class UISingleContinue : Singleton<UISingleContinue>
 	public void DiamondContinue()
 	{
 		Singleton<GameManager1>.Instance.continueType = GameManager1.ContinueType.Diamond;
+		CloseButton.interactable = false;
 		ADButton.GetComponent<Button>().interactable = false;
 		DiamondButton.interactable = false;
 		CountDownImage.DOKill(false);

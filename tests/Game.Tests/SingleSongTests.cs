@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using Host;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -96,6 +97,10 @@ namespace Game.Tests
 			Assert.Equal(diamonds + dm.SingleBoxhc, PlayerPrefs.GetInt("Diamond"));
 			Assert.Equal(dm.SingleBoxpieces, PlayerPrefs.GetInt("Shards"));
 			Assert.False(boxes.SpeedUpButton.activeSelf);
+			// The flown reward is hidden again at the spawn point.
+			Image icon = dm.SingleBoxhc > 0 ? boxes.DiamondImage : boxes.SPImage;
+			Assert.Equal(Vector3.zero, icon.transform.localScale);
+			Assert.Equal(0f, icon.color.a);
 			Assert.Empty(EngineLoop.Exceptions);
 		}
 
@@ -105,6 +110,8 @@ namespace Game.Tests
 			Assert.True(PlayTo(data.boxPlatform[0].StartID - 2));
 			Fall();
 			Assert.True(session.Tap("Game/Continue/BG/Diamond"));
+			// Closing the shrinking panel no longer gives the run up.
+			Assert.False(session.Tap("Game/Continue/BG/Close"));
 			Assert.Equal(30 - Preboot.Instance.GlobalConfigDict["revive_hc"].intValue, PlayerPrefs.GetInt("Diamond"));
 			Assert.False(gm.IsFail);
 			Assert.True(PlayTo(data.boxPlatform[0].EndID));
@@ -116,6 +123,8 @@ namespace Game.Tests
 			session.Wait(1f);
 			int diamonds = PlayerPrefs.GetInt("Diamond");
 			Assert.True(session.Tap("Game/Box/BG/Chest/Open"));
+			// The skip shows only once the reveal has begun.
+			Assert.False(session.Tap("Game/Box/Skip"));
 			session.Wait(0.3f);
 			Assert.True(session.Tap("Game/Box/Skip"));
 			session.Wait(0.6f);
