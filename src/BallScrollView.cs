@@ -148,7 +148,7 @@ public class BallScrollView : GridAdapter<BallGridParams, BallViewsHolder>, ILaz
             var cellVH = group.ContainingCellViewsHolders[i];
             // The listener captures this holder, so a recycled holder reports whichever item it
             // shows at the moment the toggle changes.
-            cellVH.toggle.onValueChanged.AddListener((_) => OnCellToggled(cellVH));
+            cellVH.toggle.onValueChanged.AddListener((isOn) => { if (isOn) OnCellToggled(cellVH); });
         }
         return group;
     }
@@ -209,7 +209,7 @@ public class BallScrollView : GridAdapter<BallGridParams, BallViewsHolder>, ILaz
     void UpdateSelectionState(BallViewsHolder viewsHolder, BallModel model)
     {
         // Setting isOn raises onValueChanged when the value changes, which calls OnCellToggled
-        // again.
+        // again when it turns on.
         viewsHolder.toggle.isOn= model.isSelected;
     }
 

@@ -67,6 +67,7 @@ public class ScrollerController : MonoBehaviour, IEnhancedScrollerDelegate
         // The cell prefab must carry a MysongCellView component. Otherwise the as-cast yields null and
         // the next line throws NullReferenceException.
         MysongCellView cellView = scroller.GetCellView(cellViewPrefab) as MysongCellView;
+        cellView.SetData(MysongList[dataIndex], cellSize);
         cellView.cellButtonClicked = CellButtonDataIntegerClicked;
         return cellView;
     }

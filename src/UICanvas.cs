@@ -232,7 +232,7 @@ public class UICanvas : Singleton<UICanvas>
                 {
                     // Skips when the badge is already tweening, so a second tap does not stack
                     // another shrink on top.
-                    if (!DOTween.IsTweening(NewBalls_Android))
+                    if (!DOTween.IsTweening(NewBalls_Android.transform))
                     {
                         NewBalls_Android.transform.DOScale(0, 0.3f).OnComplete(() =>
                         {
@@ -247,7 +247,7 @@ public class UICanvas : Singleton<UICanvas>
             {
                 if (PlayerPrefs.GetInt("NewBallsCount", 0) != 0)
                 {
-                    if (!DOTween.IsTweening(NewBalls_IOS))
+                    if (!DOTween.IsTweening(NewBalls_IOS.transform))
                     {
                         NewBalls_IOS.transform.DOScale(0, 0.3f).OnComplete(() =>
                         {

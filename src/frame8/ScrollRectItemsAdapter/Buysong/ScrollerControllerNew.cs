@@ -20,6 +20,9 @@ namespace frame8.ScrollRectItemsAdapter.Buysong
 
         protected override void Start()
         {
+            // OnItemCountChangeRequested may have initialised the adapter already.
+            if (isinit)
+                return;
             // The model creator is assigned before the data is initialised, so items can be looked
             // up by index once the count is set.
             _Params.NewModelCreator = (index) => { return CreateNewModel(index); };
