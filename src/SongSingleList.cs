@@ -116,9 +116,9 @@ public class SongSingleList : AssetData<SongSingleData>
 
             Data.StartID = int.Parse(strChlidArray[0]);
             Data.EndID = int.Parse(strChlidArray[1]);
-            // float.Parse follows the current culture's decimal separator.
-            Data.Speed = float.Parse(strChlidArray[2]);
-            Data.Distance = float.Parse(strChlidArray[3]);
+            // The table writes a dot as decimal separator whatever the device's culture.
+            Data.Speed = float.Parse(strChlidArray[2], System.Globalization.CultureInfo.InvariantCulture);
+            Data.Distance = float.Parse(strChlidArray[3], System.Globalization.CultureInfo.InvariantCulture);
             temp.Add(Data);
         }
 

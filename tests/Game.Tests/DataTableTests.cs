@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 using EvroLio.Utils;
 using Xunit;
 
@@ -10,8 +11,18 @@ namespace Game.Tests
 		public void SongSingleRowSplitsSpeedAndBoxStringsAndKeepsIntsApart()
 		{
 			var table = new SongSingleList();
-			table.ParseRawManual("{\"1\":{\"songName\":\"Canon\",\"speed\":\"0,10,1.5,3|11,20,2,4\",\"boxPlatform\":\"1,5|8,12\"," +
-				"\"platformNeed1\":1,\"platformNeed2\":2,\"platformNeed3\":3,\"platformNeed4\":4,\"platformNeed5\":5,\"platformNeed6\":6}}");
+			// On a device whose culture writes a decimal comma.
+			var culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				table.ParseRawManual("{\"1\":{\"songName\":\"Canon\",\"speed\":\"0,10,1.5,3|11,20,2,4\",\"boxPlatform\":\"1,5|8,12\"," +
+					"\"platformNeed1\":1,\"platformNeed2\":2,\"platformNeed3\":3,\"platformNeed4\":4,\"platformNeed5\":5,\"platformNeed6\":6}}");
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 			table.InitData();
 
 			SongSingleData row = table.SongSingleDict["Canon"];
