@@ -202,6 +202,13 @@ public class MopubADManager : Singleton<MopubADManager>
         ReqeustRewardedVideo();
 
     }
+    /// <summary>
+    /// The video plays, so only its dismissal reports; the failure fallback is called off.
+    /// </summary>
+    public void VidioAdShown(string adUnit)
+    {
+        CancelInvoke("AutoRestartRewardGame");
+    }
 
     public bool ConsentDialogLoaded
     {
@@ -357,7 +364,8 @@ public class MopubADManager : Singleton<MopubADManager>
         bool isShow = false;
         _handleFinished = handleFinished;
 
-        // AutoRestartRewardGame runs 0.5 seconds later unless no video is shown.
+        // AutoRestartRewardGame runs 0.5 seconds later unless no video is shown or the shown one
+        // starts playing first.
         Invoke("AutoRestartRewardGame", 0.5f);
         foreach (var adUnit in _rewardedVideoAdUnits)
         {
@@ -443,6 +451,7 @@ public class MopubADManager : Singleton<MopubADManager>
         MoPubManager.OnInterstitialFailedEvent += AdFailed;
         MoPubManager.OnRewardedVideoFailedEvent += AdFailed;
         MoPubManager.OnInterstitialDismissedEvent += InAdDismissed;
+        MoPubManager.OnRewardedVideoShownEvent += VidioAdShown;
         MoPubManager.OnRewardedVideoReceivedRewardEvent += ShowRewardedVideoFinish;
         MoPubManager.OnRewardedVideoClosedEvent += VidioAdDismissed;
     }
@@ -455,6 +464,7 @@ public class MopubADManager : Singleton<MopubADManager>
         MoPubManager.OnInterstitialFailedEvent -= AdFailed;
         MoPubManager.OnRewardedVideoFailedEvent -= AdFailed;
         MoPubManager.OnInterstitialDismissedEvent -= InAdDismissed;
+        MoPubManager.OnRewardedVideoShownEvent -= VidioAdShown;
         MoPubManager.OnRewardedVideoReceivedRewardEvent -= ShowRewardedVideoFinish;
         MoPubManager.OnRewardedVideoClosedEvent -= VidioAdDismissed;
     }
