@@ -23,7 +23,7 @@ public static class Utils
     //将屏幕坐标（通过Input.getPosition()获取）转换至NGUI坐标
     public static Vector3 ScreenPos_to_NGUIPos(Vector2 screenPos)
     {
-        return ScreenPos_to_NGUIPos((Vector2)new Vector3(screenPos.x, screenPos.y, 0));
+        return new Vector3(screenPos.x - Screen.width / 2f, screenPos.y - Screen.height / 2f, 0);
     }
 
     //获取地图的随机坐标
@@ -194,6 +194,7 @@ public static class Utils
     {
         using (WWW www = new WWW(GetStreamingAssetUrl(fileName)))
         {
+            while (!www.isDone) { }
             return string.IsNullOrEmpty(www.error);
         }
     }
@@ -376,14 +377,14 @@ public static class Utils
             // vSync is turned off first because Unity ignores targetFrameRate while vSync is on.
             QualitySettings.vSyncCount = 0;
             Application.targetFrameRate = 60;
-            Time.fixedDeltaTime = 0.8f;
+            Time.fixedDeltaTime = 1f / 60f;
             Time.maximumDeltaTime = 0.41666666f;
         }
         else
         {
             QualitySettings.vSyncCount = 0;
             Application.targetFrameRate = 60;
-            Time.fixedDeltaTime = 0.8f;
+            Time.fixedDeltaTime = 1f / 60f;
             Time.maximumDeltaTime = 0.41666666f;
 
         }
