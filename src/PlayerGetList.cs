@@ -37,9 +37,9 @@ public class PlayerGetList : AssetData<PlayerGetData>
 	{
 		foreach (KeyValuePair<int,PlayerGetData> i in PlayerGetDict)
 		{
+			JumpNum = i.Value.getExp;
 			if (i.Key >= Jumpnum)
 			{
-				JumpNum = i.Value.getExp;
 				break;
 			}
 		}

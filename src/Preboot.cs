@@ -45,8 +45,8 @@ public class Preboot : Singleton<Preboot>
 	IEnumerator Start()
 	{
 		yield return StartCoroutine (ParseWebRoot());
-		s_web_root_ping = s_web_root.Replace("MusicBox", string.Empty);
-		ping = new Ping (s_web_root_ping);
+		s_web_root_ping = s_web_root.Replace("MusicBall", string.Empty);
+		ping = new Ping (new Uri(s_web_root_ping).Host);
 
 		HasUpdateVersion();
 		DontDestroyOnLoad(gameObject);
@@ -310,7 +310,7 @@ public class Preboot : Singleton<Preboot>
 		GlobalConfigdataList.Clear ();
 		byte[] _assetByte = null;
 		_assetByte = System.IO.File.ReadAllBytes(filepath);
-		string jsonString = System.Text.Encoding.ASCII.GetString (_assetByte);
+		string jsonString = System.Text.Encoding.UTF8.GetString (_assetByte);
 		JsonHashtable jsonHashtable = FCJson.jsonDecode (jsonString) as JsonHashtable;
 		foreach (var _jh in jsonHashtable.ValueList)
 		{
