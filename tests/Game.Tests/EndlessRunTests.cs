@@ -49,6 +49,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ASpeedTierOfOneOwnedSongPlaysItAgain()
+		{
+			// The starting songs are one of each tier: the fast tier's song comes back on its next pick.
+			var songs = AudioManager.Instance.MusicList;
+			session.Touch();
+			Assert.True(session.WaitUntil(() =>
+			{
+				session.Steer(GameSession.FrameTime);
+				return gm.IsFail || songs.Count == 4;
+			}, 150f));
+			Assert.False(gm.IsFail);
+			Assert.Equal(songs[1], songs[3]);
+			Assert.Empty(EngineLoop.Exceptions);
+		}
+
+		[Fact]
 		public void PlatformsTakenAgainFromThePoolSlideOnlyWhenTheRuleMovesThem()
 		{
 			// Whether the rule moves a platform is read as it is laid out (a song change may rewrite the old song's tail types).
