@@ -404,9 +404,10 @@ public class Movemanager : MonoBehaviour
 	{
 		if (this.StartMove && gesture.fingerIndex == 0)
 		{
-			// Resetting the start point and time here keeps a new swipe from inheriting movement
-			// from the last one.
+			// Resetting the start point, the past target and time here keeps a new swipe from
+			// inheriting movement from the last one, or from the last run.
 			this.startPosition_gesture = gesture.position;
+			this.touch_targetPosition = this.playerParent.position;
 			this.time = Time.realtimeSinceStartup;
 		}
 	}

@@ -63,6 +63,13 @@ public class esayt : MonoBehaviour
         EasyTouch.On_TouchStart += EasyTouch_On_Touch_Start;
     }
 
+    private void OnDestroy()
+    {
+        EasyTouch.On_Swipe -= EasyTouch_On_Swipe;
+        EasyTouch.On_SwipeStart -= EasyTouch_On_SwipeStart;
+        EasyTouch.On_TouchStart -= EasyTouch_On_Touch_Start;
+    }
+
     /// <summary>
     /// 屏幕的inch
     /// </summary>

@@ -98,6 +98,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheNextRunsFirstSwipeMovesTheBallAsTheFirstRunsDid()
+		{
+			GameManager1 gm = Boot(0, 0);
+			Transform player = GameObject.Find("PlayerParent").transform;
+			session.Touch();
+			session.Swipe(400f);
+			float moved = player.position.x;
+			Assert.True(session.WaitUntil(() => gm.IsFail, 5f));
+			session.Wait(0.5f);
+			Assert.True(session.Tap("Game/Fail/Restart"));
+			Assert.True(session.WaitUntil(() => !gm.IsFail, 4f));
+			session.Wait(1f);
+			session.Touch();
+			session.Swipe(400f);
+			Assert.Equal(moved, player.position.x, 3);
+			Assert.Empty(EngineLoop.Exceptions);
+		}
+
+		[Fact]
 		public void GivingUpARunThatReachesLevelThreeGivesItsRewardsOnce()
 		{
 			GameManager1 gm = Boot(30, 245);

@@ -112,6 +112,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AReloadedGameSceneStartsItsRunOnTheFirstTouch()
+		{
+			GameManager1 old = gm;
+			gm.RestartGame();
+			Assert.True(session.WaitUntil(() => (gm = GameManager1.Instance) != old && gm != null && gm.PanelPool.childCount > 0
+				&& gm.movement.GetComponent<Movemanager>().moveable, 60f));
+			session.Touch();
+			Assert.True(gm.IsStart);
+			Assert.Empty(EngineLoop.Exceptions);
+		}
+
+		[Fact]
 		public void WhitePointsAndObstaclesFollowTheComboRules()
 		{
 			ListenerManager.onWhitePoint.Invoke(SuccessType.SUCCESS);
