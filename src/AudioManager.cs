@@ -557,6 +557,7 @@ public class AudioManager : Singleton<AudioManager>, IProgressContributor
 
         for (int i = 0; i < m_MusicJsonFile.Length; i++)
         {
+            Singleton<PTAudioCenter>.Instance.LoadMusic(m_MusicJsonFile[i].text);
             yield return null;
             PreGetTime(i);
 

@@ -27,6 +27,7 @@ namespace PTAudioPlugin
         private float time = 0;
 
         private bool EnablePlay = false;
+        private Coroutine m_PlayMusic;
         public Transform m_SoundObjParent;
 
         public PTAudioCenter()
@@ -83,9 +84,14 @@ namespace PTAudioPlugin
 
         public void PlayMusic()
         {
-            // StopMusic clears this flag, which makes the coroutine's loop exit at its next check.
+            // StopMusic clears this flag, which makes the coroutine's loop exit at its next check; a
+            // loop still running is stopped here, so only one plays.
             EnablePlay = true;
-            StartCoroutine(Corutine_PlayMusic());
+            if (m_PlayMusic != null)
+            {
+                StopCoroutine(m_PlayMusic);
+            }
+            m_PlayMusic = StartCoroutine(Corutine_PlayMusic());
         }
 
         public void StopMusic()
