@@ -18,7 +18,8 @@ public class ParticleSystemDestroyer : MonoBehaviour
 		{
 			if (Ps[i].IsAlive())
 				break;
-			ObjectPoolExtensions.Recycle(gameObject.transform);	
+			if (i == Ps.Length - 1)
+				ObjectPoolExtensions.Recycle(gameObject.transform);
 		}
 	}
 

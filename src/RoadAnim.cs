@@ -28,6 +28,6 @@ public class RoadAnim : MonoBehaviour
         // on. Renderer.material gives this renderer its own material instance, so other renderers
         // are not changed.
         gameObject.GetComponent<Renderer>().material.mainTextureScale = new Vector2(-x, 1);
-        yield return StartCoroutine(StartChangeRoad(0.5f, -x));
+        StartCoroutine(StartChangeRoad(0.5f, -x));
     }
 }

@@ -42,6 +42,9 @@ public class TextMeshProMove : MonoBehaviour
         // on.
         index++;
         var i = index;
+        // A reused slot's rise and fade from its last spawn are ended first.
+        TextMeshProList[i % count].DOKill();
+        TextMeshProList[i % count].transform.DOKill();
         TextMeshProList[i % count].alpha = 1;
         hitPosition.y = hitPosition.y - 0.2f;
         TextMeshProList[i % count].transform.position = hitPosition;

@@ -51,9 +51,9 @@ public class UmbreallaAnimContrl : MonoBehaviour
         }
         if (SortUmbreallaDic.Count == 0)
         {
-            // Once all are enabled, the animations and this controller are switched off while the
-            // ball is still before Maxz + 15.
-            if (Maxz + 15 > BallTransform.position.z)
+            // Once all are enabled, the animations and this controller are switched off when the
+            // ball is past Maxz + 15.
+            if (Maxz + 15 < BallTransform.position.z)
             {
                 for (int i = 0; i < ummbreal.Length; i++)
                 {
