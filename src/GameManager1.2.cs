@@ -522,7 +522,7 @@ public partial class GameManager1 : Singleton<GameManager1>
                     }
                     else if (tempLastEgg + l + 1 < 20)
                     {
-                        if ((PanelTypeList[tempLastEgg + l + 1] == PanelType.obstacle || PanelTypeList[tempLastEgg + l + 1] == PanelType.diamond) && PanelTypeList[tempLastEgg + l + 1] != PanelType.Treasure)
+                        if (PanelTypeList[tempLastEgg + l + 1] == PanelType.obstacle || PanelTypeList[tempLastEgg + l + 1] == PanelType.diamond)
                         {
                             PanelTypeList[tempLastEgg + l + 1] = PanelType.normal;
                         }
