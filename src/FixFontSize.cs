@@ -17,14 +17,14 @@ public class FixFontSize : MonoBehaviour
     /// Only enlarges nothing; values under 10000 keep the inspector size, 10000 to 999999 use 60
     /// and 1000000 or more use 50, so a long number fits the label.
     /// </summary>
-    public void OpFontSize(string textFontSize, Text fontText)
+    public void OpFontSize(string prefsKey, Text fontText)
     {
-        int OpintValue = PlayerPrefs.GetInt(textFontSize);
-        if (OpintValue >= 10000 && OpintValue < 1000000)
+        int amount = PlayerPrefs.GetInt(prefsKey);
+        if (amount >= 10000 && amount < 1000000)
         {
             fontText.fontSize = 60;
         }
-        if (OpintValue >= 1000000)
+        if (amount >= 1000000)
         {
             fontText.fontSize = 50;
         }
