@@ -74,12 +74,12 @@ public class UILevelUpPanel : Singleton<UILevelUpPanel> {
                             // NewBallDic. The break right after Remove is required, because
                             // continuing to enumerate a Dictionary after changing it throws. Any
                             // other pending balls stay in the dictionary.
-                            foreach (KeyValuePair<int, BallAvatarData> variable in Singleton<PlayerManager>.Instance.NewBallDic)
+                            foreach (KeyValuePair<int, BallAvatarData> newBall in Singleton<PlayerManager>.Instance.NewBallDic)
                             {
                                 Singleton<DataManager>.Instance.EndlessGetList.Clear();
                                 Singleton<UIUnlockMusicPanel>.Instance.JumptoNewBall();
-                                Singleton<UnlockBall>.Instance.DisplayNewBall(variable.Value.ballID, variable.Value.prefabsBallName, variable.Value.iconBallName,true);
-                                Singleton<PlayerManager>.Instance.NewBallDic.Remove(variable.Key);
+                                Singleton<UnlockBall>.Instance.DisplayNewBall(newBall.Value.ballID, newBall.Value.prefabsBallName, newBall.Value.iconBallName,true);
+                                Singleton<PlayerManager>.Instance.NewBallDic.Remove(newBall.Key);
                                 break;
                             }
                                
@@ -103,10 +103,10 @@ public class UILevelUpPanel : Singleton<UILevelUpPanel> {
                     // The final argument is false here, while the unlock panel path passes true.
                     if (Singleton<PlayerManager>.Instance.NewBallDic.Count > 0)
                     {
-                        foreach (KeyValuePair<int, BallAvatarData> variable in Singleton<PlayerManager>.Instance.NewBallDic)
+                        foreach (KeyValuePair<int, BallAvatarData> newBall in Singleton<PlayerManager>.Instance.NewBallDic)
                         {
-                            Singleton<UnlockBall>.Instance.DisplayNewBall(variable.Value.ballID, variable.Value.prefabsBallName, variable.Value.iconBallName,false);
-                            Singleton<PlayerManager>.Instance.NewBallDic.Remove(variable.Key);
+                            Singleton<UnlockBall>.Instance.DisplayNewBall(newBall.Value.ballID, newBall.Value.prefabsBallName, newBall.Value.iconBallName,false);
+                            Singleton<PlayerManager>.Instance.NewBallDic.Remove(newBall.Key);
                             break;
                         }                       
                     }
@@ -135,12 +135,12 @@ public class UILevelUpPanel : Singleton<UILevelUpPanel> {
                         Singleton<UIUnlockMusicPanel>.Instance.closebutton.onClick.RemoveAllListeners();
                         Singleton<UIUnlockMusicPanel>.Instance.closebutton.onClick.AddListener(delegate
                         {
-                            foreach (KeyValuePair<int, BallAvatarData> variable in Singleton<PlayerManager>.Instance.NewBallDic)
+                            foreach (KeyValuePair<int, BallAvatarData> newBall in Singleton<PlayerManager>.Instance.NewBallDic)
                             {
                                 Singleton<DataManager>.Instance.EndlessGetList.Clear();
                                 Singleton<UIUnlockMusicPanel>.Instance.JumptoNewBall();
-                                Singleton<UnlockBall>.Instance.DisplayNewBall(variable.Value.ballID, variable.Value.prefabsBallName, variable.Value.iconBallName, true);
-                                Singleton<PlayerManager>.Instance.NewBallDic.Remove(variable.Key);
+                                Singleton<UnlockBall>.Instance.DisplayNewBall(newBall.Value.ballID, newBall.Value.prefabsBallName, newBall.Value.iconBallName, true);
+                                Singleton<PlayerManager>.Instance.NewBallDic.Remove(newBall.Key);
                                 break;
                             }
 
@@ -166,10 +166,10 @@ public class UILevelUpPanel : Singleton<UILevelUpPanel> {
                     {
                         // Same single-entry take-and-remove as above, with the break keeping the
                         // enumeration from continuing after Remove.
-                        foreach (KeyValuePair<int, BallAvatarData> variable in Singleton<PlayerManager>.Instance.NewBallDic)
+                        foreach (KeyValuePair<int, BallAvatarData> newBall in Singleton<PlayerManager>.Instance.NewBallDic)
                         {
-                            Singleton<UnlockBall>.Instance.DisplayNewBall(variable.Value.ballID, variable.Value.prefabsBallName, variable.Value.iconBallName, false);
-                            Singleton<PlayerManager>.Instance.NewBallDic.Remove(variable.Key);
+                            Singleton<UnlockBall>.Instance.DisplayNewBall(newBall.Value.ballID, newBall.Value.prefabsBallName, newBall.Value.iconBallName, false);
+                            Singleton<PlayerManager>.Instance.NewBallDic.Remove(newBall.Key);
                             break;
                         }
                     }

@@ -136,9 +136,9 @@ public class UnlockBall : Singleton<UnlockBall>
 				// Shows only the first waiting ball and breaks at once, since removing an entry
 				// while iterating further would break the enumeration; the next one comes when
 				// this popup closes.
-				foreach (KeyValuePair<int, BallAvatarData> dic in Singleton<PlayerManager>.Instance.NewBallDic) {
-					Singleton<UnlockBall>.Instance.DisplayNewBall (dic.Value.ballID, dic.Value.prefabsBallName, dic.Value.iconBallName);
-					Singleton<PlayerManager>.Instance.NewBallDic.Remove (dic.Key);
+				foreach (KeyValuePair<int, BallAvatarData> newBall in Singleton<PlayerManager>.Instance.NewBallDic) {
+					Singleton<UnlockBall>.Instance.DisplayNewBall (newBall.Value.ballID, newBall.Value.prefabsBallName, newBall.Value.iconBallName);
+					Singleton<PlayerManager>.Instance.NewBallDic.Remove (newBall.Key);
 					break;
 				}
 			} else {
@@ -146,9 +146,9 @@ public class UnlockBall : Singleton<UnlockBall>
 			}
 		} else if(Singleton<GameManager1>.Instance.GamePlayMode == GameManager1.GameMode.Single) {
 			if (Singleton<PlayerManager>.Instance.NewBallDic.Count > 0) {
-				foreach (KeyValuePair<int, BallAvatarData> dic in Singleton<PlayerManager>.Instance.NewBallDic) {
-					Singleton<UnlockBall>.Instance.DisplayNewBall (dic.Value.ballID, dic.Value.prefabsBallName, dic.Value.iconBallName);
-					Singleton<PlayerManager>.Instance.NewBallDic.Remove (dic.Key);
+				foreach (KeyValuePair<int, BallAvatarData> newBall in Singleton<PlayerManager>.Instance.NewBallDic) {
+					Singleton<UnlockBall>.Instance.DisplayNewBall (newBall.Value.ballID, newBall.Value.prefabsBallName, newBall.Value.iconBallName);
+					Singleton<PlayerManager>.Instance.NewBallDic.Remove (newBall.Key);
 					break;
 				}
 			} else {
