@@ -123,9 +123,9 @@ public class UnlockBall : Singleton<UnlockBall>
 		PlayerPrefs.SetInt(_BallName+"_isNew", 1);
 		stringbuilder.Remove(0, stringbuilder.Length);
 		stringbuilder.Append(_BallName);
-		Dictionary<string, object> Dict2 = new Dictionary<string, object>();
-		Dict2.Add("BallChallenge",stringbuilder.ToString() +"_"+ Umeng.Analytics.GetDeviceInfo());
-		AnalyticsWrapper.Instance.LogEvent("_ballBuy", Dict2);
+		Dictionary<string, object> parameters = new Dictionary<string, object>();
+		parameters.Add("BallChallenge",stringbuilder.ToString() +"_"+ Umeng.Analytics.GetDeviceInfo());
+		AnalyticsWrapper.Instance.LogEvent("_ballBuy", parameters);
 		PlayerPrefs.SetInt ("PlayerBallID", _BallId);
 		Singleton<BallAvatar>.Instance.BallAvatarRefresh ();
 		OnBackButtonClick ();
@@ -256,9 +256,9 @@ public class UnlockBall : Singleton<UnlockBall>
 				PlayerPrefs.SetInt(_BallName, 1);
 				stringbuilder.Remove(0, stringbuilder.Length);
 				stringbuilder.Append(_BallName);
-				Dictionary<string, object> Dict2 = new Dictionary<string, object>();
-				Dict2.Add("BallChallenge", stringbuilder.ToString()+"_"+ Umeng.Analytics.GetDeviceInfo());
-				AnalyticsWrapper.Instance.LogEvent("_ballBuy", Dict2);
+				Dictionary<string, object> parameters = new Dictionary<string, object>();
+				parameters.Add("BallChallenge", stringbuilder.ToString()+"_"+ Umeng.Analytics.GetDeviceInfo());
+				AnalyticsWrapper.Instance.LogEvent("_ballBuy", parameters);
 				ballScrollView.RefreshLock();
 				OnBackButtonClick();
 				// Selects the newly unlocked ball's toggle after the popup starts closing.
@@ -281,9 +281,9 @@ public class UnlockBall : Singleton<UnlockBall>
 			PlayerPrefs.SetInt(_BallName, 1);
 			stringbuilder.Remove(0, stringbuilder.Length);
 			stringbuilder.Append(_BallName);
-			Dictionary<string, object> Dict2 = new Dictionary<string, object>();
-			Dict2.Add("BallChallenge",stringbuilder.ToString()+"_"+ Umeng.Analytics.GetDeviceInfo());
-			AnalyticsWrapper.Instance.LogEvent("_ballBuy", Dict2);
+			Dictionary<string, object> parameters = new Dictionary<string, object>();
+			parameters.Add("BallChallenge",stringbuilder.ToString()+"_"+ Umeng.Analytics.GetDeviceInfo());
+			AnalyticsWrapper.Instance.LogEvent("_ballBuy", parameters);
 			ballScrollView.RefreshLock();
 			OnBackButtonClick();
 			_toggle.isOn = true;
