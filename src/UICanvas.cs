@@ -480,19 +480,19 @@ public class UICanvas : Singleton<UICanvas>
 
     }
     /// <summary>
-    /// Adds num to the saved diamond count and saves it at once. The label only changes at the peak
-    /// of the pulse, about 0.2s later. A zero num changes nothing, not even the label.
+    /// Adds delta to the saved diamond count and saves it at once. The label only changes at the peak
+    /// of the pulse, about 0.2s later. A zero delta changes nothing, not even the label.
     /// </summary>
-    public void OnDiamondChange(int num)
+    public void OnDiamondChange(int delta)
     {
         Diamond = PlayerPrefs.GetInt("Diamond");
-        if (num == 0)
+        if (delta == 0)
         {
             Diamond = PlayerPrefs.GetInt("Diamond");
         }
         else
         {
-            Diamond = Diamond + num;
+            Diamond = Diamond + delta;
             PlayerPrefs.SetInt("Diamond", Diamond);
             // The font grows to 85 and settles back to 70, so 70 has to match the label's normal
             // size.
@@ -504,21 +504,21 @@ public class UICanvas : Singleton<UICanvas>
         }
     }
     /// <summary>
-    /// Same pattern as OnDiamondChange, except that a zero num also refreshes the label. Example:
-    /// saved 12, num 3 → stores 15, and the label reads 15 after the pulse.
+    /// Same pattern as OnDiamondChange, except that a zero delta also refreshes the label. Example:
+    /// saved 12, delta 3 → stores 15, and the label reads 15 after the pulse.
     /// </summary>
-    public void OnShardsChange(int num)
+    public void OnShardsChange(int delta)
     {
 
         Shards = PlayerPrefs.GetInt("Shards");
-        if (num == 0)
+        if (delta == 0)
         {
             Shards = PlayerPrefs.GetInt("Shards");
             ShardsText.text = Shards.ToString();
         }
         else
         {
-            Shards = PlayerPrefs.GetInt("Shards") + num;
+            Shards = PlayerPrefs.GetInt("Shards") + delta;
             PlayerPrefs.SetInt("Shards", Shards);
 
             DOTween.To(() => ShardsText.fontSize, x => ShardsText.fontSize = x, 85, 0.2f).SetEase(Ease.Linear).OnComplete(() =>
