@@ -2,7 +2,7 @@
  * Shows the player's level and experience progress, and opens a detail panel listing what the next
  * level rewards. Start caches the detail panel's open and closed positions and sets the progress
  * bar; UpdateLevelSlider refreshes it after experience changes. Both store the progress fraction
- * in value, which OpenBtnClick later reuses for the detail slider, so one of them must run before
+ * in progress, which OpenBtnClick later reuses for the detail slider, so one of them must run before
  * the panel opens. OpenBtnClick reads the rewards from the level table entry one above the current
  * level, fills the gem, song and ball rows, and slides the panel in over a half-transparent
  * overlay. CloseBtnClick reverses that animation.
@@ -27,7 +27,7 @@ public class UILevelPanel : Singleton<UILevelPanel>
     //Level 面板结束位置
     private Vector3 OrignalEnd = Vector3.zero;
     //数值动画记录值
-    private float value;
+    private float progress;
     /// <summary>
     /// Slider value just before the latest refresh.
     /// </summary>
@@ -71,8 +71,8 @@ public class UILevelPanel : Singleton<UILevelPanel>
         // Experience earned since the current level began, divided by the experience that level
         // needs. The cast applies to the difference before dividing, so the division is in float,
         // e.g. PlayerExp 150, totalExp 100, nextExp 200 gives 0.25.
-        value = (float)(Singleton<PlayerManager>.Instance.PlayerExp - Singleton<DataManager>.Instance.PlayerInfoList.PlayerInfoDict[Singleton<PlayerManager>.Instance.PlayerLevel].totalExp) / Singleton<DataManager>.Instance.PlayerInfoList.PlayerInfoDict[Singleton<PlayerManager>.Instance.PlayerLevel].nextExp;
-        LevelSlider.value = value;
+        progress = (float)(Singleton<PlayerManager>.Instance.PlayerExp - Singleton<DataManager>.Instance.PlayerInfoList.PlayerInfoDict[Singleton<PlayerManager>.Instance.PlayerLevel].totalExp) / Singleton<DataManager>.Instance.PlayerInfoList.PlayerInfoDict[Singleton<PlayerManager>.Instance.PlayerLevel].nextExp;
+        LevelSlider.value = progress;
     }
 
     // Update is called once per frame
@@ -93,9 +93,9 @@ public class UILevelPanel : Singleton<UILevelPanel>
         LevelText.text = Singleton<PlayerManager>.Instance.PlayerLevel.ToString();
         // Same fraction as in Start. The old slider value is kept in lastvalue before the slider
         // is overwritten.
-        value = (float)(Singleton<PlayerManager>.Instance.PlayerExp - Singleton<DataManager>.Instance.PlayerInfoList.PlayerInfoDict[Singleton<PlayerManager>.Instance.PlayerLevel].totalExp) / Singleton<DataManager>.Instance.PlayerInfoList.PlayerInfoDict[Singleton<PlayerManager>.Instance.PlayerLevel].nextExp;
+        progress = (float)(Singleton<PlayerManager>.Instance.PlayerExp - Singleton<DataManager>.Instance.PlayerInfoList.PlayerInfoDict[Singleton<PlayerManager>.Instance.PlayerLevel].totalExp) / Singleton<DataManager>.Instance.PlayerInfoList.PlayerInfoDict[Singleton<PlayerManager>.Instance.PlayerLevel].nextExp;
         lastvalue = LevelSlider.value;
-        LevelSlider.value = value;
+        LevelSlider.value = progress;
     }
 
     /// <summary>
@@ -233,7 +233,7 @@ public class UILevelPanel : Singleton<UILevelPanel>
         stringbuilder.Append(Singleton<DataManager>.Instance.PlayerInfoList.PlayerInfoDict[Singleton<PlayerManager>.Instance.PlayerLevel].nextExp.ToString());
         ExpText.text = stringbuilder.ToString();
         // Uses the fraction stored by Start or UpdateLevelSlider, not a fresh calculation.
-        LevelDeatlSlider.value = value;
+        LevelDeatlSlider.value = progress;
         LevelDetailText.text = Singleton<PlayerManager>.Instance.PlayerLevel.ToString();
 
         LevelPanelEnd.GetComponent<Image>().raycastTarget = true;
