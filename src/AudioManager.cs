@@ -663,7 +663,7 @@ public class AudioManager : Singleton<AudioManager>, IProgressContributor
     {
         BeatData[] beatdatas;
         Singleton<PTAudioCenter>.Instance.GetBeatsTime(out beatdatas);
-        int[] timescount = new int[(int)beatdatas.Length];
+        int[] timescount = new int[beatdatas.Length];
         for (var i = 0; i < beatdatas.Length; i++)
         {
             BeatData data = beatdatas[i];
@@ -676,7 +676,7 @@ public class AudioManager : Singleton<AudioManager>, IProgressContributor
     {
         BeatData[] beatdatas;
         Singleton<PTAudioCenter>.Instance.GetBeatsTime(out beatdatas);
-        float[] timescount = new float[(int)beatdatas.Length];
+        float[] timescount = new float[beatdatas.Length];
         for (var i = 0; i < beatdatas.Length; i++)
         {
             BeatData data = beatdatas[i];
@@ -688,7 +688,7 @@ public class AudioManager : Singleton<AudioManager>, IProgressContributor
     {
         BeatData[] beatdatas;
         Singleton<PTAudioCenter>.Instance.GetBeatsTime(out beatdatas);
-        float[] timescount = new float[(int)beatdatas.Length];
+        float[] timescount = new float[beatdatas.Length];
         for (var i = 0; i < beatdatas.Length; i++)
         {
             BeatData data = beatdatas[i];
@@ -700,7 +700,7 @@ public class AudioManager : Singleton<AudioManager>, IProgressContributor
     {
         BeatData[] beatdatas;
         Singleton<PTAudioCenter>.Instance.GetBeatsTime(out beatdatas);
-        float[] timescount = new float[(int)beatdatas.Length];
+        float[] timescount = new float[beatdatas.Length];
         for (var i = 0; i < beatdatas.Length; i++)
         {
             BeatData data = beatdatas[i];

@@ -325,11 +325,11 @@ public class Movemanager : MonoBehaviour
 			this.Tail.SetActive(true);
 			// Measures the world width seen across the screen at the configured depth, giving
 			// world units per pixel; for example, 10 units over 1000 px gives 0.01.
-			Vector3 vector = this.cam.ScreenToWorldPoint(new Vector3((float)this.cam.pixelWidth, (float)this.cam.pixelHeight / 2f, Singleton<Preboot>.Instance.GlobalConfigDict["handle_damp_var"].floatValue));
+			Vector3 vector = this.cam.ScreenToWorldPoint(new Vector3(this.cam.pixelWidth, this.cam.pixelHeight / 2f, Singleton<Preboot>.Instance.GlobalConfigDict["handle_damp_var"].floatValue));
 			float x = vector.x;
-			Vector3 vector2 = this.cam.ScreenToWorldPoint(new Vector3(0f, (float)this.cam.pixelHeight / 2f, Singleton<Preboot>.Instance.GlobalConfigDict["handle_damp_var"].floatValue));
+			Vector3 vector2 = this.cam.ScreenToWorldPoint(new Vector3(0f, this.cam.pixelHeight / 2f, Singleton<Preboot>.Instance.GlobalConfigDict["handle_damp_var"].floatValue));
 			this.screenWidthToWorldX = x - vector2.x;
-			this.ratioScreenToWorldX = this.screenWidthToWorldX / (float)this.cam.pixelWidth;
+			this.ratioScreenToWorldX = this.screenWidthToWorldX / this.cam.pixelWidth;
 			// The handler removes itself, so only the first touch starts the run; RestartMove puts
 			// it back.
 			EasyTouch.On_TouchStart -= this.EasyTouch_On_Touch_Start;
@@ -417,11 +417,11 @@ public class Movemanager : MonoBehaviour
 	{
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			this.width = (float)Screen.width / Screen.dpi;
+			this.width = Screen.width / Screen.dpi;
 		}
 		else
 		{
-			this.width = (float)Screen.width / Screen.dpi;
+			this.width = Screen.width / Screen.dpi;
 		}
 		// The screen width in inches divided by 2.3, clamped to the range 2 to 4. A 2.76 in screen
 		// gives 1.2, so it is raised to 2. A dpi of 0 gives infinity, which is clamped to 4.
