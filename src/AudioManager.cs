@@ -663,50 +663,50 @@ public class AudioManager : Singleton<AudioManager>, IProgressContributor
     {
         BeatData[] beatdatas;
         Singleton<PTAudioCenter>.Instance.GetBeatsTime(out beatdatas);
-        int[] timescount = new int[beatdatas.Length];
+        int[] beatTimes = new int[beatdatas.Length];
         for (var i = 0; i < beatdatas.Length; i++)
         {
             BeatData data = beatdatas[i];
-            timescount[i] = (int)data.BeatTime;
+            beatTimes[i] = (int)data.BeatTime;
         }
-        TimeDic.Add(index, timescount);
+        TimeDic.Add(index, beatTimes);
     }
 
-    public void PreGetSpeed1Time(string index)
+    public void PreGetSpeed1Time(string songName)
     {
         BeatData[] beatdatas;
         Singleton<PTAudioCenter>.Instance.GetBeatsTime(out beatdatas);
-        float[] timescount = new float[beatdatas.Length];
+        float[] beatTimes = new float[beatdatas.Length];
         for (var i = 0; i < beatdatas.Length; i++)
         {
             BeatData data = beatdatas[i];
-            timescount[i] = data.BeatTime;
+            beatTimes[i] = data.BeatTime;
         }
-        FullSpeedTimedataDic.Add(index, timescount);
+        FullSpeedTimedataDic.Add(songName, beatTimes);
     }
-    public void PreGetSpeed2Time(string index)
+    public void PreGetSpeed2Time(string songName)
     {
         BeatData[] beatdatas;
         Singleton<PTAudioCenter>.Instance.GetBeatsTime(out beatdatas);
-        float[] timescount = new float[beatdatas.Length];
+        float[] beatTimes = new float[beatdatas.Length];
         for (var i = 0; i < beatdatas.Length; i++)
         {
             BeatData data = beatdatas[i];
-            timescount[i] = data.BeatTime;
+            beatTimes[i] = data.BeatTime;
         }
-        FullSpeedTimedataDic.Add(index, timescount);
+        FullSpeedTimedataDic.Add(songName, beatTimes);
     }
-    public void PreGetSpeed3Time(string index)
+    public void PreGetSpeed3Time(string songName)
     {
         BeatData[] beatdatas;
         Singleton<PTAudioCenter>.Instance.GetBeatsTime(out beatdatas);
-        float[] timescount = new float[beatdatas.Length];
+        float[] beatTimes = new float[beatdatas.Length];
         for (var i = 0; i < beatdatas.Length; i++)
         {
             BeatData data = beatdatas[i];
-            timescount[i] = data.BeatTime;
+            beatTimes[i] = data.BeatTime;
         }
-        FullSpeedTimedataDic.Add(index, timescount);
+        FullSpeedTimedataDic.Add(songName, beatTimes);
     }
     public void Reload()
     {
