@@ -653,9 +653,8 @@ public class AudioManager : Singleton<AudioManager>, IProgressContributor
         Singleton<PTAudioCenter>.Instance.GetBeatsTime(out beatdatas);
         for (var i = 0; i < beatdatas.Length; i++)
         {
-            BeatData data = beatdatas[i];
             // The beat time is truncated to int, and each key is the beat's position in the list.
-            TimedataDic.Add(i, (int)data.BeatTime);
+            TimedataDic.Add(i, (int)beatdatas[i].BeatTime);
         }
     }
 
@@ -666,8 +665,7 @@ public class AudioManager : Singleton<AudioManager>, IProgressContributor
         int[] beatTimes = new int[beatdatas.Length];
         for (var i = 0; i < beatdatas.Length; i++)
         {
-            BeatData data = beatdatas[i];
-            beatTimes[i] = (int)data.BeatTime;
+            beatTimes[i] = (int)beatdatas[i].BeatTime;
         }
         TimeDic.Add(index, beatTimes);
     }
@@ -679,8 +677,7 @@ public class AudioManager : Singleton<AudioManager>, IProgressContributor
         float[] beatTimes = new float[beatdatas.Length];
         for (var i = 0; i < beatdatas.Length; i++)
         {
-            BeatData data = beatdatas[i];
-            beatTimes[i] = data.BeatTime;
+            beatTimes[i] = beatdatas[i].BeatTime;
         }
         FullSpeedTimedataDic.Add(songName, beatTimes);
     }
@@ -691,8 +688,7 @@ public class AudioManager : Singleton<AudioManager>, IProgressContributor
         float[] beatTimes = new float[beatdatas.Length];
         for (var i = 0; i < beatdatas.Length; i++)
         {
-            BeatData data = beatdatas[i];
-            beatTimes[i] = data.BeatTime;
+            beatTimes[i] = beatdatas[i].BeatTime;
         }
         FullSpeedTimedataDic.Add(songName, beatTimes);
     }
@@ -703,8 +699,7 @@ public class AudioManager : Singleton<AudioManager>, IProgressContributor
         float[] beatTimes = new float[beatdatas.Length];
         for (var i = 0; i < beatdatas.Length; i++)
         {
-            BeatData data = beatdatas[i];
-            beatTimes[i] = data.BeatTime;
+            beatTimes[i] = beatdatas[i].BeatTime;
         }
         FullSpeedTimedataDic.Add(songName, beatTimes);
     }
