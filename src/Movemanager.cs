@@ -196,7 +196,7 @@ public class Movemanager : MonoBehaviour
 	{
 		// Counts balls of type 2 or 4 that are owned (pref value 1) and whose "_isNew" flag is 0
 		// or was never set.
-		int num = 0;
+		int newBallsCount = 0;
 		int num2 = PlayerPrefs.GetInt("HighestScore", 0);
 		for (int i = 0; i < Singleton<DataManager>.Instance.BallAvatarSortList.Count; i++)
 		{
@@ -204,13 +204,13 @@ public class Movemanager : MonoBehaviour
 			{
 				if (PlayerPrefs.GetInt(Singleton<DataManager>.Instance.BallAvatarSortList[i].prefabsBallName + "_isNew") == 0 && PlayerPrefs.GetInt(Singleton<DataManager>.Instance.BallAvatarSortList[i].prefabsBallName) == 1)
 				{
-					num++;
+					newBallsCount++;
 				}
 			}
 		}
 		// The count is stored before the badges read it back, so each badge callback sees this
 		// pass's value.
-		PlayerPrefs.SetInt("NewBallsCount", num);
+		PlayerPrefs.SetInt("NewBallsCount", newBallsCount);
 		if (Application.platform == RuntimePlatform.Android)
 		{
 			if (PlayerPrefs.GetInt("NewBallsCount", 0) > 0)
