@@ -121,7 +121,7 @@ public class Movemanager : MonoBehaviour
 	private Vector3 position2 = Vector3.zero;
 
 	// Token: 0x0400748B RID: 29835
-	private float num;
+	private float followSpeed;
 
 	// Token: 0x0400748C RID: 29836
 	private float x2;
@@ -290,15 +290,15 @@ public class Movemanager : MonoBehaviour
 		this.position = this.LastVector3;
 		// Once the game has not started, the huge factor makes Lerp clamp to 1, so the value snaps
 		// straight to the player's x.
-		float num = 0.05f;
+		float followSpeed = 0.05f;
 		if (!this.gammanager1.IsStart)
 		{
-			num = 1000000f;
+			followSpeed = 1000000f;
 			this.positionY = 0f;
 		}
 		float x = this.position.x;
 		Vector3 position = this.playerParent.position;
-		float x2 = Mathf.Lerp(x, position.x, Time.deltaTime * num);
+		float x2 = Mathf.Lerp(x, position.x, Time.deltaTime * followSpeed);
 		this.position.x = x2;
 		this.LastVector3 = this.position;
 	}
@@ -451,16 +451,16 @@ public class Movemanager : MonoBehaviour
 		// The factor of the follow speed comes from the game's movespeed times test1. When
 		// movement is off, the huge value makes Lerp clamp to 1, so the follower snaps to the
 		// player.
-		this.num = this.gammanager1.movespeed * this.test1;
+		this.followSpeed = this.gammanager1.movespeed * this.test1;
 		if (!this.moveable)
 		{
-			this.num = 1000000f;
+			this.followSpeed = 1000000f;
 			this.positionY = 0f;
 		}
 		this.position2 = this.playerParent.position;
-		this.x2 = Mathf.Lerp(this.position.x, this.position2.x, Time.deltaTime * this.num);
+		this.x2 = Mathf.Lerp(this.position.x, this.position2.x, Time.deltaTime * this.followSpeed);
 		// y follows test times faster than x. z is copied as it is, with no smoothing.
-		this.y = Mathf.Lerp(this.position.y, this.position2.y, Time.deltaTime * this.test * this.num);
+		this.y = Mathf.Lerp(this.position.y, this.position2.y, Time.deltaTime * this.test * this.followSpeed);
 		this.position.x = this.x2;
 		this.position.y = this.y;
 		this.position.z = this.playerParent.position.z;
