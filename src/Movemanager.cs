@@ -296,10 +296,7 @@ public class Movemanager : MonoBehaviour
 			followSpeed = 1000000f;
 			this.positionY = 0f;
 		}
-		float x = this.position.x;
-		Vector3 position = this.playerParent.position;
-		float x2 = Mathf.Lerp(x, position.x, Time.deltaTime * followSpeed);
-		this.position.x = x2;
+		this.position.x = Mathf.Lerp(this.position.x, this.playerParent.position.x, Time.deltaTime * followSpeed);
 		this.LastVector3 = this.position;
 	}
 
@@ -325,10 +322,9 @@ public class Movemanager : MonoBehaviour
 			this.Tail.SetActive(true);
 			// Measures the world width seen across the screen at the configured depth, giving
 			// world units per pixel; for example, 10 units over 1000 px gives 0.01.
-			Vector3 vector = this.cam.ScreenToWorldPoint(new Vector3(this.cam.pixelWidth, this.cam.pixelHeight / 2f, Singleton<Preboot>.Instance.GlobalConfigDict["handle_damp_var"].floatValue));
-			float x = vector.x;
-			Vector3 vector2 = this.cam.ScreenToWorldPoint(new Vector3(0f, this.cam.pixelHeight / 2f, Singleton<Preboot>.Instance.GlobalConfigDict["handle_damp_var"].floatValue));
-			this.screenWidthToWorldX = x - vector2.x;
+			Vector3 rightEdge = this.cam.ScreenToWorldPoint(new Vector3(this.cam.pixelWidth, this.cam.pixelHeight / 2f, Singleton<Preboot>.Instance.GlobalConfigDict["handle_damp_var"].floatValue));
+			Vector3 leftEdge = this.cam.ScreenToWorldPoint(new Vector3(0f, this.cam.pixelHeight / 2f, Singleton<Preboot>.Instance.GlobalConfigDict["handle_damp_var"].floatValue));
+			this.screenWidthToWorldX = rightEdge.x - leftEdge.x;
 			this.ratioScreenToWorldX = this.screenWidthToWorldX / this.cam.pixelWidth;
 			// The handler removes itself, so only the first touch starts the run; RestartMove puts
 			// it back.
