@@ -36,13 +36,13 @@ public class Movetest : MonoBehaviour
 				{
 					// The movement per frame is the finger movement times 1.3 times
 					// smoothDeltaTime, capped at 2.5 units in either direction.
-					float num = -this.OffsetX * 1.3f * Time.smoothDeltaTime;
-					this.BallTransform.transform.Translate(-Vector3.right * Mathf.Min(num, 2.5f));
+					float step = -this.OffsetX * 1.3f * Time.smoothDeltaTime;
+					this.BallTransform.transform.Translate(-Vector3.right * Mathf.Min(step, 2.5f));
 				}
 				else
 				{
-					float num2 = this.OffsetX * 1.3f * Time.smoothDeltaTime;
-					this.BallTransform.transform.Translate(Vector3.right * Mathf.Min(num2, 2.5f));
+					float step = this.OffsetX * 1.3f * Time.smoothDeltaTime;
+					this.BallTransform.transform.Translate(Vector3.right * Mathf.Min(step, 2.5f));
 				}
 			}
 		}
