@@ -118,13 +118,13 @@ public class Movemanager : MonoBehaviour
 	private Vector3 position = Vector3.zero;
 
 	// Token: 0x0400748A RID: 29834
-	private Vector3 position2 = Vector3.zero;
+	private Vector3 playerPosition = Vector3.zero;
 
 	// Token: 0x0400748B RID: 29835
 	private float followSpeed;
 
 	// Token: 0x0400748C RID: 29836
-	private float x2;
+	private float x;
 
 	// Token: 0x0400748D RID: 29837
 	private float y;
@@ -453,11 +453,11 @@ public class Movemanager : MonoBehaviour
 			this.followSpeed = 1000000f;
 			this.positionY = 0f;
 		}
-		this.position2 = this.playerParent.position;
-		this.x2 = Mathf.Lerp(this.position.x, this.position2.x, Time.deltaTime * this.followSpeed);
+		this.playerPosition = this.playerParent.position;
+		this.x = Mathf.Lerp(this.position.x, this.playerPosition.x, Time.deltaTime * this.followSpeed);
 		// y follows test times faster than x. z is copied as it is, with no smoothing.
-		this.y = Mathf.Lerp(this.position.y, this.position2.y, Time.deltaTime * this.test * this.followSpeed);
-		this.position.x = this.x2;
+		this.y = Mathf.Lerp(this.position.y, this.playerPosition.y, Time.deltaTime * this.test * this.followSpeed);
+		this.position.x = this.x;
 		this.position.y = this.y;
 		this.position.z = this.playerParent.position.z;
 		this.Lastposition.position = this.position;

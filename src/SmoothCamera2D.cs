@@ -21,7 +21,7 @@ public class SmoothCamera2D : MonoBehaviour
 
     public Camera cam;
     public Transform target;
-    private float x2;
+    private float x;
     private float speed = 5;
     public float y = 6.4f;
     public Vector3 defaultRotationCameraMode = new Vector3(24, 0, 0);
@@ -123,9 +123,9 @@ public class SmoothCamera2D : MonoBehaviour
         transform.eulerAngles = defaultRotationCameraMode;
         // The lerp factor scales with frame time. With speed 5 and a 0.02 s frame the factor is
         // 0.1, so a camera at x 0 following a target at x 2 moves to 0.2.
-        x2 = Mathf.Lerp(transform.position.x, target.transform.position.x, speed * Time.deltaTime);
+        x = Mathf.Lerp(transform.position.x, target.transform.position.x, speed * Time.deltaTime);
         // y is left unchanged, and z stays 13.22 units behind the target.
-        transform.position = new Vector3(x2, transform.position.y, target.position.z + z);
+        transform.position = new Vector3(x, transform.position.y, target.position.z + z);
         // Both water objects share the camera's x and sit at a fixed height and a fixed distance
         // ahead of it on z.
         water_old.transform.position = new Vector3(transform.position.x, -11.7804f, transform.position.z + 132.7852f);
