@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class BaseCellView : EnhancedScrollerCellView
 {
-    protected songbasedata ke;
+    protected songbasedata cellData;
     public SongRowButtonClickedDelegate cellButtonClicked;
 
     /// <summary>
@@ -14,7 +14,7 @@ public class BaseCellView : EnhancedScrollerCellView
     /// </summary>
     public virtual void SetData(songbasedata data)
     {
-        ke = data;
+        cellData = data;
     }
 
     public virtual void CellButton_OnClick()

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 public class SongTopCellView : BaseCellView
 {
-    private TopData _headerData;
+    private TopData _topData;
     public Text NameText;
 
     public override void SetData(songbasedata data)
@@ -18,8 +18,8 @@ public class SongTopCellView : BaseCellView
         // underscores, for example "Little Star" becomes "IDS_LITTLE_STAR".
         string keyname = lastsongname.ToUpper().Replace(" ","_");
         string songname = EvroLio.Localization.Get("IDS_" +keyname);
-        string num = PlayerPrefs.GetString("Game_LastSingleSongCount", "1.");
-        NameText.text = num + songname;
+        string songNumber = PlayerPrefs.GetString("Game_LastSingleSongCount", "1.");
+        NameText.text = songNumber + songname;
     }
 
     public void OnMainPlayButtonClick()
