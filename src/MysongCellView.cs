@@ -107,11 +107,11 @@ public class MysongCellView : EnhancedScrollerCellView
 	{
 		this._data = data;
 		// Builds the lookup key, for example "my song" becomes "IDS_MY_SONG".
-		string text = this._data.songName.ToUpper().Replace(" ", "_");
-		string text2 = EvroLio.Localization.Get("IDS_" + text);
-		string text3 = EvroLio.Localization.Get("IDS_MESSAGE_GUEST_SIGN_BEST");
-		this.SongNameText.text = text2;
-		this.songscore.text = text3 + PlayerPrefs.GetInt(this._data.songName + "_Score", 0).ToString();
+		string songKey = this._data.songName.ToUpper().Replace(" ", "_");
+		string musicName = EvroLio.Localization.Get("IDS_" + songKey);
+		string bestLabel = EvroLio.Localization.Get("IDS_MESSAGE_GUEST_SIGN_BEST");
+		this.SongNameText.text = musicName;
+		this.songscore.text = bestLabel + PlayerPrefs.GetInt(this._data.songName + "_Score", 0).ToString();
 		this.Displaylevel(PlayerPrefs.GetInt(this._data.songName + "_Stage", 0));
 		this.DisplayBM(this._data.bm);
 		this.NewSong.SetActive(true);
