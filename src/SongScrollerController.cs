@@ -220,13 +220,13 @@ public class SongScrollerController : MonoBehaviour, IEnhancedScrollerDelegate
                     PlayerPrefs.SetString("Game_LastSingleSongName", songdate.SongName);
                     // Records the song's 1-based position in SongsDic with a trailing dot, for
                     // example "3.". The top cell shows this in front of the last song's name.
-                    int num = 0;
-                    foreach (var a in DataManager.Instance.SongsDic)
+                    int position = 0;
+                    foreach (var song in DataManager.Instance.SongsDic)
                     {
-                        num++;
-                        if (a.Key == songdate.SongName)
+                        position++;
+                        if (song.Key == songdate.SongName)
                         {
-                            PlayerPrefs.SetString("Game_LastSingleSongCount", num.ToString() + ".");
+                            PlayerPrefs.SetString("Game_LastSingleSongCount", position.ToString() + ".");
                             break;
                         }
                     }
@@ -241,13 +241,13 @@ public class SongScrollerController : MonoBehaviour, IEnhancedScrollerDelegate
         {
             GameManager1.Instance.SingleModeReStart(songdate.SongName);
             PlayerPrefs.SetString("Game_LastSingleSongName", songdate.SongName);
-            int num = 0;
-            foreach (var a in DataManager.Instance.SongsDic)
+            int position = 0;
+            foreach (var song in DataManager.Instance.SongsDic)
             {
-                num++;
-                if (a.Key == songdate.SongName)
+                position++;
+                if (song.Key == songdate.SongName)
                 {
-                    PlayerPrefs.SetString("Game_LastSingleSongCount", num.ToString() + ".");
+                    PlayerPrefs.SetString("Game_LastSingleSongCount", position.ToString() + ".");
                     break;
                 }
             }
