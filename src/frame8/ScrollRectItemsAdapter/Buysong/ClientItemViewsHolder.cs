@@ -89,8 +89,8 @@ namespace frame8.ScrollRectItemsAdapter.Buysong
                 var songRowData = p.Data[ItemIndex] as SongRowData;
                 // Builds the localization key from the song name; for example, "Rain Day" becomes
                 // the key "IDS_RAIN_DAY".
-                var SongName = songRowData.SongName.ToUpper().Replace(" ", "_");
-                var Songname = EvroLio.Localization.Get("IDS_" + SongName);
+                var songKey = songRowData.SongName.ToUpper().Replace(" ", "_");
+                var musicName = EvroLio.Localization.Get("IDS_" + songKey);
                 if (songRowData.Bm == "di1")
                 {
                     BMerfab_di1.SetActive(true);
@@ -122,7 +122,7 @@ namespace frame8.ScrollRectItemsAdapter.Buysong
                     BuyButton.SetActive(false);
                     SongTypeText.gameObject.SetActive(true);
                     SongTypeText.text = EvroLio.Localization.Get("IDS_MESSAGE_SONGS_UNLOCK");
-                    SongNameText.text = Songname;
+                    SongNameText.text = musicName;
                     SongNameMiddleText.text = String.Empty;
                 }
                 else if (songRowData.BuyType == 1)
@@ -132,7 +132,7 @@ namespace frame8.ScrollRectItemsAdapter.Buysong
                     BuyButton.SetActive(true);
                     DiamondPerfab.SetActive(true);
                     SongTypeText.gameObject.SetActive(false);
-                    SongNameMiddleText.text = Songname;
+                    SongNameMiddleText.text = musicName;
                     SongNameText.text = String.Empty;
                 }
                 else if (songRowData.BuyType == 2)
@@ -145,7 +145,7 @@ namespace frame8.ScrollRectItemsAdapter.Buysong
                     BuyButton.SetActive(true);
                     ADPerfab.SetActive(true);
                     SongTypeText.gameObject.SetActive(false);
-                    SongNameMiddleText.text = Songname;
+                    SongNameMiddleText.text = musicName;
                     SongNameText.text = String.Empty;
                 }
                 else if (songRowData.BuyType == 3)
@@ -155,7 +155,7 @@ namespace frame8.ScrollRectItemsAdapter.Buysong
                     BuyButton.SetActive(true);
                     shardsPerfab.SetActive(true);
                     SongTypeText.gameObject.SetActive(false);
-                    SongNameMiddleText.text = Songname;
+                    SongNameMiddleText.text = musicName;
                     SongNameText.text = String.Empty;
                 }
                 else if (songRowData.BuyType == 5)
@@ -167,7 +167,7 @@ namespace frame8.ScrollRectItemsAdapter.Buysong
                     // format string.
                     SongTypeText.text = string.Format(EvroLio.Localization.Get("IDS_MESSAGE_AVATAR_LEVEL_NEED"),
                         songRowData.VarInt);
-                    SongNameText.text =Songname;
+                    SongNameText.text =musicName;
                     SongNameMiddleText.text = String.Empty;
                 }
                 else
@@ -176,7 +176,7 @@ namespace frame8.ScrollRectItemsAdapter.Buysong
                     BuyText.text = string.Empty;
                     BuyButton.SetActive(false);
                     SongTypeText.gameObject.SetActive(false);
-                    SongNameText.text = Songname;
+                    SongNameText.text = musicName;
                     SongNameMiddleText.text = String.Empty;
                 }
 
@@ -236,8 +236,8 @@ namespace frame8.ScrollRectItemsAdapter.Buysong
                     expandCollapseComponent.expanded = true;
                     expandCollapseComponent.nonExpandedSize = 400;
                 }
-                var TopData = p.Data[ItemIndex] as TopData;
-                SongNameText.text = TopData.name.ToString();
+                var topData = p.Data[ItemIndex] as TopData;
+                SongNameText.text = topData.name.ToString();
             }
           
         }
