@@ -65,8 +65,7 @@ namespace frame8.ScrollRectItemsAdapter.Buysong
                 base.Start();
                 isinit = true;
             }
-            var count = Singleton<DataManager>.Instance.SongsList.Count;
-            _Params.Data.InitWithNewCount(count);
+            _Params.Data.InitWithNewCount(Singleton<DataManager>.Instance.SongsList.Count);
             
             ResetItems(_Params.Data.Count, false, false);
         }
