@@ -69,8 +69,8 @@ public class BallViewsHolder : CellViewsHolder
             }
         }
 
-        GameObject BallAvatar = Singleton<DataManager>.Instance.LoadAsset_ballavatar(model.BallIconName) as GameObject;
-        Object.Instantiate(BallAvatar,Ballimagetransform);
+        GameObject avatarPrefab = Singleton<DataManager>.Instance.LoadAsset_ballavatar(model.BallIconName) as GameObject;
+        Object.Instantiate(avatarPrefab,Ballimagetransform);
         
     }
     protected override RectTransform GetViews()
@@ -120,10 +120,10 @@ public class BallScrollView : GridAdapter<BallGridParams, BallViewsHolder>, ILaz
         base.Start();
         this.LazySetNewItems(Singleton<DataManager>.Instance.BallAvatarSortList.Count);
         // If nothing is saved, the default comes from the global config entry "default_ball_id".
-        var index = PlayerPrefs.GetInt("PlayerBallID",  Singleton<Preboot>.Instance.GlobalConfigDict["default_ball_id"].intValue);
+        var ballId = PlayerPrefs.GetInt("PlayerBallID",  Singleton<Preboot>.Instance.GlobalConfigDict["default_ball_id"].intValue);
         // This marks the model whose id equals the saved value, which may differ from its position
         // in the grid.
-        SetSelectionMode(true, index);
+        SetSelectionMode(true, ballId);
         RefreshSelectionStateForVisibleCells(); 
     }
     protected override void Update()
@@ -215,17 +215,17 @@ public class BallScrollView : GridAdapter<BallGridParams, BallViewsHolder>, ILaz
 
 
     /// <summary>
-    /// index is matched against model ids, so with ids 0 to 9 and index 3 only the model with id 3
+    /// ballId is matched against model ids, so with ids 0 to 9 and ballId 3 only the model with id 3
     /// is flagged; an id no model has leaves none selected. The loop runs over _CellsCount, which
     /// Refresh sets to Data.Count.
     /// </summary>
-    private void SetSelectionMode(bool active,int index)
+    private void SetSelectionMode(bool active,int ballId)
     {
         _SelectionMode = active;
        
             for (int i = 0; i < _CellsCount; i++)
             {
-            if(Data[i].id != index)
+            if(Data[i].id != ballId)
             {
                 Data[i].isSelected = false;
             }
