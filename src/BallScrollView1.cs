@@ -25,8 +25,8 @@ public class BallScrollView1 : Singleton<BallScrollView1>
     {
         for (int i = 0; i < Singleton<DataManager>.Instance.BallAvatarSortList.Count; i++)
         {
-            GameObject obj = GameObject.Instantiate(Ballcell, view);
-            BallCell cs = obj.GetComponent<BallCell>();
+            GameObject cellObject = GameObject.Instantiate(Ballcell, view);
+            BallCell cs = cellObject.GetComponent<BallCell>();
             // Keyed by prefab name, so two list entries with the same prefab name make
             // Dictionary.Add throw and stop building the remaining cells.
             BallCellDic.Add(Singleton<DataManager>.Instance.BallAvatarSortList[i].prefabsBallName, cs);
