@@ -81,7 +81,7 @@ public static class Utils
     /// </summary>
     public static string GetTimeStr(int time)
     {
-        string strMin = "00", strHour = "00", sceCount = "00";
+        string strHour = "00", strMin = "00", strSec = "00";
         int sec = time % 60;
         int min = time / 60;
         int hour = 0;
@@ -94,31 +94,31 @@ public static class Utils
 
         if (hour > 0 && hour < 10)
         {
-            strMin = "0" + hour;
+            strHour = "0" + hour;
         }
         else if (hour >= 10)
         {
-            strMin = string.Empty + hour;
+            strHour = string.Empty + hour;
         }
 
         if (min >= 0 && min < 10)
         {
-            strHour = "0" + min;
+            strMin = "0" + min;
         }
         else if (min >= 10)
         {
-            strHour = string.Empty + min;
+            strMin = string.Empty + min;
         }  
         if (sec >= 0 && sec < 10)
         {
-            sceCount = "0" + sec;
+            strSec = "0" + sec;
         }
         else if (sec >= 10)
         {
-            sceCount = string.Empty + sec;
+            strSec = string.Empty + sec;
         }
 
-        return strHour + ":" + sceCount;
+        return strMin + ":" + strSec;
     }
 
     /// <summary>
@@ -181,8 +181,7 @@ public static class Utils
     {
         // Builds a jar:file URL into the assets folder of the package at Application.dataPath, the
         // form Android players use for StreamingAssets.
-        string streamingAssetUrl = string.Format("jar:file://{0}!/assets/{1}", Application.dataPath, assetName);
-        return streamingAssetUrl;
+        return string.Format("jar:file://{0}!/assets/{1}", Application.dataPath, assetName);
     }
 
     /// <summary>
