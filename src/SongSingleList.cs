@@ -17,7 +17,7 @@ public class SongSingleData
 	public string songName;
 
 	/// <summary>
-	/// One entry per packed "start,end,speed,distance" group, filled by SplitAwardData.
+	/// One entry per packed "start,end,speed,distance" group, filled by SplitSpeedData.
 	/// </summary>
 	public List<SpeedData> speed;
 
@@ -87,10 +87,8 @@ public class SongSingleList : AssetData<SongSingleData>
         Hashtable hashtable = go as Hashtable;
         SongSingleData data = new SongSingleData();
         data.songName = (string)hashtable["songName"];
-        string award = (string)hashtable["speed"];
-        data.speed = SplitAwardData(award);
-        string box = (string)hashtable["boxPlatform"];
-        data.boxPlatform = SplitBoxData(box);
+        data.speed = SplitSpeedData((string)hashtable["speed"]);
+        data.boxPlatform = SplitBoxData((string)hashtable["boxPlatform"]);
         data.platformNeed1 = (int)hashtable["platformNeed1"];
         data.platformNeed2 = (int)hashtable["platformNeed2"];
         data.platformNeed3 = (int)hashtable["platformNeed3"];
@@ -104,21 +102,21 @@ public class SongSingleList : AssetData<SongSingleData>
     /// entries, {0,10,1.5,3} and {11,20,2,4}. An empty string still yields one empty group, and
     /// int.Parse then throws a FormatException.
     /// </summary>
-    List<SpeedData> SplitAwardData(string strs)
+    List<SpeedData> SplitSpeedData(string strs)
     {
 
         List<SpeedData> temp = new List<SpeedData>();
-        string[] strChildArray = strs.Split('|');
-        foreach (string childstr in strChildArray)
+        string[] groups = strs.Split('|');
+        foreach (string group in groups)
         {
             SpeedData Data = new SpeedData();
-            string[] strChlidArray = childstr.Split(',');
+            string[] fields = group.Split(',');
 
-            Data.StartID = int.Parse(strChlidArray[0]);
-            Data.EndID = int.Parse(strChlidArray[1]);
+            Data.StartID = int.Parse(fields[0]);
+            Data.EndID = int.Parse(fields[1]);
             // The table writes a dot as decimal separator whatever the device's culture.
-            Data.Speed = float.Parse(strChlidArray[2], System.Globalization.CultureInfo.InvariantCulture);
-            Data.Distance = float.Parse(strChlidArray[3], System.Globalization.CultureInfo.InvariantCulture);
+            Data.Speed = float.Parse(fields[2], System.Globalization.CultureInfo.InvariantCulture);
+            Data.Distance = float.Parse(fields[3], System.Globalization.CultureInfo.InvariantCulture);
             temp.Add(Data);
         }
 
@@ -133,13 +131,13 @@ public class SongSingleList : AssetData<SongSingleData>
     List<BoxData> SplitBoxData(string strs)
     {
         List<BoxData> temp = new List<BoxData>();
-        string[] strChildArray = strs.Split('|');
-        foreach (string childstr in strChildArray)
+        string[] groups = strs.Split('|');
+        foreach (string group in groups)
         {
             BoxData Data = new BoxData();
-            string[] strChlidArray = childstr.Split(',');
-            Data.StartID = int.Parse(strChlidArray[0]);
-            Data.EndID = int.Parse(strChlidArray[1]);
+            string[] fields = group.Split(',');
+            Data.StartID = int.Parse(fields[0]);
+            Data.EndID = int.Parse(fields[1]);
             temp.Add(Data);
         }
         return temp;
