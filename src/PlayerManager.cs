@@ -200,15 +200,15 @@ public class PlayerManager: Singleton<PlayerManager>
                     {
                         Destroy(Singleton<UICanvas>.Instance.UILevelUpPanel.BallImage.GetChild(i).gameObject);
                     }
-                    GameObject sample1 = Singleton<DataManager>.Instance.LoadAsset_ballavatar(Singleton<DataManager>.Instance.BallAvatarList.BallAvatarIDDict[ShowBallID].iconBallName) as GameObject;
-                    GameObject gameobject1 = Instantiate(sample1, Singleton<UICanvas>.Instance.UILevelUpPanel.BallImage);
+                    GameObject ballIconAsset = Singleton<DataManager>.Instance.LoadAsset_ballavatar(Singleton<DataManager>.Instance.BallAvatarList.BallAvatarIDDict[ShowBallID].iconBallName) as GameObject;
+                    GameObject ballIcon = Instantiate(ballIconAsset, Singleton<UICanvas>.Instance.UILevelUpPanel.BallImage);
                     // A centred pivot, anchors stretched over the whole parent and a zero
                     // sizeDelta make the icon fill BallImage exactly.
-                    gameobject1.GetComponent<RectTransform>().pivot = new Vector2(0.5f,0.5f);
-                    gameobject1.GetComponent<RectTransform>().anchorMax = new Vector2(1f,1f);
-                    gameobject1.GetComponent<RectTransform>().anchorMin = new Vector2(0f, 0f);
-                    gameobject1.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, 0f);
-                    gameobject1.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f,0f,0f);
+                    ballIcon.GetComponent<RectTransform>().pivot = new Vector2(0.5f,0.5f);
+                    ballIcon.GetComponent<RectTransform>().anchorMax = new Vector2(1f,1f);
+                    ballIcon.GetComponent<RectTransform>().anchorMin = new Vector2(0f, 0f);
+                    ballIcon.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, 0f);
+                    ballIcon.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f,0f,0f);
                 }
                 Singleton<UICanvas>.Instance.UILevelUpPanel.Leveltext.text = PlayerLevel.ToString();
                 Singleton<UICanvas>.Instance.UILevelUpPanel.DisPlayLevelUP();  //升级界面通用部分显示逻辑

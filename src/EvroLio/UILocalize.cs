@@ -21,10 +21,10 @@ namespace EvroLio
         {
             if (!string.IsNullOrEmpty(key))
             {
-                string language = Localization.Get(key);
+                string text = Localization.Get(key);
 
-                if (!string.IsNullOrEmpty(language))
-                    GetComponent<Text>().text = language;
+                if (!string.IsNullOrEmpty(text))
+                    GetComponent<Text>().text = text;
             }
         }
     }
