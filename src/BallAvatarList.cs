@@ -42,17 +42,17 @@ public class BallAvatarList : AssetData<BallAvatarData>
 		base.ParseRawManual(jsonString);
 	}
 
-	protected override object ConvertData(object go)
+	protected override object ConvertData(object row)
 	{
-		Hashtable vpsHash = go as Hashtable;
+		Hashtable hashtable = row as Hashtable;
 
 		BallAvatarData d = new BallAvatarData();
 
-		d.ballID = (Int32)vpsHash["ballID"];
-		d.prefabsBallName = (String)vpsHash["prefabsBallName"];
-		d.iconBallName = (String)vpsHash["iconBallName"];
-		d.type = (Int32)vpsHash["type"];
-		d.var = (Int32)vpsHash["var"];
+		d.ballID = (Int32)hashtable["ballID"];
+		d.prefabsBallName = (String)hashtable["prefabsBallName"];
+		d.iconBallName = (String)hashtable["iconBallName"];
+		d.type = (Int32)hashtable["type"];
+		d.var = (Int32)hashtable["var"];
 
 		return d;
 	}

@@ -38,16 +38,16 @@ public class PlatformspeedList : AssetData<PlatformspeedData>
 	}
 
 
-	protected override object ConvertData(object go)
+	protected override object ConvertData(object row)
 	{
-		Hashtable vpsHash = go as Hashtable;
+		Hashtable hashtable = row as Hashtable;
 
 		PlatformspeedData d = new PlatformspeedData();
 
-		d.platformMin =												(Int32)vpsHash["platformMin"];
-		d.platformMax =												(Int32)vpsHash["platformMax"];
-		d.speed =												(float)vpsHash["speed"];
-		d.distance =												(float)vpsHash["distance"];
+		d.platformMin =												(Int32)hashtable["platformMin"];
+		d.platformMax =												(Int32)hashtable["platformMax"];
+		d.speed =												(float)hashtable["speed"];
+		d.distance =												(float)hashtable["distance"];
 
 		return d;
 	}

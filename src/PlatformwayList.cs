@@ -41,19 +41,19 @@ public class PlatformwayList : AssetData<PlatformwayData>
 	}
 
 
-	protected override object ConvertData(object go)
+	protected override object ConvertData(object row)
 	{
-		Hashtable vpsHash = go as Hashtable;
+		Hashtable hashtable = row as Hashtable;
 
 		PlatformwayData d = new PlatformwayData();
 
-		d.platformMin =												(Int32)vpsHash["platformMin"];
-		d.platformMax =												(Int32)vpsHash["platformMax"];
-		d.wayWeight1 =												(Int32)vpsHash["wayWeight1"];
-		d.wayWeight2 =												(Int32)vpsHash["wayWeight2"];
-		d.wayWeight3 =												(Int32)vpsHash["wayWeight3"];
-		d.wayWeight4 =												(Int32)vpsHash["wayWeight4"];
-		d.wayWeight5 =												(Int32)vpsHash["wayWeight5"];
+		d.platformMin =												(Int32)hashtable["platformMin"];
+		d.platformMax =												(Int32)hashtable["platformMax"];
+		d.wayWeight1 =												(Int32)hashtable["wayWeight1"];
+		d.wayWeight2 =												(Int32)hashtable["wayWeight2"];
+		d.wayWeight3 =												(Int32)hashtable["wayWeight3"];
+		d.wayWeight4 =												(Int32)hashtable["wayWeight4"];
+		d.wayWeight5 =												(Int32)hashtable["wayWeight5"];
 
 		return d;
 	}

@@ -53,15 +53,15 @@ public class PlayerGetList : AssetData<PlayerGetData>
 	}
 
 
-	protected override object ConvertData(object go)
+	protected override object ConvertData(object row)
 	{
-		Hashtable vpsHash = go as Hashtable;
+		Hashtable hashtable = row as Hashtable;
 
 		PlayerGetData d = new PlayerGetData();
 
-		d.platformMin =												(Int32)vpsHash["platformMin"];
-		d.platformMax =												(Int32)vpsHash["platformMax"];
-		d.getExp =												(Int32)vpsHash["getExp"];
+		d.platformMin =												(Int32)hashtable["platformMin"];
+		d.platformMax =												(Int32)hashtable["platformMax"];
+		d.getExp =												(Int32)hashtable["getExp"];
 
 		return d;
 	}

@@ -38,18 +38,18 @@ public class PlayerInfoList : AssetData<PlayerInfoData>
 		base.ParseRawManual (jsonString);
 	}
 
-	protected override object ConvertData(object go)
+	protected override object ConvertData(object row)
 	{
-		Hashtable vpsHash = go as Hashtable;
+		Hashtable hashtable = row as Hashtable;
 
 		PlayerInfoData d = new PlayerInfoData();
 
-		d.level =												(Int32)vpsHash["level"];
-		d.totalExp =												(Int32)vpsHash["totalExp"];
-		d.nextExp =												(Int32)vpsHash["nextExp"];
-		d.currentAwardHC =												(Int32)vpsHash["currentAwardHC"];
-		d.currentAwardBallI =												(Int32)vpsHash["currentAwardBallI"];
-		d.currentAwardSong =												(String)vpsHash["currentAwardSong"];
+		d.level =												(Int32)hashtable["level"];
+		d.totalExp =												(Int32)hashtable["totalExp"];
+		d.nextExp =												(Int32)hashtable["nextExp"];
+		d.currentAwardHC =												(Int32)hashtable["currentAwardHC"];
+		d.currentAwardBallI =												(Int32)hashtable["currentAwardBallI"];
+		d.currentAwardSong =												(String)hashtable["currentAwardSong"];
 
 		return d;
 	}

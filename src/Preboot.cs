@@ -259,12 +259,12 @@ public class Preboot : Singleton<Preboot>
 		}
 	}
 		
-	private object ConvertData(object go)
+	private object ConvertData(object row)
 	{
-		Hashtable vpsHash = go as Hashtable;
+		Hashtable hashtable = row as Hashtable;
 		Type t = typeof(GlobalConfigData);
 		object d = Activator.CreateInstance(t);
-		foreach (string s in vpsHash.Keys)
+		foreach (string s in hashtable.Keys)
 		{
 			FieldInfo f = t.GetField(s);
 			if (f == null)
@@ -277,7 +277,7 @@ public class Preboot : Singleton<Preboot>
 			}
 			
 			// special unpack for array. hashtable unpacked Array became ArrayList
-			object v = vpsHash[s];
+			object v = hashtable[s];
 			if (v is ArrayList)
 			{
 				if (f.FieldType == typeof(string[]))

@@ -39,9 +39,9 @@ public class SongGroup1List : AssetData<SongGroup1Data>
         base.ParseRawManual(jsonString);
     }
 
-    protected override object ConvertData(object go)
+    protected override object ConvertData(object row)
     {
-        Hashtable hashtable = go as Hashtable;
+        Hashtable hashtable = row as Hashtable;
         return new SongGroup1Data
         {
             songName = (string)hashtable["songName"],

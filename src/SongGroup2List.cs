@@ -38,9 +38,9 @@ public class SongGroup2List : AssetData<SongGroup2Data>
         base.ParseRawManual(jsonString);
     }
 
-    protected override object ConvertData(object go)
+    protected override object ConvertData(object row)
     {
-        Hashtable hashtable = go as Hashtable;
+        Hashtable hashtable = row as Hashtable;
         return new SongGroup2Data
         {
             songName = (string)hashtable["songName"],

@@ -38,9 +38,9 @@ public class SongGroup3List : AssetData<SongGroup3Data>
         base.ParseRawManual(jsonString);
     }
 
-    protected override object ConvertData(object go)
+    protected override object ConvertData(object row)
     {
-        Hashtable hashtable = go as Hashtable;
+        Hashtable hashtable = row as Hashtable;
         return new SongGroup3Data
         {
             songName = (string)hashtable["songName"],

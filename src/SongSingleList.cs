@@ -82,9 +82,9 @@ public class SongSingleList : AssetData<SongSingleData>
     /// The (int) and (string) casts unbox, so each field must have been parsed as exactly that
     /// type, or the cast throws InvalidCastException.
     /// </summary>
-    protected override object ConvertData(object go)
+    protected override object ConvertData(object row)
     {
-        Hashtable hashtable = go as Hashtable;
+        Hashtable hashtable = row as Hashtable;
         SongSingleData data = new SongSingleData();
         data.songName = (string)hashtable["songName"];
         data.speed = SplitSpeedData((string)hashtable["speed"]);

@@ -59,9 +59,9 @@ public class SongStoreList : AssetData<SongStoreData>
     /// Every cast here unboxes, so the parser must have stored ord, level, buyType, varInt and
     /// group as int and bpmVar as float; any other boxed type throws InvalidCastException.
     /// </summary>
-    protected override object ConvertData(object go)
+    protected override object ConvertData(object row)
     {
-        Hashtable hashtable = go as Hashtable;
+        Hashtable hashtable = row as Hashtable;
         return new SongStoreData
         {
             songName = (string)hashtable["songName"],

@@ -40,14 +40,14 @@ public class TreasureBoxList : AssetData<TreasureBoxData>
 	}
 
 	/// <summary>chance is a JSON array; whole and fractional numbers both become floats.</summary>
-	protected override object ConvertData(object go)
+	protected override object ConvertData(object row)
 	{
-		Hashtable vpsHash = go as Hashtable;
+		Hashtable hashtable = row as Hashtable;
 
 		TreasureBoxData d = new TreasureBoxData();
 
-		d.stage = (Int32)vpsHash["stage"];
-		ArrayList chance = (ArrayList)vpsHash["chance"];
+		d.stage = (Int32)hashtable["stage"];
+		ArrayList chance = (ArrayList)hashtable["chance"];
 		d.chance = new float[chance.Count];
 		for (int i = 0; i < chance.Count; i++)
 		{
