@@ -110,11 +110,11 @@ public class Preboot : Singleton<Preboot>
 	{
 		LoadDownLoadJson ();
 		LoadBasicJson ();
-		foreach (KeyValuePair<string, GlobalConfigData> i in GlobalConfigdataDownLoadDic)
+		foreach (KeyValuePair<string, GlobalConfigData> pair in GlobalConfigdataDownLoadDic)
 		{
-			if (GlobalConfigDict.ContainsKey (i.Value.name)) 
+			if (GlobalConfigDict.ContainsKey (pair.Value.name)) 
 			{
-				GlobalConfigDict [i.Value.name] = GlobalConfigdataDownLoadDic [i.Value.name];
+				GlobalConfigDict [pair.Value.name] = GlobalConfigdataDownLoadDic [pair.Value.name];
 			}
 		}
 	}
@@ -132,8 +132,7 @@ public class Preboot : Singleton<Preboot>
 		stringbuilder.Append (BuildInfo.buildTag);
 		stringbuilder.Append (".json");
 		V_web = stringbuilder.ToString ();
-		string url = stringbuilder.ToString ();
-		using (WWW www = new WWW(url))
+		using (WWW www = new WWW(stringbuilder.ToString ()))
 		{
 			float time = 0;
 			while (string.IsNullOrEmpty(www.error) && !www.isDone)
@@ -176,11 +175,11 @@ public class Preboot : Singleton<Preboot>
 			J_web = stringbuilder.ToString ();
 			using (WWW jsonwww = new WWW (stringbuilder.ToString ()))
 			{
-				float time1 = 0;
+				float time = 0;
 				while (string.IsNullOrEmpty (jsonwww.error) && !jsonwww.isDone)
 				{
-					time1 += Time.deltaTime;
-					if (time1 > k_serverpost_time_out) 
+					time += Time.deltaTime;
+					if (time > k_serverpost_time_out) 
 					{
 						yield break;
 					}
@@ -232,9 +231,9 @@ public class Preboot : Singleton<Preboot>
 
 	void CreateFile(string path, byte[] info,int length) {
 		Stream sw; 
-		FileInfo t = new FileInfo(path); 
-		t.Delete();
-		sw = t.Create();
+		FileInfo file = new FileInfo(path); 
+		file.Delete();
+		sw = file.Create();
 		sw.Write(info, 0, length);
 		sw.Close();          
 		sw.Dispose();
@@ -308,13 +307,12 @@ public class Preboot : Singleton<Preboot>
 	void LoadDownLoadJson()
 	{
 		GlobalConfigdataList.Clear ();
-		byte[] _assetByte = null;
-		_assetByte = System.IO.File.ReadAllBytes(filepath);
+		byte[] _assetByte = System.IO.File.ReadAllBytes(filepath);
 		string jsonString = System.Text.Encoding.UTF8.GetString (_assetByte);
 		JsonHashtable jsonHashtable = FCJson.jsonDecode (jsonString) as JsonHashtable;
-		foreach (var _jh in jsonHashtable.ValueList)
+		foreach (var row in jsonHashtable.ValueList)
 		{
-			GlobalConfigdataDownLoadList.Add ((GlobalConfigData)this.ConvertData (_jh));
+			GlobalConfigdataDownLoadList.Add ((GlobalConfigData)this.ConvertData (row));
 		}
 		GlobalConfigdataDownLoadDic.Clear ();
 		for (int i = 0; i < GlobalConfigdataDownLoadList.Count; i++) 
@@ -328,9 +326,9 @@ public class Preboot : Singleton<Preboot>
 		GlobalConfigdataList.Clear ();
 		string jsonString = BasicJson.text;	
 		JsonHashtable jsonHashtable = FCJson.jsonDecode (jsonString) as JsonHashtable;
-		foreach (var _jh in jsonHashtable.ValueList)
+		foreach (var row in jsonHashtable.ValueList)
 		{
-			GlobalConfigdataList.Add ((GlobalConfigData)this.ConvertData (_jh));
+			GlobalConfigdataList.Add ((GlobalConfigData)this.ConvertData (row));
 		}
 		GlobalConfigDict.Clear ();
 		for (int i = 0; i < GlobalConfigdataList.Count; i++) 
