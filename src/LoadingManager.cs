@@ -24,14 +24,14 @@ public class LoadingManager : Singleton<LoadingManager>
     // Update is called once per frame
     void Update()
     {
-        float t = 0;
+        float progress = 0;
         foreach (IProgressContributor contributor in _contributorList)
         {
-            t += contributor.GetWeight() * contributor.GetProgress();
+            progress += contributor.GetWeight() * contributor.GetProgress();
         }
-		progressSlider.value = t;
+		progressSlider.value = progress;
         // "f0" rounds to a whole percent, so 0.655 shows as "66%".
-        _progressText.text = string.Format("{0:f0}%", t * 100);
+        _progressText.text = string.Format("{0:f0}%", progress * 100);
     }
 
     public void AddContributor(IProgressContributor contributor)

@@ -33,12 +33,12 @@ public class PlayerGetList : AssetData<PlayerGetData>
 		}
 	}
 
-	public int GetExpFromJumpNumber(int Jumpnum)
+	public int GetExpFromJumpNumber(int jumpNumber)
 	{
-		foreach (KeyValuePair<int,PlayerGetData> i in PlayerGetDict)
+		foreach (KeyValuePair<int,PlayerGetData> pair in PlayerGetDict)
 		{
-			JumpNum = i.Value.getExp;
-			if (i.Key >= Jumpnum)
+			JumpNum = pair.Value.getExp;
+			if (pair.Key >= jumpNumber)
 			{
 				break;
 			}

@@ -313,10 +313,10 @@ public static class Utils
     {
         // Only the first active T found is removed, and Destroy takes its whole GameObject at the
         // end of the frame.
-        T Temp = GameObject.FindObjectOfType<T>();
-        if (Temp != null)
+        T instance = GameObject.FindObjectOfType<T>();
+        if (instance != null)
         {
-            GameObject.Destroy(Temp.gameObject);
+            GameObject.Destroy(instance.gameObject);
         }
     }
     #endregion

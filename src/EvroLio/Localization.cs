@@ -63,17 +63,17 @@ namespace EvroLio
 
                 // Everything after the first colon is joined without the colons. For example
                 // "title:Hi: there" stores "Hi there".
-                string[] sz = item.Split(':');
+                string[] parts = item.Split(':');
                 string value = string.Empty;
-                for (int i = 1; i < sz.Length; i++)
+                for (int i = 1; i < parts.Length; i++)
                 {
-                    value += sz[i];
+                    value += parts[i];
                 }
                 // The first occurrence of a duplicate key wins. Later lines with the same key are
                 // ignored.
-                if (!dict.ContainsKey(sz[0]))
+                if (!dict.ContainsKey(parts[0]))
                 {
-                    dict.Add(sz[0], value);
+                    dict.Add(parts[0], value);
                 }
             }
         }
