@@ -105,7 +105,7 @@ public class SongSingleList : AssetData<SongSingleData>
     List<SpeedData> SplitSpeedData(string strs)
     {
 
-        List<SpeedData> temp = new List<SpeedData>();
+        List<SpeedData> speeds = new List<SpeedData>();
         string[] groups = strs.Split('|');
         foreach (string group in groups)
         {
@@ -117,11 +117,11 @@ public class SongSingleList : AssetData<SongSingleData>
             // The table writes a dot as decimal separator whatever the device's culture.
             Data.Speed = float.Parse(fields[2], System.Globalization.CultureInfo.InvariantCulture);
             Data.Distance = float.Parse(fields[3], System.Globalization.CultureInfo.InvariantCulture);
-            temp.Add(Data);
+            speeds.Add(Data);
         }
 
 
-        return temp;
+        return speeds;
     }
 
     /// <summary>
@@ -130,7 +130,7 @@ public class SongSingleList : AssetData<SongSingleData>
     /// </summary>
     List<BoxData> SplitBoxData(string strs)
     {
-        List<BoxData> temp = new List<BoxData>();
+        List<BoxData> boxes = new List<BoxData>();
         string[] groups = strs.Split('|');
         foreach (string group in groups)
         {
@@ -138,8 +138,8 @@ public class SongSingleList : AssetData<SongSingleData>
             string[] fields = group.Split(',');
             Data.StartID = int.Parse(fields[0]);
             Data.EndID = int.Parse(fields[1]);
-            temp.Add(Data);
+            boxes.Add(Data);
         }
-        return temp;
+        return boxes;
     }
 }
