@@ -128,8 +128,8 @@ public static class Utils
     public static string GetTimeVar()
     {
         // Second and millisecond are joined without padding, so 7 s 45 ms gives "745".
-        DateTime tt = DateTime.Now;
-        return string.Format("{0}{1}", tt.Second, tt.Millisecond);
+        DateTime now = DateTime.Now;
+        return string.Format("{0}{1}", now.Second, now.Millisecond);
     }
 
     //邮箱格式验证
@@ -245,12 +245,12 @@ public static class Utils
     {
         // Only the plain space is skipped; other separators such as U+3000 still count. Underscore
         // is punctuation, so "a_b" returns true while "a b" returns false.
-        char[] tempchar = text.ToCharArray();
+        char[] chars = text.ToCharArray();
 
-        int count = tempchar.Length;
+        int count = chars.Length;
         for (int i = 0; i < count; i++)
         {
-            char c = tempchar[i];
+            char c = chars[i];
             if (c == ' ')
             {
                 continue;
@@ -271,17 +271,17 @@ public static class Utils
     /// <returns></returns>
     public static bool IsContainSpecialCharacters(string text)
     {
-        char[] tempchar = text.ToCharArray();
-        for (int i = 0; i < tempchar.Length; i++)
+        char[] chars = text.ToCharArray();
+        for (int i = 0; i < chars.Length; i++)
         {
             // Characters from 4E00 to 9FBB pass directly, and anything else must be a letter or
             // number, so a space or "_" returns true.
-            if (tempchar[i] >= 0x4E00 && tempchar[i] <= 0x9FBB)
+            if (chars[i] >= 0x4E00 && chars[i] <= 0x9FBB)
             {
                 continue;
             }
 
-            if (!Char.IsNumber(tempchar[i]) && !Char.IsLetter(tempchar[i]))
+            if (!Char.IsNumber(chars[i]) && !Char.IsLetter(chars[i]))
             {
                 return true;
             }
