@@ -242,7 +242,7 @@ public partial class GameManager1 : Singleton<GameManager1> {
 			// Range(1, 100) with ints excludes 100, so the roll is 0.01..0.99 and always falls
 			// below a final running total of 1.0.
 			int randno = UnityEngine.Random.Range(1, 100);
-			float no = (float)((float)randno * 0.01);
+			float no = (float)(randno * 0.01);
 
 			// The first running total above the roll wins; with 0.2,0,0.5,0,1.0 a roll of 0.35
 			// gives lane 3.

@@ -249,8 +249,7 @@ public partial class GameManager1 : Singleton<GameManager1>
             //计算每一片板子Z轴的距离
             if (i > 0)
             {
-                float t = NotesTimeDictionary[i] * SpeedDic[i];
-                tempZ = tempZ + t;
+                tempZ = tempZ + NotesTimeDictionary[i] * SpeedDic[i];
             }
             else
             {
@@ -395,8 +394,7 @@ public partial class GameManager1 : Singleton<GameManager1>
                         }
                         else if (RandomnotePoesDic[i] - 1 == 2)
                         {
-                            float temp = UnityEngine.Random.Range(0f, 1f);
-                            if (temp > 0.5f)
+                            if (UnityEngine.Random.Range(0f, 1f) > 0.5f)
                             {
                                 TargetX = -3.4f;
                             }
@@ -429,8 +427,7 @@ public partial class GameManager1 : Singleton<GameManager1>
                         }
                         else if (RandomnotePoesDic[i] - 1 == 2)
                         {
-                            float temp = UnityEngine.Random.Range(0f, 1f);
-                            if (temp > 0.5f)
+                            if (UnityEngine.Random.Range(0f, 1f) > 0.5f)
                             {
                                 TargetX = -3.4f;
                             }
@@ -463,8 +460,7 @@ public partial class GameManager1 : Singleton<GameManager1>
                         }
                         else if (RandomnotePoesDic[i] - 1 == 2)
                         {
-                            float temp = UnityEngine.Random.Range(0f, 1f);
-                            if (temp > 0.5f)
+                            if (UnityEngine.Random.Range(0f, 1f) > 0.5f)
                             {
                                 TargetX = -3.4f;
                             }
@@ -497,8 +493,7 @@ public partial class GameManager1 : Singleton<GameManager1>
                         }
                         else if (RandomnotePoesDic[i] - 1 == 2)
                         {
-                            float temp = UnityEngine.Random.Range(0f, 1f);
-                            if (temp > 0.5f)
+                            if (UnityEngine.Random.Range(0f, 1f) > 0.5f)
                             {
                                 TargetX = -3.4f;
                             }
@@ -535,8 +530,7 @@ public partial class GameManager1 : Singleton<GameManager1>
         // previous Z.
         for (int i = ID; i < MaxID; i++)
         {
-            float temp = PanelZDictionary[i - 1] + NotesTimeDictionary[i] * SpeedDic[i];
-            PanelZDictionary.Add(i, temp);
+            PanelZDictionary.Add(i, PanelZDictionary[i - 1] + NotesTimeDictionary[i] * SpeedDic[i]);
         }
 
         // The finish point lies half a gap beyond the last platform. For example, last Z 200 with
@@ -553,8 +547,7 @@ public partial class GameManager1 : Singleton<GameManager1>
         // PanelZDictionary[LastMaxID - 1] must still be present.
         for (int i = LastMaxID; i < MaxID; i++)
         {
-            float temp = PanelZDictionary[i - 1] + NotesTimeDictionary[i] * SpeedDic[i];
-            PanelZDictionary.Add(i, temp);
+            PanelZDictionary.Add(i, PanelZDictionary[i - 1] + NotesTimeDictionary[i] * SpeedDic[i]);
         }
 
         float endTemp = PanelZDictionary[MaxID - 1] + NotesTimeDictionary[MaxID] * SpeedDic[MaxID] / 2;
@@ -974,8 +967,7 @@ public partial class GameManager1 : Singleton<GameManager1>
                                 }
                                 else if (RandomnotePoesDic[SpawnID] - 1 == 2)
                                 {
-                                    float temp = UnityEngine.Random.Range(0f, 1f);
-                                    if (temp > 0.5f)
+                                    if (UnityEngine.Random.Range(0f, 1f) > 0.5f)
                                     {
                                         TargetX = -3.4f;
                                     }
@@ -1008,8 +1000,7 @@ public partial class GameManager1 : Singleton<GameManager1>
                                 }
                                 else if (RandomnotePoesDic[SpawnID] - 1 == 2)
                                 {
-                                    float temp = UnityEngine.Random.Range(0f, 1f);
-                                    if (temp > 0.5f)
+                                    if (UnityEngine.Random.Range(0f, 1f) > 0.5f)
                                     {
                                         TargetX = -3.4f;
                                     }
@@ -1042,8 +1033,7 @@ public partial class GameManager1 : Singleton<GameManager1>
                                 }
                                 else if (RandomnotePoesDic[SpawnID] - 1 == 2)
                                 {
-                                    float temp = UnityEngine.Random.Range(0f, 1f);
-                                    if (temp > 0.5f)
+                                    if (UnityEngine.Random.Range(0f, 1f) > 0.5f)
                                     {
                                         TargetX = -3.4f;
                                     }
@@ -1076,8 +1066,7 @@ public partial class GameManager1 : Singleton<GameManager1>
                                 }
                                 else if (RandomnotePoesDic[SpawnID] - 1 == 2)
                                 {
-                                    float temp = UnityEngine.Random.Range(0f, 1f);
-                                    if (temp > 0.5f)
+                                    if (UnityEngine.Random.Range(0f, 1f) > 0.5f)
                                     {
                                         TargetX = -3.4f;
                                     }

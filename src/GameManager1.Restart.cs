@@ -58,9 +58,8 @@ public partial class GameManager1 : Singleton<GameManager1>
 				};
 				AnalyticsWrapper.Instance.LogEvent("_gameBestScore", bestScoreParameters);
 			}
-			int jumpCount = JumpID;
 			stringbuilder.Remove(0, stringbuilder.Length);
-			stringbuilder.Append(jumpCount.ToString());
+			stringbuilder.Append(JumpID.ToString());
 			stringbuilder.Append("_");
 			stringbuilder.Append(Umeng.Analytics.GetDeviceInfo());
 			Dictionary<string, object> tableParameters = new Dictionary<string, object>
@@ -309,8 +308,7 @@ public partial class GameManager1 : Singleton<GameManager1>
 		playerShadow.localScale = Vector3.one * 1;
 		playerShadow.gameObject.SetActive(true);
 		GC.Collect();
-		PanelColor startPanelColor = _startPanel.GetComponent<PanelColor>();
-		startPanelColor.ChangeTableColor(_currSceneColor);
+		_startPanel.GetComponent<PanelColor>().ChangeTableColor(_currSceneColor);
     }
 	public void SingleModeReStart(string songname)
 	{

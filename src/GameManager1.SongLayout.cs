@@ -152,10 +152,9 @@ public partial class GameManager1 : Singleton<GameManager1>
         else if (GamePlayMode == GameMode.Single)
         {
             // Builds a localization key from the song name, e.g. "my song" becomes "IDS_MY_SONG".
-            string temp = SingleSongName.ToUpper().Replace(" ", "_");
             stringbuilder.Remove(0, stringbuilder.Length);
             stringbuilder.Append("IDS_");
-            stringbuilder.Append(temp);
+            stringbuilder.Append(SingleSongName.ToUpper().Replace(" ", "_"));
             string text = Localization.Get(stringbuilder.ToString());
             HighScoreText.color = temptextcolor;
             HighScoreText.text = text;
@@ -168,8 +167,7 @@ public partial class GameManager1 : Singleton<GameManager1>
         // linearly over SongDuration, the sum computed in SetNoteTime.
         if (GamePlayMode == GameMode.Endless && HasSpawn == false)
         {
-            var temp = SongDuration;
-            SongSlider.DOValue(1, temp).SetEase(Ease.Linear);
+            SongSlider.DOValue(1, SongDuration).SetEase(Ease.Linear);
         }
 
         isCreatNew = false;

@@ -363,8 +363,7 @@ public partial class GameManager1 : Singleton<GameManager1>
         StartTransform.position = new Vector3(EndTransform.position.x, EndTransform.position.y, StartZ);
         DisappearTransform.position = new Vector3(EndTransform.position.x, EndTransform.position.y, DisappearZ);
 
-        var total = Singleton<AudioManager>.Instance.FullSpeedTimedataDic.Count;
-        UnityEngine.Debug.Log($"[GameManager-1] music count: {total}");
+        UnityEngine.Debug.Log($"[GameManager-1] music count: {Singleton<AudioManager>.Instance.FullSpeedTimedataDic.Count}");
 
 
         Time.timeScale = 1f;
