@@ -201,37 +201,37 @@ public partial class GameManager1 : Singleton<GameManager1> {
 			weightlist[3] = Singleton<DataManager>.Instance.PlatformwayList.PlatformwayDict[plateindex].wayWeight4;
 			weightlist[4] = Singleton<DataManager>.Instance.PlatformwayList.PlatformwayDict[plateindex].wayWeight5;
 
-			float tweight = 0.0f;
-			for (int j123 = 0; j123 < weightlist.Length; j123++)
+			float totalWeight = 0.0f;
+			for (int j = 0; j < weightlist.Length; j++)
 			{
-				tweight += weightlist[j123];
+				totalWeight += weightlist[j];
 			}
 
 			// Zero weights are skipped so they stay zero and are never picked below.
-			for (int j456 = 0; j456 < weightlist.Length; j456++)
+			for (int j = 0; j < weightlist.Length; j++)
 			{
-				if (weightlist[j456] != 0.0f)
+				if (weightlist[j] != 0.0f)
 				{
-					weightlist[j456] = (weightlist[j456] / tweight);
+					weightlist[j] = (weightlist[j] / totalWeight);
 				}
 			}
 
 
-			float tenweight = 0.0f;
+			float runningTotal = 0.0f;
 			// Turns the weights into running totals, e.g. 2,0,3,0,5 becomes 0.2,0,0.5,0,1.0; zero
 			// entries stay 0 so they can never exceed the roll.
 			for (int k = 0; k < weightlist.Length; k++)
 			{
 				if (k == 0)
 				{
-					tenweight = weightlist[0];
+					runningTotal = weightlist[0];
 				}
 				else
 				{
 					if (weightlist[k] != 0.0f)
 					{
-						tenweight = weightlist[k] + tenweight;
-						weightlist[k] = tenweight;
+						runningTotal = weightlist[k] + runningTotal;
+						weightlist[k] = runningTotal;
 					}
 
 				}
@@ -242,15 +242,15 @@ public partial class GameManager1 : Singleton<GameManager1> {
 			// Range(1, 100) with ints excludes 100, so the roll is 0.01..0.99 and always falls
 			// below a final running total of 1.0.
 			int randno = UnityEngine.Random.Range(1, 100);
-			float no = (float)(randno * 0.01);
+			float roll = (float)(randno * 0.01);
 
 			// The first running total above the roll wins; with 0.2,0,0.5,0,1.0 a roll of 0.35
 			// gives lane 3.
-			for (int j789 = 0; j789 < weightlist.Length; j789++)
+			for (int lane = 0; lane < weightlist.Length; lane++)
 			{
-				if (weightlist[j789] > no)
+				if (weightlist[lane] > roll)
 				{
-					currentindex = (j789 + 1);
+					currentindex = (lane + 1);
 					RandomnotePoesDic.Add(i, currentindex);
 					RandomnotePos[i] = currentindex;
 					break;
@@ -302,11 +302,11 @@ public partial class GameManager1 : Singleton<GameManager1> {
 			tempweight[2] = Singleton<DataManager>.Instance.PlatformwayList.PlatformwayDict[plateindex].wayWeight3;
 			tempweight[3] = Singleton<DataManager>.Instance.PlatformwayList.PlatformwayDict[plateindex].wayWeight4;
 			tempweight[4] = Singleton<DataManager>.Instance.PlatformwayList.PlatformwayDict[plateindex].wayWeight5;
-			for (int j321 = 0; j321 < tempweight.Length; j321++)
+			for (int lane = 0; lane < tempweight.Length; lane++)
 			{
-				if (tempweight[j321] != 0.0f)
+				if (tempweight[lane] != 0.0f)
 				{
-					tempweightlist.Add(j321);
+					tempweightlist.Add(lane);
 				}
 
 			}
