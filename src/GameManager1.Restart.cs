@@ -428,15 +428,15 @@ public partial class GameManager1 : Singleton<GameManager1>
 			return false;
 		}
 		// Box numbers start at 1 while the transform lists start at 0, so one is subtracted.
-		int jumpID = ClickList[ClickList.Count - 1] - 1;
+		int lane = ClickList[ClickList.Count - 1] - 1;
 		// Parenting to the platform named after ClickID keeps the ball riding the moving platform;
 		// worldPositionStays true avoids a jump in position on reparenting.
 		BallTransform.transform.SetParent(GameObject.Find(ClickID.ToString()).transform, true);
 		Tween myTween;
 		float currentPositionx = GameObject.Find(ClickID.ToString()).transform.position.x;
 		float currentPositionZ = GameObject.Find(ClickID.ToString()).transform.position.z;
-		float differenceValue = EndTransformList[jumpID].position.x - BoxTransformList[jumpID].position.x;
-		float differencevalueZ = EndTransformList[jumpID].position.z - BoxTransformList[jumpID].position.z;
+		float differenceValue = EndTransformList[lane].position.x - BoxTransformList[lane].position.x;
+		float differencevalueZ = EndTransformList[lane].position.z - BoxTransformList[lane].position.z;
 		// The lane's X drift over the full DurationZ is scaled by this note's share of that time,
 		// giving how far the platform moves before the ball lands.
 		float speedValue = differenceValue * (NoteTimeList[ClickID] / DurationZ);
@@ -444,9 +444,9 @@ public partial class GameManager1 : Singleton<GameManager1>
 		float _targetPositionX;
 		// Once the platform would pass the lane's end Z, the ball targets the lane end X directly,
 		// so the drift is never over-projected.
-		if (speedValueZ + currentPositionZ <= EndTransformList[jumpID].position.z)
+		if (speedValueZ + currentPositionZ <= EndTransformList[lane].position.z)
 		{
-			_targetPositionX = EndTransformList[jumpID].transform.position.x;
+			_targetPositionX = EndTransformList[lane].transform.position.x;
 		}
 		else
 		{
@@ -569,38 +569,38 @@ public partial class GameManager1 : Singleton<GameManager1>
     }
     public float GetPositionYMove(int platformCount, float positionY)
     {
-        int tempPloatformMinY = 1;
+        int stepSign = 1;
         // The larger positionY is, the likelier the platform steps down: on a 0 to 20 roll,
         // positionY 10 gives about a 50% chance of -1.
         if (Utils.GetRandomNumber(0f, 20f) < positionY)
         {
-            tempPloatformMinY = -1;
+            stepSign = -1;
         }
         else
         {
-            tempPloatformMinY = 1;
+            stepSign = 1;
         }
-        float ploatforunint = 0;
+        float ramp = 0;
         // Height changes only start at 40 platforms and grow linearly, capped at 1. Upward steps
         // reach the cap at 290 platforms, downward ones only at 1040.
         if (platformCount >= 40)
         {
-            if (tempPloatformMinY <= 0)
+            if (stepSign <= 0)
             {
-                ploatforunint = (float)(platformCount - 40) / 1000;
+                ramp = (float)(platformCount - 40) / 1000;
             }
             else
             {
-                ploatforunint = (float)(platformCount - 40) / 250;
+                ramp = (float)(platformCount - 40) / 250;
             }
         }
         else
         {
-            ploatforunint = 0;
+            ramp = 0;
         }
-        if (ploatforunint > 1)
+        if (ramp > 1)
         {
-            ploatforunint = 1;
+            ramp = 1;
         }
         _positionYMove = 0;
         rand = Utils.GetRandomNumber(0f, 100f);
@@ -609,25 +609,25 @@ public partial class GameManager1 : Singleton<GameManager1>
         // 40% from 0.5 to 1.5, and 30% from 0.5 to 1, each scaled by the ramp and 0.75.
         if (rand < 5f)
         {
-            _positionYMove = Utils.GetRandomNumber(3f, 4f) * ploatforunint * cha;
+            _positionYMove = Utils.GetRandomNumber(3f, 4f) * ramp * cha;
         }
         else if (rand < 15)
         {
-            _positionYMove = Utils.GetRandomNumber(2f, 3f) * ploatforunint * cha;
+            _positionYMove = Utils.GetRandomNumber(2f, 3f) * ramp * cha;
         }
         else if (rand < 30)
         {
-            _positionYMove = Utils.GetRandomNumber(1f, 3f) * ploatforunint * cha;
+            _positionYMove = Utils.GetRandomNumber(1f, 3f) * ramp * cha;
         }
         else if (rand < 70)
         {
-            _positionYMove = Utils.GetRandomNumber(0.5f, 1.5f) * ploatforunint * cha;
+            _positionYMove = Utils.GetRandomNumber(0.5f, 1.5f) * ramp * cha;
         }
         else
         {
-            _positionYMove = Utils.GetRandomNumber(0.5f, 1f) * ploatforunint * cha;
+            _positionYMove = Utils.GetRandomNumber(0.5f, 1f) * ramp * cha;
         }
-        return tempPloatformMinY * _positionYMove;
+        return stepSign * _positionYMove;
     }
     public void HasSpawnReStart()
     {
