@@ -67,7 +67,7 @@ public partial class GameManager1 : Singleton<GameManager1>
             
             // Declared outside the loop, so a beat that falls in no speed segment reuses the
             // previous beat's time, or 0 for the first beat.
-            float Speed = 0;
+            float noteTime = 0;
             for (int i = LastMaxID; i < MaxID; i++)
             {
                 for (int j = 0; j < DataManager.Instance.SongSingleList.SongSingleDict[SingleSongName].speed.Count;
@@ -80,7 +80,7 @@ public partial class GameManager1 : Singleton<GameManager1>
                     {
                         // The time to the next platform is distance / speed × beat length. For
                         // example, distance 4, speed 8 and beat length 2 give 1 second.
-                        Speed = (DataManager.Instance.SongSingleList.SongSingleDict[SingleSongName].speed[j].Distance /
+                        noteTime = (DataManager.Instance.SongSingleList.SongSingleDict[SingleSongName].speed[j].Distance /
                                  DataManager.Instance.SongSingleList.SongSingleDict[SingleSongName].speed[j].Speed) *
                                 AudioManager.Instance.MusicBeatList[i - LastMaxID];
                         break;
@@ -88,7 +88,7 @@ public partial class GameManager1 : Singleton<GameManager1>
                 }
 
                 // In this mode the beat time is stored and SongDuration is left unchanged.
-                NotesTimeDictionary.Add(i + 1, Speed);
+                NotesTimeDictionary.Add(i + 1, noteTime);
 
                 BeatDictionary.Add(i + 1, AudioManager.Instance.MusicBeatList[i - LastMaxID]);
             }
@@ -167,20 +167,20 @@ public partial class GameManager1 : Singleton<GameManager1>
         // order.
         if (PanelPool.childCount > 0)
         {
-            int temp = int.Parse(PanelPool.GetChild(0).name);
+            int oldestID = int.Parse(PanelPool.GetChild(0).name);
 
-            // Platform 0 has no data keyed by temp - 1, so nothing is removed for it.
-            if (temp != 0)
+            // Platform 0 has no data keyed by oldestID - 1, so nothing is removed for it.
+            if (oldestID != 0)
             {
                 
-                // Entries keyed temp and temp - 1 are dropped. Beat and speed data use one-based
-                // keys, while the time, lane and Z data for the gap before this platform use temp
+                // Entries keyed oldestID and oldestID - 1 are dropped. Beat and speed data use one-based
+                // keys, while the time, lane and Z data for the gap before this platform use oldestID
                 // - 1.
                 SpeedDic.Remove(int.Parse(PanelPool.GetChild(0).name));
-                BeatDictionary.Remove(temp);
-                RandomnotePoesDic.Remove(temp - 1);
-                NotesTimeDictionary.Remove(temp - 1);
-                PanelZDictionary.Remove(temp - 1);
+                BeatDictionary.Remove(oldestID);
+                RandomnotePoesDic.Remove(oldestID - 1);
+                NotesTimeDictionary.Remove(oldestID - 1);
+                PanelZDictionary.Remove(oldestID - 1);
 
             }
             // A Final platform is recycled at once. Every other platform waits until the ball has
@@ -223,14 +223,14 @@ public partial class GameManager1 : Singleton<GameManager1>
     /// </summary>
     void PrePanelInit()
     {
-        float panelthan = StartZ - FirstZ;
+        float spawnSpan = StartZ - FirstZ;
         float distance = 0f;
         for (int i = 0; i < NotesTimeDictionary.Count; i++)
         {
             // ID becomes the first beat whose cumulative distance passes the visible span. For
             // example, with a span of 10 and steps of 4, 4 and 4, the sum reaches 12 at i = 2, so
             // ID = 3.
-            if (distance + NotesTimeDictionary[i] * SpeedDic[i] > panelthan)
+            if (distance + NotesTimeDictionary[i] * SpeedDic[i] > spawnSpan)
             {
                 ID = i + 1;
                 break;
@@ -888,13 +888,13 @@ public partial class GameManager1 : Singleton<GameManager1>
                     p.GetComponent<Platform>().Beat = BeatDictionary[SpawnID + 1];
 
                     //板子渐变缩小
-                    float tempsale = PanelScale - PerPanelChangeScale;
-                    if (tempsale <= PanelMinScale)
+                    float nextScale = PanelScale - PerPanelChangeScale;
+                    if (nextScale <= PanelMinScale)
                     {
-                        tempsale = PanelMinScale;
+                        nextScale = PanelMinScale;
                     }
 
-                    float s = Mathf.Max(tempsale, PanelMinScale);
+                    float s = Mathf.Max(nextScale, PanelMinScale);
                     PanelScale = s;
                     if (PanelTypeList[SpawnID] != PanelType.Final)
                     {
