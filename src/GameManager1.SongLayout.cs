@@ -237,9 +237,9 @@ public partial class GameManager1 : Singleton<GameManager1>
                 for (int m = 0; m < _bonusCount + _diamondCount; m++)
                 {
                     PanelType paneltype = PanelType.normal;
-                    int tempint = Random.Range(0, _easterRandomCount - 1 - _obstacleConut);
-                    paneltype = TempPanelTypeList[tempint];
-                    TempPanelTypeList[tempint] = TempPanelTypeList[m];
+                    int swapIndex = Random.Range(0, _easterRandomCount - 1 - _obstacleConut);
+                    paneltype = TempPanelTypeList[swapIndex];
+                    TempPanelTypeList[swapIndex] = TempPanelTypeList[m];
                     TempPanelTypeList[m] = paneltype;
                 }
 
@@ -427,9 +427,9 @@ public partial class GameManager1 : Singleton<GameManager1>
     /// </summary>
     public void ReInitPanelTypeList(int MaxID)
     {
-        int num = MaxID - LastMaxID;
+        int addedCount = MaxID - LastMaxID;
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < addedCount; i++)
         {
             PanelTypeList.Add(PanelType.normal);
         }
@@ -476,9 +476,9 @@ public partial class GameManager1 : Singleton<GameManager1>
                 for (int k = 0; k < (_bonusCount + _diamondCount); k++)
                 {
                     PanelType paneltype = PanelType.normal;
-                    int tempint = Random.Range(0, _easterRandomCount - 1 - _obstacleConut);
-                    paneltype = TempPanelTypeList[tempint];
-                    TempPanelTypeList[tempint] = TempPanelTypeList[k];
+                    int swapIndex = Random.Range(0, _easterRandomCount - 1 - _obstacleConut);
+                    paneltype = TempPanelTypeList[swapIndex];
+                    TempPanelTypeList[swapIndex] = TempPanelTypeList[k];
                     TempPanelTypeList[k] = paneltype;
                 }
 
@@ -633,19 +633,19 @@ public partial class GameManager1 : Singleton<GameManager1>
         if (!isold)
         {
             // A fish is spawned once the ball comes within 500 units of the next fish position. It
-            // crosses from x = num to x = -num over 150 / speed seconds, so it moves faster on
+            // crosses from x = fishX to x = -fishX over 150 / speed seconds, so it moves faster on
             // faster platforms. The next fish lies 400-600 units further on.
             if (BallTransform.transform.position.z + 500 > JingyuPosition)
             {
-                int num = (int) Random.Range(80f, 100f);
-                GameObject tempobj = Halobios_jingyu.Spawn(FishPool, new Vector3(num, -18.2f, JingyuPosition));
-                tempobj.GetComponent<jiongyuanimation>().Playanim(SpeedDic[JumpID]);
-                tempobj.transform.DOMoveX(-num,150f/SpeedDic[JumpID]).SetEase(Ease.Linear).OnComplete(()=> {
-                    tempobj.Recycle();
+                int fishX = (int) Random.Range(80f, 100f);
+                GameObject fish = Halobios_jingyu.Spawn(FishPool, new Vector3(fishX, -18.2f, JingyuPosition));
+                fish.GetComponent<jiongyuanimation>().Playanim(SpeedDic[JumpID]);
+                fish.transform.DOMoveX(-fishX,150f/SpeedDic[JumpID]).SetEase(Ease.Linear).OnComplete(()=> {
+                    fish.Recycle();
                 });
                 DOVirtual.DelayedCall(150f / SpeedDic[JumpID]*0.436f, () =>
                 {
-                    Vector3 temppos = tempobj.transform.position;
+                    Vector3 temppos = fish.transform.position;
                     temppos.y = -14;
                     temppos.x -= 26;
                     temppos.z -= 3;
@@ -654,7 +654,7 @@ public partial class GameManager1 : Singleton<GameManager1>
                 }, true);
                 DOVirtual.DelayedCall(150f / SpeedDic[JumpID]*0.38f, () =>
                 {
-                    Vector3 temppos = tempobj.transform.position;
+                    Vector3 temppos = fish.transform.position;
                     temppos.y = -14;
                     temppos.x -= 19;
                     temppos.z -= 3;
@@ -675,8 +675,8 @@ public partial class GameManager1 : Singleton<GameManager1>
         // on.
         if(BallTransform.transform.position.z + 300 > _shipPosition)
         {
-            GameObject tempobj = ship.Spawn(ShipPool, new Vector3(-15, -13, _shipPosition));
-            tempobj.transform.rotation = Quaternion.Euler(-90,0,0);
+            GameObject newShip = ship.Spawn(ShipPool, new Vector3(-15, -13, _shipPosition));
+            newShip.transform.rotation = Quaternion.Euler(-90,0,0);
             _shipPosition += Random.Range(100f, 300f);
         }
     }
@@ -804,7 +804,7 @@ public partial class GameManager1 : Singleton<GameManager1>
     /// </summary>
     private float GetSpeed(int ID)
     {
-        float tempfloat = 0;
+        float rangeSpeed = 0;
         if (ID == 0)
         {
             return Singleton<DataManager>.Instance.PlatformspeedList.PlatformspeedDict[0].speed;
@@ -816,12 +816,12 @@ public partial class GameManager1 : Singleton<GameManager1>
             {
                 if (ID >= Singleton<DataManager>.Instance.PlatformspeedList.PlatformspeedDict[j].platformMin && ID <= Singleton<DataManager>.Instance.PlatformspeedList.PlatformspeedDict[j].platformMax)
                 {
-                    tempfloat = Singleton<DataManager>.Instance.PlatformspeedList.PlatformspeedDict[j].speed;
+                    rangeSpeed = Singleton<DataManager>.Instance.PlatformspeedList.PlatformspeedDict[j].speed;
                     break;
                 }
             }
         }
-        return tempfloat;
+        return rangeSpeed;
     }
 
 
@@ -858,7 +858,7 @@ public partial class GameManager1 : Singleton<GameManager1>
         {
             NotesTimeDictionary.Add(0, Singleton<DataManager>.Instance.SongSingleList.SongSingleDict[SingleSongName].speed[0].Distance/Singleton<DataManager>.Instance.SongSingleList.SongSingleDict[SingleSongName].speed[0].Speed * Singleton<AudioManager>.Instance.MusicBeatList[0]);
             BeatDictionary.Add(0, Singleton<AudioManager>.Instance.MusicBeatList[0]);
-            float tempfloat = 0;
+            float noteTime = 0;
             for (int i = 0; i < MaxID; i++)
             {
                 for (int j = 0; j < Singleton<DataManager>.Instance.SongSingleList.SongSingleDict[SingleSongName].speed.Count; j++)
@@ -867,11 +867,11 @@ public partial class GameManager1 : Singleton<GameManager1>
                     {
                         // As with speed, a platform outside every range reuses the previous note
                         // time.
-                        tempfloat = Singleton<DataManager>.Instance.SongSingleList.SongSingleDict[SingleSongName].speed[j].Distance / Singleton<DataManager>.Instance.SongSingleList.SongSingleDict[SingleSongName].speed[j].Speed * Singleton<AudioManager>.Instance.MusicBeatList[i];
+                        noteTime = Singleton<DataManager>.Instance.SongSingleList.SongSingleDict[SingleSongName].speed[j].Distance / Singleton<DataManager>.Instance.SongSingleList.SongSingleDict[SingleSongName].speed[j].Speed * Singleton<AudioManager>.Instance.MusicBeatList[i];
                         break; ;
                     }
                 }   
-                NotesTimeDictionary.Add(i + 1, tempfloat);
+                NotesTimeDictionary.Add(i + 1, noteTime);
                 BeatDictionary.Add(i + 1, Singleton<AudioManager>.Instance.MusicBeatList[i]);
             }
         }
