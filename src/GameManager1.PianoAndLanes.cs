@@ -83,80 +83,80 @@ public partial class GameManager1 : Singleton<GameManager1> {
 	/// A two-char note like "c3" picks index 3 from the letter's list; one letter plays index 0;
 	/// other lengths or letters play nothing.
 	/// </summary>
-	public void stingtomusic(string index1)
+	public void stingtomusic(string note)
 	{
-		if (index1.Length == 2)
+		if (note.Length == 2)
 		{
-			if (index1.Substring(0, 1) == "a")
+			if (note.Substring(0, 1) == "a")
 			{
-				gameObject.GetComponent<AudioSource>().PlayOneShot(this.pianolistA[int.Parse(index1.Substring(1, 1))]);
+				gameObject.GetComponent<AudioSource>().PlayOneShot(this.pianolistA[int.Parse(note.Substring(1, 1))]);
 			}
 
-			if (index1.Substring(0, 1) == "b")
+			if (note.Substring(0, 1) == "b")
 			{
-				gameObject.GetComponent<AudioSource>().PlayOneShot(this.pianolistB[int.Parse(index1.Substring(1, 1))]);
+				gameObject.GetComponent<AudioSource>().PlayOneShot(this.pianolistB[int.Parse(note.Substring(1, 1))]);
 			}
 
-			if (index1.Substring(0, 1) == "c")
+			if (note.Substring(0, 1) == "c")
 			{
-				gameObject.GetComponent<AudioSource>().PlayOneShot(this.pianolistC[int.Parse(index1.Substring(1, 1))]);
+				gameObject.GetComponent<AudioSource>().PlayOneShot(this.pianolistC[int.Parse(note.Substring(1, 1))]);
 			}
 
-			if (index1.Substring(0, 1) == "d")
+			if (note.Substring(0, 1) == "d")
 			{
-				gameObject.GetComponent<AudioSource>().PlayOneShot(this.pianolistD[int.Parse(index1.Substring(1, 1))]);
+				gameObject.GetComponent<AudioSource>().PlayOneShot(this.pianolistD[int.Parse(note.Substring(1, 1))]);
 			}
 
-			if (index1.Substring(0, 1) == "e")
+			if (note.Substring(0, 1) == "e")
 			{
-				gameObject.GetComponent<AudioSource>().PlayOneShot(this.pianolistE[int.Parse(index1.Substring(1, 1))]);
+				gameObject.GetComponent<AudioSource>().PlayOneShot(this.pianolistE[int.Parse(note.Substring(1, 1))]);
 			}
 
-			if (index1.Substring(0, 1) == "f")
+			if (note.Substring(0, 1) == "f")
 			{
-				gameObject.GetComponent<AudioSource>().PlayOneShot(this.pianolistF[int.Parse(index1.Substring(1, 1))]);
+				gameObject.GetComponent<AudioSource>().PlayOneShot(this.pianolistF[int.Parse(note.Substring(1, 1))]);
 			}
-			if (index1.Substring(0, 1) == "g")
+			if (note.Substring(0, 1) == "g")
 			{
-				gameObject.GetComponent<AudioSource>().PlayOneShot(this.pianolistG[int.Parse(index1.Substring(1, 1))]);
+				gameObject.GetComponent<AudioSource>().PlayOneShot(this.pianolistG[int.Parse(note.Substring(1, 1))]);
 			}
 
 
 		}
 		else
 		{
-			if (index1.Length == 1)
+			if (note.Length == 1)
 			{
-				if (index1 == "a")
+				if (note == "a")
 				{
 					gameObject.GetComponent<AudioSource>().PlayOneShot(this.pianolistA[0]);
 				}
 
-				if (index1 == "b")
+				if (note == "b")
 				{
 					gameObject.GetComponent<AudioSource>().PlayOneShot(this.pianolistB[0]);
 				}
 
-				if (index1 == "c")
+				if (note == "c")
 				{
 					gameObject.GetComponent<AudioSource>().PlayOneShot(this.pianolistC[0]);
 				}
 
-				if (index1 == "d")
+				if (note == "d")
 				{
 					gameObject.GetComponent<AudioSource>().PlayOneShot(this.pianolistD[0]);
 				}
 
-				if (index1 == "e")
+				if (note == "e")
 				{
 					gameObject.GetComponent<AudioSource>().PlayOneShot(this.pianolistE[0]);
 				}
 
-				if (index1 == "f")
+				if (note == "f")
 				{
 					gameObject.GetComponent<AudioSource>().PlayOneShot(this.pianolistF[0]);
 				}
-				if (index1 == "g")
+				if (note == "g")
 				{
 					gameObject.GetComponent<AudioSource>().PlayOneShot(this.pianolistG[0]);
 				}

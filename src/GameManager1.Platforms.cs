@@ -742,7 +742,7 @@ public partial class GameManager1 : Singleton<GameManager1>
     void CreatRestartSkyReward()
     {
         int index = 0;
-        float waypos = GameObject.Find(JumpID.ToString()).transform.position.y;
+        float jumpPanelY = GameObject.Find(JumpID.ToString()).transform.position.y;
         // The loop stops one short of the last child, because each reward interpolates toward
         // child j + 1.
         for (int j = 0; j < PanelPool.childCount - 1; j++)
@@ -768,8 +768,8 @@ public partial class GameManager1 : Singleton<GameManager1>
                             if (index <= SpwanPlatformNumber)
                             {
                                 tempX = 0;
-                                float pY = waypos;
-                                float aY = waypos;
+                                float pY = jumpPanelY;
+                                float aY = jumpPanelY;
                                 float middle = 2.5f + pY;
                                 // The arc's peak stays 2.5 above the higher of the two platforms.
                                 if (2.5f + pY < aY)

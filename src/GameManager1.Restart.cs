@@ -465,11 +465,11 @@ public partial class GameManager1 : Singleton<GameManager1>
 	}
     public void InitFailBox(float ClickBoxz)
     {
-		GameObject tempBallPanel;
+		GameObject clickedPanel;
 		float initZ;
-		tempBallPanel= GameObject.Find(ClickID.ToString());
+		clickedPanel= GameObject.Find(ClickID.ToString());
 		// With no platform named after ClickID, the fail box falls back to the first lane's Z.
-		if (!tempBallPanel)
+		if (!clickedPanel)
         {
 			initZ = BoxTransformList[0].position.z;
 		}
