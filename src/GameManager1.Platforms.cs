@@ -536,8 +536,7 @@ public partial class GameManager1 : Singleton<GameManager1>
         // The finish point lies half a gap beyond the last platform. For example, last Z 200 with
         // a next step of 6 gives 203. It reads the beat keyed MaxID, which is the one after the
         // last platform.
-        float endTemp = PanelZDictionary[MaxID - 1] + NotesTimeDictionary[MaxID] * SpeedDic[MaxID] / 2;
-        FinishList.Enqueue(endTemp);
+        FinishList.Enqueue(PanelZDictionary[MaxID - 1] + NotesTimeDictionary[MaxID] * SpeedDic[MaxID] / 2);
     }
 
     //计算板子Z轴坐标
@@ -550,8 +549,7 @@ public partial class GameManager1 : Singleton<GameManager1>
             PanelZDictionary.Add(i, PanelZDictionary[i - 1] + NotesTimeDictionary[i] * SpeedDic[i]);
         }
 
-        float endTemp = PanelZDictionary[MaxID - 1] + NotesTimeDictionary[MaxID] * SpeedDic[MaxID] / 2;
-        FinishList.Enqueue(endTemp);
+        FinishList.Enqueue(PanelZDictionary[MaxID - 1] + NotesTimeDictionary[MaxID] * SpeedDic[MaxID] / 2);
     }
 
     //刚开始创建小球穿梭奖励
@@ -727,7 +725,7 @@ public partial class GameManager1 : Singleton<GameManager1>
                     FinishiPool.GetChild(0).Recycle();
                 }
 
-                GameObject finish = FinishPoint.Spawn(FinishiPool,
+                FinishPoint.Spawn(FinishiPool,
                     new Vector3(0f, 0f, FinishList.Dequeue()));
 
                 ++SpawnFinishID;
