@@ -6,142 +6,96 @@ using UnityEngine.UI;
 
 public class Movemanager : MonoBehaviour
 {
-	// Token: 0x04007459 RID: 29785
 	public UITopPanel UITopPanel;
 
-	// Token: 0x0400745A RID: 29786
 	public float test1 = 5f;
 
-	// Token: 0x0400745B RID: 29787
 	public float test = 10f;
 
-	// Token: 0x0400745C RID: 29788
 	public Text testtext;
 
-	// Token: 0x0400745E RID: 29790
 	private float zDist = 15f;
 
-	// Token: 0x0400745F RID: 29791
 	private Vector3 velocity = Vector3.zero;
 
-	// Token: 0x04007461 RID: 29793
 	public GameObject Tail;
 
-	// Token: 0x04007462 RID: 29794
 	public GuideMove guimove;
 
-	// Token: 0x04007463 RID: 29795
 	public bool moveable;
 
-	// Token: 0x04007464 RID: 29796
 	public bool StartMove;
 
-	// Token: 0x04007465 RID: 29797
 	public Transform Lastposition;
 
-	// Token: 0x04007466 RID: 29798
 	private Vector3 touch_targetPosition;
 
-	// Token: 0x04007467 RID: 29799
 	private Vector3 LastVector3;
 
-	// Token: 0x04007468 RID: 29800
 	private Vector3 currentTarget;
 
-	// Token: 0x04007469 RID: 29801
 	private float deltaPosition_gesture;
 
-	// Token: 0x0400746A RID: 29802
 	private float time;
 
-	// Token: 0x0400746B RID: 29803
 	private Vector2 startPosition_gesture;
 
-	// Token: 0x0400746C RID: 29804
 	public float screenWidthToWorldX;
 
-	// Token: 0x0400746D RID: 29805
 	public float ratioScreenToWorldX;
 
-	// Token: 0x0400746E RID: 29806
 	private float OffsetX;
 
-	// Token: 0x0400746F RID: 29807
 	public GameObject BallTransform;
 
-	// Token: 0x04007470 RID: 29808
 	public Camera cam;
 
-	// Token: 0x04007471 RID: 29809
 	public GameObject GameManager;
 
-	// Token: 0x04007472 RID: 29810
 	public GameManager1 gammanager1;
 
-	// Token: 0x04007473 RID: 29811
 	public Text pow;
 
-	// Token: 0x04007474 RID: 29812
 	public Text pow1;
 
-	// Token: 0x04007475 RID: 29813
 	private float width;
 
-	// Token: 0x04007476 RID: 29814
 	private float ratioWidth;
 
-	// Token: 0x04007477 RID: 29815
 	public float positionY;
 
-	// Token: 0x04007478 RID: 29816
 	public GameObject Bottom;
 
-	// Token: 0x0400747B RID: 29819
 	public GameObject effect_SpeedLine;
 
-	// Token: 0x0400747C RID: 29820
 	public GameObject BackMain;
 
-	// Token: 0x0400747E RID: 29822
 	public Transform playerParent;
 
-	// Token: 0x04007482 RID: 29826
 	private Vector3 OriginalTransform = Vector3.zero;
 
-	// Token: 0x04007483 RID: 29827
 	private Vector3 OriginalbackTransform = Vector3.zero;
 
-	// Token: 0x04007484 RID: 29828
 	private int startmove_count;
 
-	// Token: 0x04007489 RID: 29833
 	private Vector3 position = Vector3.zero;
 
-	// Token: 0x0400748A RID: 29834
 	private Vector3 playerPosition = Vector3.zero;
 
-	// Token: 0x0400748B RID: 29835
 	private float followSpeed;
 
-	// Token: 0x0400748C RID: 29836
 	private float x;
 
-	// Token: 0x0400748D RID: 29837
 	private float y;
 
-	// Token: 0x0400748F RID: 29839
 	private Vector3 b = Vector3.zero;
 
-	// Token: 0x04007490 RID: 29840
 	private Vector3 a = Vector3.zero;
 
-	// Token: 0x04007491 RID: 29841
 	private float smoothnum;
 
-	// Token: 0x04007498 RID: 29848
 	public UILevelPanel UILevelPanel;
 
-	// Token: 0x0600B52A RID: 46378 RVA: 0x0036FA74 File Offset: 0x0036DE74
 	private void Awake()
 	{
 		// Saved before any tween moves the panels, so that ReSatrt can slide the bottom panel back
@@ -157,7 +111,6 @@ public class Movemanager : MonoBehaviour
 		this.effect_SpeedLine.SetActive(false);
 	}
 
-	// Token: 0x0600B52B RID: 46379 RVA: 0x0036FB0C File Offset: 0x0036DF0C
 	public void ReSatrt()
 	{
 		// The canvas may have been turned off by the tween that hides the bottom panel on the
@@ -191,7 +144,6 @@ public class Movemanager : MonoBehaviour
 		}
 	}
 
-	// Token: 0x0600B52C RID: 46380 RVA: 0x0036FC70 File Offset: 0x0036E070
 	public void DisplayNewCount()
 	{
 		// Counts balls of type 2 or 4 that are owned (pref value 1) and whose "_isNew" flag is 0
@@ -249,7 +201,6 @@ public class Movemanager : MonoBehaviour
 		}
 	}
 
-	// Token: 0x0600B52D RID: 46381 RVA: 0x0036FE8C File Offset: 0x0036E28C
 	public void RestartMove()
 	{
 		// Removing each handler before adding it keeps a single subscription even if this runs
@@ -262,7 +213,6 @@ public class Movemanager : MonoBehaviour
 		EasyTouch.On_TouchStart += this.EasyTouch_On_Touch_Start;
 	}
 
-	// Token: 0x0600B52E RID: 46382 RVA: 0x0036FF07 File Offset: 0x0036E307
 	private void OnDestroy()
 	{
 		EasyTouch.On_TouchStart -= this.EasyTouch_On_Touch_Start;
@@ -270,7 +220,6 @@ public class Movemanager : MonoBehaviour
 		EasyTouch.On_SwipeStart -= this.EasyTouch_On_SwipeStart;
 	}
 
-	// Token: 0x0600B52F RID: 46383 RVA: 0x0036FF24 File Offset: 0x0036E324
 	public void Fail()
 	{
 		// Unsubscribing all three handlers means no touch or swipe moves the ball until
@@ -284,7 +233,6 @@ public class Movemanager : MonoBehaviour
 		EasyTouch.On_SwipeStart -= this.EasyTouch_On_SwipeStart;
 	}
 
-	// Token: 0x0600B530 RID: 46384 RVA: 0x0037003C File Offset: 0x0036E43C
 	private void UpdateUpgradeManagerPosition()
 	{
 		this.position = this.LastVector3;
@@ -300,7 +248,6 @@ public class Movemanager : MonoBehaviour
 		this.LastVector3 = this.position;
 	}
 
-	// Token: 0x0600B531 RID: 46385 RVA: 0x003700D0 File Offset: 0x0036E4D0
 	public void EasyTouch_On_Touch_Start(Gesture gesture)
 	{
 		if (this.moveable)
@@ -344,7 +291,6 @@ public class Movemanager : MonoBehaviour
 		}
 	}
 
-	// Token: 0x0600B532 RID: 46386 RVA: 0x003702E4 File Offset: 0x0036E6E4
 	public void PlayerMove()
 	{
 		// The guard makes this run once per run: tweens resume and the score is set up only on the
@@ -362,7 +308,6 @@ public class Movemanager : MonoBehaviour
 		}
 	}
 
-	// Token: 0x0600B533 RID: 46387 RVA: 0x00370378 File Offset: 0x0036E778
 	public void EasyTouch_On_Swipe(Gesture gesture)
 	{
 		// A zero deltaTime is skipped because SmoothApproach divides by deltaTime times speed.
@@ -383,7 +328,6 @@ public class Movemanager : MonoBehaviour
 		}
 	}
 
-	// Token: 0x0600B534 RID: 46388 RVA: 0x003704B8 File Offset: 0x0036E8B8
 	private Vector3 SmoothApproach(Vector3 pastPosition, Vector3 pastTargetPosition, Vector3 targetPosition, float speed)
 	{
 		// This is an exponential approach to a target that moves in a straight line. The larger
@@ -395,7 +339,6 @@ public class Movemanager : MonoBehaviour
 		return targetPosition - this.b + this.a * Mathf.Exp(-this.smoothnum);
 	}
 
-	// Token: 0x0600B535 RID: 46389 RVA: 0x00370518 File Offset: 0x0036E918
 	private void EasyTouch_On_SwipeStart(Gesture gesture)
 	{
 		if (this.StartMove && gesture.fingerIndex == 0)
@@ -408,7 +351,6 @@ public class Movemanager : MonoBehaviour
 		}
 	}
 
-	// Token: 0x0600B536 RID: 46390 RVA: 0x00370550 File Offset: 0x0036E950
 	private void ScreenInch()
 	{
 		if (Application.platform == RuntimePlatform.Android)
@@ -432,7 +374,6 @@ public class Movemanager : MonoBehaviour
 		}
 	}
 
-	// Token: 0x0600B537 RID: 46391 RVA: 0x003705E4 File Offset: 0x0036E9E4
 	private void Start()
 	{
 		this.ScreenInch();
@@ -440,7 +381,6 @@ public class Movemanager : MonoBehaviour
 		this.DisplayNewCount();
 	}
 
-	// Token: 0x0600B538 RID: 46392 RVA: 0x003705F8 File Offset: 0x0036E9F8
 	private void Update()
 	{
 		this.position = this.Lastposition.position;

@@ -3,27 +3,20 @@ using UnityEngine.UI;
 
 public class Movetest : MonoBehaviour
 {
-	// Token: 0x04007500 RID: 29952
 	private float OffsetX;
 
-	// Token: 0x04007501 RID: 29953
 	public GameObject BallTransform;
 
-	// Token: 0x04007502 RID: 29954
 	public Text pow;
 
-	// Token: 0x04007503 RID: 29955
 	public Text pow1;
 
-	// Token: 0x04007508 RID: 29960
 	private Vector3 velocity = Vector3.zero;
 
-	// Token: 0x0600B550 RID: 46416 RVA: 0x003723D2 File Offset: 0x003707D2
 	private void Start()
 	{
 	}
 
-	// Token: 0x0600B551 RID: 46417 RVA: 0x003723D4 File Offset: 0x003707D4
 	private void Update()
 	{
 		// Only the first touch is read, and only on frames where it moved.
